@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class BaseUIDelegate : MonoBehaviour {
+    public DialogManager.NothingReturnParam closeDelegate;
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+  
+}

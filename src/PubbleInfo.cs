@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class PubbleInfo {
+
+    public PubbleInfo(string itemString)
+    {
+        string[] strArray = itemString.Split(',');
+        int intStr = int.Parse(strArray[0]);
+        ColorType = (PubbleColorType)intStr;
+        if (strArray.Length > 1) {
+            dyeColorIndex = int.Parse(strArray[1]);
+        }
+       
+    }
+
+    public PubbleColorType ColorType
+    {
+        get;
+        set;
+    }
+    public int dyeColorIndex;
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class TaskManager {
+
+	// Use this for initialization
+	public TaskManager () {
+	}
+	
+	void Update () {
+	
+	}
+}
