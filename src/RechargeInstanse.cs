@@ -260,7 +260,7 @@ public class RechargeInstanse : MonoBehaviour {
 		return CanBuyOpenStars ;
 	}
 	
-	public void RechargeFunc(SHOP_PROP_TYPE type, RechargeSuccessDelegate successFunc, RechargeFailDelegate failFunc)
+	public void RechargeFunc(SHOP_PROP_TYPE type, RechargeSuccessDelegate successFunc, RechargeFailDelegate failFunc = null)
 	{
 		markShopType = type ;
 		rechargeSuccessDelegate = successFunc;

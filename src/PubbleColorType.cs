@@ -1,0 +1,45 @@
+// Level and tutorial files store these numbers. 1..7 are the colours, the drop-prop bubbles lie
+// between CROSS and FIRE, the help bubbles between HEART and TIME, and every type below
+// ROTATE_WHEEL has its prefab at pubbleKindPrefabs[type - 1].
+public enum PubbleColorType
+{
+	PUBBLE_NULL_TYPE = 0,
+
+	PUBBLE_YELLOW_TYPE = 1,
+	PUBBLE_ORANGE_TYPE = 2,
+	PUBBLE_CYAN_TYPE = 3,
+	PUBBLE_PURPLE_TYPE = 4,
+	PUBBLE_BLUE_TYPE = 5,
+	PUBBLE_GREEN_TYPE = 6,
+	PUBBLE_RED_TYPE = 7,
+
+	PUBBLE_CROSS_TYPE = 8,
+	PUBBLE_THUNDER_TYPE = 9,
+	PUBBLE_SNOW_TYPE = 10,
+	PUBBLE_DROP_ICE_TYPE = 11,
+	PUBBLE_DROP_BREED_TYPE = 12,
+	PUBBLE_DROP_DYE_TYPE = 13,
+	PUBBLE_DROP_ASSIM_TYPE = 14,
+	PUBBLE_DROP_FIRE_TYPE = 15,
+	PUBBLE_FIRE_TYPE = 16,
+
+	PUBBLE_COLOR_TYPE = 17,
+	PUBBLE_CRUSH_PROP_TYPE = 18,
+	PUBBLE_LOCK_LINE_TYPE = 19,
+
+	PUBBLE_HEART_TYPE = 20,
+	PUBBLE_HELP_1_TYPE = 21,
+	PUBBLE_HELP_2_TYPE = 22,
+	PUBBLE_HELP_3_TYPE = 23,
+	PUBBLE_TIME_TYPE = 24,
+
+	PUBBLE_MONEY_TYPE = 25,
+
+	PUBBLE_ROTATE_WHEEL_TYPE = 26,
+	PUBBLE_DROP_FROZE_TYPE = 27,	//a frozen colour bubble, its colour in dyeColorIndex
+
+	PUBBLE_BOSS1_SNOW_TYPE = 28,
+	PUBBLE_BOSS3_CLOD_TYPE = 29,
+
+	PUBBLE_EMPTY_TYPE = 30,			//no prop bubble
+}

@@ -1,0 +1,5 @@
+public enum TargetAnchorType
+{
+	UI_TOP_TYPE = 0,
+	UI_BOTTOM_TYPE = 1,
+}
