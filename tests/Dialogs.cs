@@ -1,0 +1,133 @@
+// The host's part of the shop, gift and start-panel dialogs: prefabs put at the Resources paths that
+// DialogManager loads, with their scripts and the children and fields the scripts use; and the map's
+// LevelSceneUI that money and power are shown on (its LevelUI's own start is the level map's part).
+using UnityEngine;
+
+public static class Dialogs
+{
+	const string Dir = "Animal_FunctionDialogue/";
+
+	/// <summary>The StartScene (Manager, UI Root), the map's LevelSceneUI and the dialog prefabs; one frame run.</summary>
+	public static void Build()
+	{
+		StartScene.Build();
+		var map = new GameObject("LevelSceneUI");
+		LevelUI level = map.AddComponent<LevelUI>();
+		level.enabled = false;
+		level.moneyLabel = Add<UILabel>(map, "Money");
+		level.heartNumberLabel = Add<UILabel>(map, "Heart");
+		level.restoreHeartLabel = Add<UILabel>(map, "Restore");
+
+		Player.Prefab(Dir + "new_shangdian/keepResourece/ShopPerfab", root =>
+		{
+			root.AddComponent<TweenPosition>();
+			ShopPanel shop = root.AddComponent<ShopPanel>();
+			shop.propSelectSp = Child(root, "PropSelect");
+			shop.moneySelectSp = Child(root, "MoneySelect");
+			shop.propListObject = ShopItems(root, "PropList", 8, true);
+			shop.moneyListObject = ShopItems(root, "MoneyList", 4, false);
+		});
+		Player.Prefab(Dir + "new_shangdian/keepResourece/ShopTipPerfab", root =>
+		{
+			root.AddComponent<TweenPosition>();
+			root.AddComponent<ShopTipScript>();
+		});
+		Player.Prefab(Dir + "new_tankuang/keepResourece/WordTipDlg", root =>
+		{
+			WordTipDlg tip = root.AddComponent<WordTipDlg>();
+			tip.titleLabel = Add<UILabel>(root, "Title");
+			tip.uiTexture = Add<UITexture>(root, "Back");
+		});
+		Player.Prefab("Prefabs/Tip/GoodsTipPrefab", root =>
+		{
+			GoodsTipScript tip = root.AddComponent<GoodsTipScript>();
+			tip.labelTip = Add<UILabel>(root, "Label");
+			tip.propSprite = Add<UISprite>(root, "Icon");
+		});
+		Player.Prefab(Dir + "new_libao/keepResourece/BigGiftPanelMM", root =>
+		{
+			root.AddComponent<TweenPosition>();
+			root.AddComponent<GiftScript>().shopPropType = SHOP_PROP_TYPE.SHOP_BIG_GIFT_TYPE;
+		});
+		Player.Prefab(Dir + "new_guankaxuanze/keepResourece/StartPanel", StartPanel);
+		Player.RunFrame();
+	}
+
+	static void StartPanel(GameObject root)
+	{
+		root.AddComponent<TweenPosition>();
+		StartPanelBtn start = root.AddComponent<StartPanelBtn>();
+		start.deleteBtn = Child(root, "DeleteButton");
+		start.startBtn = Child(root, "StartButton");
+		start.NormalNodesObject = Child(root, "Normal");
+		start.title2 = Add<UILabel>(root, "Title").gameObject;
+		start.targetLabel = Add<UILabel>(root, "Target");
+		start.star1 = Child(root, "Star1");
+		start.star2 = Child(root, "Star2");
+		start.star3 = Child(root, "Star3");
+		start.heartObject = Child(root, "Heart");
+		start.HandleGameObject = Child(root, "Handle");
+
+		GameObject roles = Child(root, "RoleScrollPerfab");
+		RoleScrollView view = roles.AddComponent<RoleScrollView>();
+		view.LeftTipObject = Add<UISprite>(roles, "Left");
+		view.RightTipObject = Add<UISprite>(roles, "Right");
+		GameObject scroll = Child(roles, "Scroll View");
+		scroll.AddComponent<UIPanel>();
+		scroll.AddComponent<UIScrollView>();
+		view.roleScripts = new RoleCellInfo[5];
+		for (int i = 0; i < view.roleScripts.Length; i++)
+		{
+			GameObject cell = Child(scroll, "RoleCell" + i);
+			cell.transform.localPosition = new Vector3(view.perWidth * i, 0, 0);
+			RoleCellInfo role = view.roleScripts[i] = cell.AddComponent<RoleCellInfo>();
+			role.roleNameLabel = Add<UILabel>(cell, "Name");
+			role.roleDescLabel = Add<UILabel>(cell, "Desc");
+			role.roleSkillSprite = Add<UISprite>(cell, "Skill");
+			role.roleSkillStars = new UISprite[RoleCellInfo.LevelLimit];
+			for (int s = 0; s < role.roleSkillStars.Length; s++) role.roleSkillStars[s] = Add<UISprite>(cell, "Star" + s);
+			role.RoleUnOpenGameObject = Child(cell, "UnOpen");
+			role.RoleOpendDescLabel = Add<UILabel>(role.RoleUnOpenGameObject, "Desc");
+			role.RoleUseingGameObject = Child(cell, "Using");
+			role.unLockObject = Child(cell, "UnLock");
+			role.unLockGoldLabel = Add<UILabel>(role.unLockGoldObject = Child(role.unLockObject, "Gold"), "Label");
+			role.unLockRmbLabel = Add<UILabel>(role.unLockRmbObject = Child(role.unLockObject, "Rmb"), "Label");
+			role.upGradeObject = Child(cell, "UpGrade");
+			role.upGradeGoldLabel = Add<UILabel>(role.upGradeGoldObject = Child(role.upGradeObject, "Gold"), "Label");
+			role.upGradeRmbLabel = Add<UILabel>(role.upGradeRmbObject = Child(role.upGradeObject, "Rmb"), "Label");
+			role.maxGradeObject = Child(cell, "MaxGrade");
+			role.spriteObject = Child(cell, "Sprite");
+			role.actionObject = Child(cell, "Action");
+			role.roleScript = role.actionObject.AddComponent<PlayerRole>();
+		}
+	}
+
+	// Items are named "Item<n>": ShopPropItem reads its line of the goods list from the name.
+	static GameObject ShopItems(GameObject root, string name, int count, bool props)
+	{
+		GameObject list = Child(root, name);
+		for (int i = 0; i < count; i++)
+		{
+			GameObject item = Child(list, "Item" + i);
+			ShopPropItem script = item.AddComponent<ShopPropItem>();
+			script.isPropList = props;
+			script.iconSprite = item.AddComponent<UISprite>();
+			script.descLabel = Add<UILabel>(item, "Desc");
+			script.priceLabel = Add<UILabel>(item, "Price");
+			script.numLabel = Add<UILabel>(Child(item, "Num"), "Label");
+		}
+		return list;
+	}
+
+	static GameObject Child(GameObject parent, string name)
+	{
+		var child = new GameObject(name);
+		child.transform.parent = parent.transform;
+		return child;
+	}
+
+	static T Add<T>(GameObject parent, string name) where T : Component
+	{
+		return Child(parent, name).AddComponent<T>();
+	}
+}
