@@ -10,23 +10,11 @@ public class DailyTest : GameTest
 	LevelUI map;
 	GameObject badge;
 
-	// What the dialogs look up: the Manager (sound, tips) from the StartScene, the tip prefabs and
-	// LevelSceneUI with its "Complete" badge.
+	// What the dialogs look up: the Manager and tips (Dialogs) and LevelSceneUI with its "Complete" badge.
 	void BuildMap()
 	{
-		StartScene.Build();
-		Player.RunFrame();
-		Player.Prefab("Animal_FunctionDialogue/new_tankuang/keepResourece/WordTipDlg", root => root.AddComponent<WordTipDlg>());
-		Player.Prefab("Prefabs/Tip/GoodsTipPrefab", root =>
-		{
-			GoodsTipScript tip = root.AddComponent<GoodsTipScript>();
-			tip.labelTip = Child(root, "Label").AddComponent<UILabel>();
-			tip.propSprite = Child(root, "Sprite").AddComponent<UISprite>();
-		});
-		var ui = new GameObject("LevelSceneUI");
-		map = ui.AddComponent<LevelUI>();
-		map.enabled = false;
-		map.moneyLabel = ui.AddComponent<UILabel>();
+		Dialogs.Build();
+		map = GameObject.Find("LevelSceneUI").GetComponent<LevelUI>();
 		map.TaskAlert = badge = new GameObject("Complete");
 		Player.Prefab("Animal_FunctionDialogue/new_meirirenwu/meirirenwu", root =>
 		{
@@ -34,41 +22,34 @@ public class DailyTest : GameTest
 			root.AddComponent<TweenPosition>();
 			for (int i = 0; i < 7; i++)
 			{
-				TaskCell cell = Child(root, "task" + i).AddComponent<TaskCell>();
-				cell.AwardSprite = Child(cell.gameObject, "Icon").AddComponent<UISprite>();
-				cell.AwardNumLabel = Child(cell.gameObject, "Num").AddComponent<UILabel>();
-				cell.TaskDescLabel = Child(cell.gameObject, "Desc").AddComponent<UILabel>();
-				cell.TaskFinishNumLabel = Child(cell.gameObject, "Finish").AddComponent<UILabel>();
-				cell.GoButtonObject = Child(cell.gameObject, "Go");
-				cell.GetButtonObject = Child(cell.gameObject, "Get");
-				cell.GotMarkObject = Child(cell.gameObject, "Got");
+				TaskCell cell = Dialogs.Child(root, "task" + i).AddComponent<TaskCell>();
+				cell.AwardSprite = Dialogs.Child(cell.gameObject, "Icon").AddComponent<UISprite>();
+				cell.AwardNumLabel = Dialogs.Child(cell.gameObject, "Num").AddComponent<UILabel>();
+				cell.TaskDescLabel = Dialogs.Child(cell.gameObject, "Desc").AddComponent<UILabel>();
+				cell.TaskFinishNumLabel = Dialogs.Child(cell.gameObject, "Finish").AddComponent<UILabel>();
+				cell.GoButtonObject = Dialogs.Child(cell.gameObject, "Go");
+				cell.GetButtonObject = Dialogs.Child(cell.gameObject, "Get");
+				cell.GotMarkObject = Dialogs.Child(cell.gameObject, "Got");
 			}
 		});
 		Player.Prefab("Animal_FunctionDialogue/LoginAwardDialog/keepResource/LoginAwardDialog", root =>
 		{
 			LoginDialog dialog = root.AddComponent<LoginDialog>();
-			dialog.awardEffect = Child(root, "Effect");
+			dialog.awardEffect = Dialogs.Child(root, "Effect");
 			dialog.awardSprite = dialog.awardEffect.AddComponent<UISprite>();
 			for (int i = 0; i < 7; i++)
 			{
-				LoginItem item = Child(root, "item" + i).AddComponent<LoginItem>();
-				item.iconSprite = Child(item.gameObject, "Icon").AddComponent<UISprite>();
-				item.awardNumLabel = Child(item.gameObject, "Num").AddComponent<UILabel>();
-				item.DayObject = Child(item.gameObject, "Day");
-				item.ButtonObject = Child(item.gameObject, "Button");
-				item.markObject = Child(item.gameObject, "Mark");
+				LoginItem item = Dialogs.Child(root, "item" + i).AddComponent<LoginItem>();
+				item.iconSprite = Dialogs.Child(item.gameObject, "Icon").AddComponent<UISprite>();
+				item.awardNumLabel = Dialogs.Child(item.gameObject, "Num").AddComponent<UILabel>();
+				item.DayObject = Dialogs.Child(item.gameObject, "Day");
+				item.ButtonObject = Dialogs.Child(item.gameObject, "Button");
+				item.markObject = Dialogs.Child(item.gameObject, "Mark");
 				item.DayObject.SetActive(false);
 				item.ButtonObject.SetActive(false);
 				item.markObject.SetActive(false);
 			}
 		});
-	}
-
-	static GameObject Child(GameObject parent, string name)
-	{
-		var go = new GameObject(name);
-		go.transform.parent = parent.transform;
-		return go;
 	}
 
 	// The game started again: the day checks run on first access.

@@ -119,14 +119,14 @@ public static class Dialogs
 		return list;
 	}
 
-	static GameObject Child(GameObject parent, string name)
+	public static GameObject Child(GameObject parent, string name)
 	{
 		var child = new GameObject(name);
 		child.transform.parent = parent.transform;
 		return child;
 	}
 
-	static T Add<T>(GameObject parent, string name) where T : Component
+	public static T Add<T>(GameObject parent, string name) where T : Component
 	{
 		return Child(parent, name).AddComponent<T>();
 	}
