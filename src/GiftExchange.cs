@@ -120,7 +120,7 @@ public class GiftExchange : UIDlgEffectScript
 			}
 			UserInstanse.GetInstance().AddKindPropNum(t, n);
 		}
-		DialogManager.ShowGoodTips ("0!兑换成功" + tip);
+		DialogManager.ShowGoodTips ("0!兑换成功|" + tip);
 	}
 }
 class GiftExchangeResult

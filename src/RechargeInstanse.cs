@@ -91,6 +91,7 @@ public class RechargeInstanse : MonoBehaviour {
 		Configuration.GetCorrectRoleInfo (0);
 		Configuration.GetCellGiftInfo (0);
 		Configuration.LoadPopGiftInfo ();//订单配置文件
+		Configuration.LoadExchangeGiftCfg ();
 	}
 	
 	

@@ -1,0 +1,80 @@
+// Gift codes (GiftExchange) against the game server stand-in, started here on a free loopback port
+// that GAME_SERVER points the game at; and with no server there.
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using GameServer;
+using UnityEngine;
+using Xunit;
+
+public class GiftExchangeTest : GameTest, IDisposable
+{
+	readonly string address;
+
+	public GiftExchangeTest()
+	{
+		var probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		address = "127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		Environment.SetEnvironmentVariable("GAME_SERVER", address);
+		StartScene.Build();
+		Dialogs.Tips();
+		Dialogs.GiftExchange();
+		Player.RunSeconds(0.5f);
+	}
+
+	public void Dispose() { Environment.SetEnvironmentVariable("GAME_SERVER", null); }
+
+	/// <summary>Types the code in the exchange panel, taps exchange, runs until the answer closes the panel; the word tip shown, if any.</summary>
+	static string Exchange(string code)
+	{
+		DialogManager.PopGiftExchangePanel();
+		GiftExchange panel = GameObject.Find("duihuan(Clone)").GetComponent<GiftExchange>();
+		panel.codeInput.text = code;
+		panel.ExchangeAction();
+		var watch = Stopwatch.StartNew();
+		while (panel != null && watch.Elapsed.TotalSeconds < 15)
+		{
+			Player.RunFrame();
+			Thread.Sleep(1);
+		}
+		GameObject tip = GameObject.Find("WordTipDlg(Clone)");
+		return tip == null ? null : tip.GetComponent<WordTipDlg>().titleLabel.text;
+	}
+
+	[Fact]
+	public void AGoodCodeGrantsItsGiftOnceAndAWrongCodeIsRefused()
+	{
+		UserInstanse user = UserInstanse.GetInstance();
+		int fire = user.GetKindPropNum(SHOP_PROP_TYPE.SHOP_PROP_FIRE_TYPE), cross = user.GetKindPropNum(SHOP_PROP_TYPE.SHOP_PROP_CROSS_TYPE);
+		using (new GiftServer(address, Path.Combine(AppContext.BaseDirectory, "codes.txt")))
+		{
+			Assert.Null(Exchange("PROPS3A"));
+			Player.RunSeconds(0.1f);
+			Assert.Equal(fire + 3, user.GetKindPropNum(SHOP_PROP_TYPE.SHOP_PROP_FIRE_TYPE));
+			Assert.Equal(cross + 3, user.GetKindPropNum(SHOP_PROP_TYPE.SHOP_PROP_CROSS_TYPE));
+			GoodsTipScript goods = GameObject.Find("UI Root/GoodsTipPrefab(Clone)").GetComponent<GoodsTipScript>();
+			Assert.Equal("shop_zhadan", goods.propSprite.spriteName);
+			Assert.Equal("x3", goods.labelTip.text);
+
+			Assert.Equal("兑换码已失效", Exchange("PROPS3A"));
+			Assert.Equal("兑换码错误", Exchange("NOSUCHCODE"));
+		}
+		Assert.Equal(fire + 3, user.GetKindPropNum(SHOP_PROP_TYPE.SHOP_PROP_FIRE_TYPE));
+		Assert.Empty(Player.Exceptions);
+	}
+
+	[Fact]
+	public void WithTheServerDownTheNetworkFailureShows()
+	{
+		int money = UserInstanse.GetInstance().GetPlayerMoney();
+		Assert.Equal("网络连接失败", Exchange("GOLD500A"));
+		Assert.Equal(money, UserInstanse.GetInstance().GetPlayerMoney());
+		Assert.Null(GameObject.Find("LoadPanel(Clone)"));
+		Assert.Empty(Player.Exceptions);
+	}
+}
