@@ -16,6 +16,13 @@ public abstract class GameTest
 
 	protected GameTest()
 	{
+		PlayerPrefs.File = null;
+		NewStart();
+	}
+
+	/// <summary>A new start of the player and the game; PlayerPrefs.File is kept, so Load reads what the last run saved.</summary>
+	protected static void NewStart()
+	{
 		Player.Reset();
 		if (firstValues == null) firstValues = StaticFields().ToDictionary(f => f, f => f.GetValue(null));
 		foreach (var pair in firstValues)

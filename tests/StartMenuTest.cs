@@ -1,0 +1,60 @@
+// The start screen's menu: settings kept across a restart, the channel-flag buttons, exit.
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class StartMenuTest : GameTest
+{
+	[Fact]
+	public void TheVolumesSetInSettingsAreKeptAcrossARestart()
+	{
+		PlayerPrefs.File = Path.GetTempFileName();
+		StartPanel start = StartScene.Build();
+		Dialogs.Setting();
+		Player.RunSeconds(0.5f);
+		start.SetButtonAction();
+		Player.RunFrame();
+		SettingScript setting = GameObject.Find("SettingDialog(Clone)").GetComponent<SettingScript>();
+		setting.musicSlider.value = 0.25f;
+		setting.ChangeMusicVolume();
+		setting.audioSlider.value = 0.5f;
+		setting.ChangeAudioVolume();
+		AudioSource music = GameObject.FindGameObjectWithTag("Manager").GetComponent<AudioSource>();
+		Assert.Equal(0.25f, music.volume);
+		// What LevelUI.Start does when the level map opens (saved to the file).
+		UserInstanse.GetInstance().WriteLevelInfoToPersistent();
+
+		NewStart();
+		PlayerPrefs.Load();
+		start = StartScene.Build();
+		Dialogs.Setting();
+		Player.RunSeconds(0.5f);
+		Assert.Equal(0.25f, GameObject.FindGameObjectWithTag("Manager").GetComponent<AudioSource>().volume);
+		start.SetButtonAction();
+		Player.RunFrame();
+		setting = GameObject.Find("SettingDialog(Clone)").GetComponent<SettingScript>();
+		Assert.Equal(0.25f, setting.musicSlider.value);
+		Assert.Equal(0.5f, setting.audioSlider.value);
+		Assert.Empty(Player.Exceptions);
+		File.Delete(PlayerPrefs.File);
+	}
+
+	[Fact]
+	public void WithoutTheChannelFlagsAboutAndMoreGamesAreHidden()
+	{
+		StartPanel start = StartScene.Build();
+		Player.RunSeconds(0.5f);
+		Assert.False(start.aboutButton.activeSelf);
+		Assert.False(start.moveGameButton.activeSelf);
+	}
+
+	[Fact]
+	public void TheConfirmedExitQuitsTheGame()
+	{
+		StartScene.Build();
+		Player.RunSeconds(0.5f);
+		// The pay SDK's exit panel answers as UnitySendMessage does.
+		GameObject.FindGameObjectWithTag("Manager").SendMessage("EGameExitConfirmedCall", "");
+		Assert.True(Player.QuitRequested);
+	}
+}
