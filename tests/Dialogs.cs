@@ -1,6 +1,6 @@
-// The host's part of the shop, gift and start-panel dialogs: prefabs put at the Resources paths that
-// DialogManager loads, with their scripts and the children and fields the scripts use; and the map's
-// LevelSceneUI that money and power are shown on (its LevelUI's own start is the level map's part).
+// The host's part of the dialogs (their art and layout are not here): prefabs put at the Resources
+// paths that DialogManager loads, with their scripts and the children and fields the scripts use; and
+// the map's LevelSceneUI that money and power are shown on (its LevelUI's own start is the map's part).
 using UnityEngine;
 
 public static class Dialogs
@@ -32,18 +32,7 @@ public static class Dialogs
 			root.AddComponent<TweenPosition>();
 			root.AddComponent<ShopTipScript>();
 		});
-		Player.Prefab(Dir + "new_tankuang/keepResourece/WordTipDlg", root =>
-		{
-			WordTipDlg tip = root.AddComponent<WordTipDlg>();
-			tip.titleLabel = Add<UILabel>(root, "Title");
-			tip.uiTexture = Add<UITexture>(root, "Back");
-		});
-		Player.Prefab("Prefabs/Tip/GoodsTipPrefab", root =>
-		{
-			GoodsTipScript tip = root.AddComponent<GoodsTipScript>();
-			tip.labelTip = Add<UILabel>(root, "Label");
-			tip.propSprite = Add<UISprite>(root, "Icon");
-		});
+		Tips();
 		Player.Prefab(Dir + "new_libao/keepResourece/BigGiftPanelMM", root =>
 		{
 			root.AddComponent<TweenPosition>();
@@ -51,6 +40,56 @@ public static class Dialogs
 		});
 		Player.Prefab(Dir + "new_guankaxuanze/keepResourece/StartPanel", StartPanel);
 		Player.RunFrame();
+	}
+
+	/// <summary>The word tip and the goods tip (DialogManager.PopTipWordDlg, Manager.SetTipTitles).</summary>
+	public static void Tips()
+	{
+		Player.Prefab("Animal_FunctionDialogue/new_tankuang/keepResourece/WordTipDlg", root =>
+		{
+			WordTipDlg tip = root.AddComponent<WordTipDlg>();
+			tip.titleLabel = Add<UILabel>(root, "title");
+			tip.uiTexture = Add<UITexture>(root, "back");
+		});
+		Player.Prefab("Prefabs/Tip/GoodsTipPrefab", root =>
+		{
+			GoodsTipScript tip = root.AddComponent<GoodsTipScript>();
+			tip.labelTip = Add<UILabel>(root, "num");
+			tip.propSprite = Add<UISprite>(root, "icon");
+		});
+	}
+
+	public static void Setting()
+	{
+		Player.Prefab("Animal_FunctionDialogue/new_shezhi/keepResourece/SettingDialog", root =>
+		{
+			SettingScript setting = root.AddComponent<SettingScript>();
+			setting.musicSlider = Add<UISlider>(root, "music");
+			setting.audioSlider = Add<UISlider>(root, "audio");
+		});
+	}
+
+	public static void GiftExchange()
+	{
+		Player.Prefab("Animal_FunctionDialogue/new_libao/keepResourece/duihuan", root =>
+			root.AddComponent<GiftExchange>().codeInput = Add<UILabel>(root, "input"));
+	}
+
+	public static void Win()
+	{
+		Player.Prefab("Animal_FunctionDialogue/WinDlg/WinDlg", root =>
+		{
+			WinPanel win = root.AddComponent<WinPanel>();
+			win.scoreLabel = Add<UILabel>(root, "score");
+			win.thrGrayStars = new[] { Child(root, "star1"), Child(root, "star2"), Child(root, "star3") };
+			win.firstItemPosition = win.firstItemPositionShared = Child(root, "first").transform;
+			win.secondItemPosition = win.secondItemPositionShared = Child(root, "second").transform;
+			win.shareBubble = Child(root, "shareBubble");
+			win.heartSprite = Add<UISprite>(root, "heart");
+			win.heartLabel = Add<UILabel>(root, "heartNum");
+			win.goodSprite = Add<UISprite>(root, "good");
+			win.goodLabel = Add<UILabel>(root, "goodNum");
+		});
 	}
 
 	static void StartPanel(GameObject root)
