@@ -16,6 +16,13 @@ public abstract class GameTest
 
 	protected GameTest()
 	{
+		PlayerPrefs.File = null;
+		Restart();
+	}
+
+	/// <summary>A new start of the game: the engine and the game's statics as at first, PlayerPrefs read back from their file if one is named.</summary>
+	protected static void Restart()
+	{
 		Player.Reset();
 		if (firstValues == null) firstValues = StaticFields().ToDictionary(f => f, f => f.GetValue(null));
 		foreach (var pair in firstValues)
@@ -24,6 +31,7 @@ public abstract class GameTest
 			if (value != null && !(value is string) && !value.GetType().IsValueType) value = Activator.CreateInstance(value.GetType(), true);
 			pair.Key.SetValue(null, value);
 		}
+		PlayerPrefs.Load();
 	}
 
 	static IEnumerable<FieldInfo> StaticFields()
