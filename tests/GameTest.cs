@@ -17,11 +17,11 @@ public abstract class GameTest
 	protected GameTest()
 	{
 		PlayerPrefs.File = null;
-		NewStart();
+		Restart();
 	}
 
-	/// <summary>A new start of the player and the game; PlayerPrefs.File is kept, so Load reads what the last run saved.</summary>
-	protected static void NewStart()
+	/// <summary>A new start of the game: the engine and the game's statics as at first, PlayerPrefs read back from their file if one is named.</summary>
+	protected static void Restart()
 	{
 		Player.Reset();
 		if (firstValues == null) firstValues = StaticFields().ToDictionary(f => f, f => f.GetValue(null));
@@ -31,6 +31,7 @@ public abstract class GameTest
 			if (value != null && !(value is string) && !value.GetType().IsValueType) value = Activator.CreateInstance(value.GetType(), true);
 			pair.Key.SetValue(null, value);
 		}
+		PlayerPrefs.Load();
 	}
 
 	static IEnumerable<FieldInfo> StaticFields()

@@ -24,8 +24,7 @@ public class StartMenuTest : GameTest
 		// What LevelUI.Start does when the level map opens (saved to the file).
 		UserInstanse.GetInstance().WriteLevelInfoToPersistent();
 
-		NewStart();
-		PlayerPrefs.Load();
+		Restart();
 		start = StartScene.Build();
 		Dialogs.Setting();
 		Player.RunSeconds(0.5f);
