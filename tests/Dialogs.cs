@@ -38,7 +38,7 @@ public static class Dialogs
 			root.AddComponent<TweenPosition>();
 			root.AddComponent<GiftScript>().shopPropType = SHOP_PROP_TYPE.SHOP_BIG_GIFT_TYPE;
 		});
-		Player.Prefab(Dir + "new_guankaxuanze/keepResourece/StartPanel", StartPanel);
+		StartPanel();
 		Player.RunFrame();
 	}
 
@@ -92,20 +92,33 @@ public static class Dialogs
 		});
 	}
 
+	/// <summary>The level's start panel: number, target, stars (normal and limit form), buttons and the role list.</summary>
+	public static void StartPanel()
+	{
+		Player.Prefab(Dir + "new_guankaxuanze/keepResourece/StartPanel", StartPanel);
+	}
+
 	static void StartPanel(GameObject root)
 	{
-		root.AddComponent<TweenPosition>();
+		root.AddComponent<TweenPosition>().enabled = false;
 		StartPanelBtn start = root.AddComponent<StartPanelBtn>();
+		start.NormalNodesObject = Child(root, "Normal", false);
+		start.title2 = Add<UILabel>(start.NormalNodesObject, "Title").gameObject;
+		start.targetLabel = Add<UILabel>(start.NormalNodesObject, "Target");
+		start.star1 = Child(start.NormalNodesObject, "Star1");
+		start.star2 = Child(start.NormalNodesObject, "Star2");
+		start.star3 = Child(start.NormalNodesObject, "Star3");
+		start.LimitNodesObject = Child(root, "Limit", false);
+		start.targetLabelLimit = Add<UILabel>(start.LimitNodesObject, "Target");
+		start.MostLimitGoldLabel = Add<UILabel>(start.LimitNodesObject, "MostGold");
+		start.HandleGameObject = Child(root, "Handle", false);
+		start.scrollPanelPosition = Child(root, "ScrollPos");
+		start.scrollPanelPosition_Limit = Child(root, "ScrollPosLimit");
 		start.deleteBtn = Child(root, "DeleteButton");
 		start.startBtn = Child(root, "StartButton");
-		start.NormalNodesObject = Child(root, "Normal");
-		start.title2 = Add<UILabel>(root, "Title").gameObject;
-		start.targetLabel = Add<UILabel>(root, "Target");
-		start.star1 = Child(root, "Star1");
-		start.star2 = Child(root, "Star2");
-		start.star3 = Child(root, "Star3");
-		start.heartObject = Child(root, "Heart");
-		start.HandleGameObject = Child(root, "Handle");
+		start.buttonScale = start.startBtn.AddComponent<UIButtonScale>();
+		start.hearTargetObj = Child(start.startBtn, "HeartTarget");
+		start.heartObject = Child(start.startBtn, "Heart");
 
 		GameObject roles = Child(root, "RoleScrollPerfab");
 		RoleScrollView view = roles.AddComponent<RoleScrollView>();
@@ -158,10 +171,11 @@ public static class Dialogs
 		return list;
 	}
 
-	public static GameObject Child(GameObject parent, string name)
+	public static GameObject Child(GameObject parent, string name, bool active = true)
 	{
 		var child = new GameObject(name);
 		child.transform.parent = parent.transform;
+		if (!active) child.SetActive(false);
 		return child;
 	}
 

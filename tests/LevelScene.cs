@@ -3,11 +3,12 @@
 // the dialog prefabs that the map opens at their Resources paths.
 using System;
 using UnityEngine;
+using static Dialogs;
 
 public static class LevelScene
 {
 	public const int Levels = 8;
-	const string Dialogs = "Animal_FunctionDialogue/";
+	const string Dir = "Animal_FunctionDialogue/";
 
 	/// <summary>Starts the game (StartScene), taps Start and runs until the map is up; returns its LevelUI.</summary>
 	public static LevelUI Enter()
@@ -124,20 +125,15 @@ public static class LevelScene
 	// The dialogs that the map's jobs open, at DialogManager's paths
 	static void PutDialogs()
 	{
-		string tip = Dialogs + "new_tankuang/keepResourece/";
-		Player.Prefab(Dialogs + "new_guankaxuanze/keepResourece/StartPanel", StartPanel);
+		string tip = Dir + "new_tankuang/keepResourece/";
+		StartPanel();
+		Tips();
 		Player.Prefab(tip + "tishikuang_tili", root =>
 		{
 			root.AddComponent<BuyPowerTipScript>();
 			root.AddComponent<TweenPosition>().enabled = false;
 		});
-		Player.Prefab(tip + "WordTipDlg", root =>
-		{
-			WordTipDlg dlg = root.AddComponent<WordTipDlg>();
-			dlg.titleLabel = Child(root, "Title").AddComponent<UILabel>();
-			dlg.uiTexture = Child(root, "Bk").AddComponent<UITexture>();
-		});
-		Player.Prefab(Dialogs + "new_baoxiangUI/baoxiang_UI", root =>
+		Player.Prefab(Dir + "new_baoxiangUI/baoxiang_UI", root =>
 		{
 			PassBarrDlg dlg = root.AddComponent<PassBarrDlg>();
 			root.AddComponent<TweenPosition>().enabled = false;
@@ -165,38 +161,5 @@ public static class LevelScene
 		cell.getButtonObject = Child(go, "GetButton", false);
 		cell.markGotObject = Child(go, "Got", false);
 		return cell;
-	}
-
-	// The level's start panel: its number, target and stars, and the close and start buttons
-	static void StartPanel(GameObject root)
-	{
-		StartPanelBtn panel = root.AddComponent<StartPanelBtn>();
-		root.AddComponent<TweenPosition>().enabled = false;
-		panel.NormalNodesObject = Child(root, "Normal", false);
-		panel.title2 = Child(panel.NormalNodesObject, "Title");
-		panel.title2.AddComponent<UILabel>();
-		panel.targetLabel = Child(panel.NormalNodesObject, "Target").AddComponent<UILabel>();
-		panel.star1 = Child(panel.NormalNodesObject, "star1");
-		panel.star2 = Child(panel.NormalNodesObject, "star2");
-		panel.star3 = Child(panel.NormalNodesObject, "star3");
-		panel.LimitNodesObject = Child(root, "Limit", false);
-		panel.targetLabelLimit = Child(panel.LimitNodesObject, "Target").AddComponent<UILabel>();
-		panel.MostLimitGoldLabel = Child(panel.LimitNodesObject, "MostGold").AddComponent<UILabel>();
-		panel.HandleGameObject = Child(root, "Handle", false);
-		panel.scrollPanelPosition = Child(root, "ScrollPos");
-		panel.scrollPanelPosition_Limit = Child(root, "ScrollPosLimit");
-		panel.deleteBtn = Child(root, "Close");
-		panel.startBtn = Child(root, "Start");
-		panel.buttonScale = panel.startBtn.AddComponent<UIButtonScale>();
-		panel.hearTargetObj = Child(panel.startBtn, "HeartTarget");
-		panel.heartObject = Child(panel.startBtn, "Heart");
-	}
-
-	static GameObject Child(GameObject parent, string name, bool active = true)
-	{
-		var go = new GameObject(name);
-		go.transform.parent = parent.transform;
-		if (!active) go.SetActive(false);
-		return go;
 	}
 }
