@@ -157,7 +157,7 @@ public class BubbleGenerate : MonoBehaviour {
 					numOnce = 1;
 				}
 				while(totalNum >0){
-					GameObject obj = ObjectPoolManager.getInstance().load(pubbleKindPrefabs[(int)types[i]],numOnce);
+					GameObject obj = ObjectPoolManager.getInstance().load(pubbleKindPrefabs[(int)types[i]-1],numOnce);
 					ObjectPoolManager.getInstance().freeGameObject(obj);
 					totalNum-=numOnce;
 					yield return new WaitForSeconds(loadInterval);
