@@ -245,11 +245,13 @@ public class StrikeManager : MonoBehaviour {
 
 	private void MoveShootBubble(float moveDis){
 		Transform shootTransform = shootScript.transform;
+		//half a bubble further: the shot's edge meets first, and a board sliding onto it is not passed
+		float reachDis = BubbleGenerate.bubble_radius / 2;
 		while(isShooting){
 			Vector3 pos = shootTransform.position;
-			RaycastHit[] raycast = Physics.RaycastAll(pos, shootDir, moveDis);
+			RaycastHit[] raycast = Physics.RaycastAll(pos, shootDir, moveDis + reachDis);
 			int hitIndex = -1;
-			float minDistance = moveDis;
+			float minDistance = moveDis + reachDis;
 			for (int i = 0; i < raycast.Length; i++) {
 				GameObject obj = raycast[i].collider.gameObject;
 				if(obj.tag == "Play Object" || obj.tag == "TutoriPerfabTag" || obj.name == "LeftBorder" || obj.name == "RightBorder" || obj.name == "TopPanelSprite"){
@@ -268,7 +270,7 @@ public class StrikeManager : MonoBehaviour {
 			GameObject hitObject = hit.collider.gameObject;
 			if(hitObject.name == "LeftBorder" || hitObject.name == "RightBorder"){
 				//bounce off the wall and fly on for the rest of the step
-				moveDis -= minDistance;
+				moveDis = Mathf.Max(0f, moveDis - minDistance);
 				shootTransform.position = hit.point - shootDir * 0.01f;
 				Vector3 reflectDir = Vector3.Reflect(shootDir, hit.normal);
 				shootDir = new Vector3(reflectDir.x, reflectDir.y, 0).normalized;

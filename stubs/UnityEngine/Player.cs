@@ -1,5 +1,5 @@
-// Stand-in for the Unity player loop (UnityEngine): frames, coroutines, pending destroys, scene
-// loading (Application), Time and AsyncOperation. Player is the host's side of the engine: Host/ and
+// Stand-in for the Unity player loop (UnityEngine): frames (one fixed step each), coroutines, pending
+// destroys, scene loading (Application), Time and AsyncOperation. Player is the host's side of the engine: Host/ and
 // the tests run frames, put prefabs at Resources paths and build the scene the game asks for.
 using System;
 using System.Collections;
@@ -59,6 +59,7 @@ namespace UnityEngine
 				m.started = true;
 				m.Send("Start");
 			}
+			foreach (MonoBehaviour m in Live()) if (m.started && IsLive(m)) m.Send("FixedUpdate");
 			foreach (MonoBehaviour m in Live()) if (m.started && IsLive(m)) m.Send("Update");
 			foreach (Coroutine c in coroutines.ToList()) if (!c.done && Ready(c)) Step(c);
 			coroutines.RemoveAll(c => c.done);

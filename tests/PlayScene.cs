@@ -1,0 +1,249 @@
+// The host's part of the PlayScene: a Unity scene file is not here, so this builds the objects that
+// the play scripts look up by name or are handed, and the prefabs they load, as Unity would when the
+// game loads "PlayScene". Load(level) gets there as the game does: the start, a level chosen
+// (UserInstanse.SetChooseIndex, ReadBarrInfo as StartPanelBtn.StartGame), the scene loaded, the
+// bubbles shown and the first tap that starts the round.
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+public class PlayScene
+{
+	const string RolePath = "Animal_PlayScene/Animal_Animation/xin_juese1/daiji/qiqiObject";
+
+	public GameObject TouchLayer;
+	public GameObject SwapButton;
+	public PlayerRole Role { get { return SlidePlayPanel.Instance.myPlayerRole; } }
+	/// <summary>The role's Animator value: 2 shoot, 4 lose, 5 win (the clip whose end event the test sends).</summary>
+	public int RoleAction { get { return Role.GetComponent<Animator>().GetInteger("Girl_Idl_State"); } }
+	public static IEnumerable<BubbleBaseScript> Bubbles { get { return BubbleGenerate.Instance.allBubbleScriptsArr.Cast<BubbleBaseScript>(); } }
+
+	public static PlayScene Load(int levelIndex)
+	{
+		StartScene.Build();
+		Player.RunFrame();
+		UserInstanse.GetInstance().SetChooseIndex(levelIndex);
+		UserInstanse.GetInstance().ReadBarrInfo();
+		PlayScene scene = null;
+		Player.SceneBuilder = name => { if (name == "PlayScene") scene = Build(); };
+		DialogManager.LoadNextScene("PlayScene");
+		Player.RunUntil(() => SlidePlayPanel.Instance != null && SlidePlayPanel.Instance.isTargetShowMiddle, 10f);
+		scene.Tap(Vector3.zero);
+		Player.RunUntil(() => SlidePlayPanel.Instance.IsCanShootBubbleState(), 5f);
+		Player.RunSeconds(0.1f);
+		return scene;
+	}
+
+	/// <summary>A touch of the screen at a world point: down, drag (aim) and up on the TouchLayer.</summary>
+	public void Tap(Vector3 worldPoint)
+	{
+		Input.mousePosition = Camera.main.WorldToScreenPoint(worldPoint);
+		TouchLayer.SendMessage("OnMouseDown");
+		TouchLayer.SendMessage("OnMouseDrag");
+		TouchLayer.SendMessage("OnMouseUp");
+	}
+
+	/// <summary>One shot: the tap, the shoot clip's end event, then frames until the bubble has landed.</summary>
+	public void Shoot(Vector3 worldPoint)
+	{
+		Tap(worldPoint);
+		Player.RunFrame();
+		Role.gameObject.SendMessage("ShootFinishAction");
+		Player.RunUntil(() => !StrikeManager.Instance.GetStrikeState(), 3f);
+	}
+
+	public static PlayScene Build()
+	{
+		Player.Prefab(RolePath, root => { root.AddComponent<Animator>(); root.AddComponent<PlayerRole>(); });
+		Player.Prefab("Animal_FunctionDialogue/new_mubiaokuang/mubiaokuang", root =>
+		{
+			BarrTargetScript target = root.AddComponent<BarrTargetScript>();
+			target.biaotiAlphaTween = Part<TweenAlpha>(root, "biaoti");
+			target.dikuangAlphaTween = Part<TweenAlpha>(root, "dikuang");
+			target.xiabianPosTween = Part<TweenPosition>(root, "xiabian");
+			target.shangbianPosTween = Part<TweenPosition>(root, "shangbian");
+			target.targetLabel = Part<UILabel>(root, "TargetLabel");
+			target.titleSprite = Part<UISprite>(root, "TitleSprite");
+		});
+		Player.Prefab("Animal_Effects/SlideEffect/tuowei", root => { root.AddComponent<tuowei_Poollable>(); root.AddComponent<SkillEnergyMove>(); });
+		Player.Prefab("Animal_FunctionDialogue/WinDlg/WinDlg", root =>
+		{
+			root.AddComponent<TweenPosition>();
+			WinPanel win = root.AddComponent<WinPanel>();
+			win.scoreLabel = Part<UILabel>(root, "ScoreLabel");
+			win.title = Part<UILabel>(root, "Title");
+			win.thrGrayStars = new[] { Part<Transform>(root, "Star1").gameObject, Part<Transform>(root, "Star2").gameObject, Part<Transform>(root, "Star3").gameObject };
+			win.firstItemPosition = Part<Transform>(root, "First");
+			win.firstItemPositionShared = Part<Transform>(root, "FirstShared");
+			win.secondItemPosition = Part<Transform>(root, "Second");
+			win.secondItemPositionShared = Part<Transform>(root, "SecondShared");
+			win.shareBubble = Part<Transform>(root, "ShareBubble").gameObject;
+			win.heartSprite = Part<UISprite>(root, "Heart");
+			win.heartLabel = Part<UILabel>(root, "HeartLabel");
+			win.goodSprite = Part<UISprite>(root, "Good");
+			win.goodLabel = Part<UILabel>(root, "GoodLabel");
+		});
+		Player.Prefab("Animal_FunctionDialogue/new_tankuang/keepResourece/WordTipDlg", root => root.AddComponent<WordTipDlg>());
+		Player.Prefab("Prefabs/Tip/GoodsTipPrefab", root =>
+		{
+			GoodsTipScript tip = root.AddComponent<GoodsTipScript>();
+			tip.labelTip = Part<UILabel>(root, "Num");
+			tip.propSprite = Part<UISprite>(root, "Icon");
+		});
+		Player.Prefab("Animal_FunctionDialogue/new_failTip/keepResourece/FailTipPerfab", root =>
+		{
+			root.AddComponent<TweenPosition>();
+			FailTipDlg fail = root.AddComponent<FailTipDlg>();
+			fail.tipLabel = Part<UISprite>(root, "TipLabel");
+			fail.propSprite = Part<UISprite>(root, "PropSprite");
+			fail.moneyLabel = Part<UILabel>(root, "MoneyLabel");
+		});
+
+		Camera camera = new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
+		camera.orthographicSize = 6.4f;
+		camera.transform.position = new Vector3(0, 0, -10);
+		GameObject uiRoot = new GameObject("UI Root") { tag = "UIRoot" };
+		GameObject ui = Part<Transform>(uiRoot, "UILayer").gameObject;
+		Part<Transform>(ui, "TopUIParent/TopUIMoveParent");
+		Part<Transform>(ui, "BottomSprite/BottomProps");
+		Part<UISprite>(Part<UILabel>(ui, "BottomSprite/SurpNumSprite/SurpStepLabel").gameObject, "Sprite");
+		Part<Transform>(ui, "DragScorePosition");
+
+		GameObject other = Part<Transform>(new GameObject("PlayLayer"), "LogicParent/OtherContainer").gameObject;
+		Place(other, "PositionParent/StrikeObject", 0, -4.5f);
+		Place(other, "PositionParent/FirstPosition", 0, -4.5f);
+		Place(other, "PositionParent/SecondPosition", -1.2f, -5.3f);
+		Place(other, "PositionParent/old_ShowStopPosition", 0, 2f);
+		Place(other, "PositionParent/old_FastestPosition", 0, 3f);
+		Place(other, "PositionParent/old_ConstantPosition", 0, 1f);
+		Place(other, "PositionParent/old_SlowldPositon", 0, -1f);
+		Part<Animator>(Place(other, "PositionParent/old_DieLinePositon", 0, -3f).gameObject, "DeadLine");
+		Place(other, "PositionParent/new_HeightPositon", 0, 2.5f);
+		Place(other, "PositionParent/new_LowPositon", 0, 1f);
+		Part<Transform>(other, "EmitterParent");
+		Border("LeftBorder", -4.34f);
+		Border("RightBorder", 4.34f);
+
+		GameObject manager = new GameObject("PlayManager");
+		manager.AddComponent<CollideParam>().newModelStopY = 2f;
+		manager.AddComponent<ManageBottomBubble>();
+		manager.AddComponent<ManagerPool>();
+		manager.AddComponent<StrikeManager>();
+
+		PlayUIScript playUI = ui.AddComponent<PlayUIScript>();
+		playUI.moneyLabel = Part<UILabel>(ui, "MoneyLabel");
+		playUI.GrayStar1 = Part<Transform>(ui, "GrayStar1").gameObject;
+		playUI.GrayStar2 = Part<Transform>(ui, "GrayStar2").gameObject;
+		playUI.GrayStar3 = Part<Transform>(ui, "GrayStar3").gameObject;
+		playUI.TargetObject = Part<Transform>(ui, "Target").gameObject;
+		playUI.star1Sp = Part<UISprite>(ui, "Star1");
+		playUI.star2Sp = Part<UISprite>(ui, "Star2");
+		playUI.star3Sp = Part<UISprite>(ui, "Star3");
+		playUI.scoreSp = Part<UISprite>(ui, "Score");
+		playUI.bossBloodBk = Part<Transform>(ui, "BossBlood").gameObject;
+		playUI.bossBloodHightSp = Part<UISprite>(playUI.bossBloodBk, "Hight");
+		playUI.pauseButton = Part<UIButtonScale>(ui, "PauseButton");
+		SkillButton skill = Part<SkillButton>(ui, "BottomSprite/JiNengParent/JiNeng");
+		skill.skillSprite = Part<UISprite>(skill.gameObject, "Icon");
+		skill.cullingSprite = Part<UISprite>(skill.gameObject, "Culling");
+		skill.buttonScript = skill.gameObject.AddComponent<UIButton>();
+
+		GameObject slide = Part<Transform>(other.transform.parent.gameObject, "SlidePanel").gameObject;
+		slide.transform.position = new Vector3(0, 6f, 0);
+		slide.AddComponent<SlidePlayPanel>();
+		slide.AddComponent<PlayModelLogic>();
+		slide.AddComponent<BossController>();
+		BubbleGenerate generate = Part<BubbleGenerate>(slide, "BubbleGenerate");
+		generate.pubbleKindPrefabs = Enumerable.Range(1, (int)PubbleColorType.PUBBLE_MONEY_TYPE).Select(BubblePrefab).ToArray();
+		generate.markTopPanel = Part<Transform>(generate.gameObject, "TopPanel").gameObject;
+		BoxCollider top = Part<BoxCollider>(generate.markTopPanel, "TopPanelSprite");
+		top.size = new Vector3(8f, 1f, 1f);
+		top.transform.localPosition = new Vector3(0, 0.5f, 0);
+		generate.bubbleLayer = 1 << LayerMask.NameToLayer("PlayObject");
+		generate.FlickerGameObject = Player.Prefab(null, root => { });
+		generate.BubbleSelfScoreLabels = Enumerable.Range(0, 4).Select(i => Player.Prefab(null, root =>
+		{
+			root.AddComponent<ScoreLabelPoolableObject>().PoolVaildString = "score" + i;
+			Part<UILabel>(root, "Label");
+		})).ToArray();
+		generate.ComboRewardScoreLabels = new GameObject[4];
+		generate.ComboSoundType = new AUDIO_TYPE[4];
+		generate.ComboExtraScoreObject = Player.Prefab(null, root =>
+		{
+			ComboScript combo = root.AddComponent<ComboScript>();
+			combo.TimesLabel = Part<UILabel>(root, "Times");
+			combo.ScoreLabel = Part<UILabel>(root, "Score");
+		});
+
+		GameObject cannon = Part<Animator>(other, "Cannon").gameObject;
+		cannon.transform.position = new Vector3(0, -4.5f, 0);
+		cannon.AddComponent<CannonScript>();
+		DrawLinePoint aim = Part<DrawLinePoint>(other, "AimLine");
+		aim.allPointsRenders = Enumerable.Range(0, 15).Select(i => Part<SpriteRenderer>(aim.gameObject, "Point" + i)).ToArray();
+		aim.allLinePoints = aim.allPointsRenders.Select(r => r.gameObject).ToArray();
+		aim.colorTextures = Enumerable.Range(0, 7).Select(i => new Texture2D(2, 2)).ToArray();
+		TouchManager touch = Part<TouchManager>(uiRoot, "TouchLayer");
+		touch.drawLineScript = aim;
+		touch.cannonTransform = cannon.transform;
+
+		PlayGroundBk ground = new GameObject("PlayGround").AddComponent<PlayGroundBk>();
+		ground.groundSprite = Part<SpriteRenderer>(ground.gameObject, "Ground");
+		ground.bottomSprite = Part<SpriteRenderer>(ground.gameObject, "Taizi");
+		ground.topTexture = Part<UITexture>(ground.gameObject, "Top");
+		ground.bottomTexture = Part<UITexture>(ground.gameObject, "Bottom");
+		ground.bgTransform = ground.groundSprite.transform;
+		return new PlayScene { TouchLayer = touch.gameObject, SwapButton = Part<ExChangeButton>(other, "ExChangeButton").gameObject };
+	}
+
+	/// <summary>The bubble of a type as pubbleKindPrefabs holds it (a pooled prefab, one per type).</summary>
+	static GameObject BubblePrefab(int type)
+	{
+		return Player.Prefab(null, root =>
+		{
+			root.tag = "Play Object";
+			root.layer = LayerMask.NameToLayer("PlayObject");
+			BubbleBaseScript bubble;
+			if (type <= (int)PubbleColorType.PUBBLE_RED_TYPE || type == (int)PubbleColorType.PUBBLE_MONEY_TYPE) bubble = root.AddComponent<BubbleNomalScript>();
+			else if (type > (int)PubbleColorType.PUBBLE_CROSS_TYPE && type < (int)PubbleColorType.PUBBLE_FIRE_TYPE) bubble = root.AddComponent<BubbleDropScript>();
+			else if (type >= (int)PubbleColorType.PUBBLE_HEART_TYPE) bubble = root.AddComponent<BubbleHelpScript>();
+			else bubble = root.AddComponent<BubblePropScript>();
+			bubble.baseBubbleType = (PubbleColorType)type;
+			bubble.bubblePoolType = "bubble" + type;
+			bubble.pubbleLayerMask = 1 << root.layer;
+			root.AddComponent<SphereCollider>().radius = BubbleGenerate.bubble_radius / 2;
+			root.AddComponent<Rigidbody>();
+			Part<SpriteRenderer>(root, "Sprite");
+		});
+	}
+
+	static void Border(string name, float x)
+	{
+		GameObject border = new GameObject(name);
+		border.transform.position = new Vector3(x, 0, 0);
+		border.AddComponent<BoxCollider>().size = new Vector3(1f, 20f, 1f);
+	}
+
+	static Transform Place(GameObject parent, string path, float x, float y)
+	{
+		Transform t = Part<Transform>(parent, path);
+		t.position = new Vector3(x, y, 0);
+		return t;
+	}
+
+	/// <summary>The object at path under parent (made where missing) with a T on the last one.</summary>
+	static T Part<T>(GameObject parent, string path) where T : Component
+	{
+		Transform t = parent.transform;
+		foreach (string name in path.Split('/'))
+		{
+			Transform next = t.Cast<Transform>().FirstOrDefault(c => c.gameObject.name == name);
+			if (next == null)
+			{
+				next = new GameObject(name).transform;
+				next.parent = t;
+			}
+			t = next;
+		}
+		return t.GetComponent<T>() ?? t.gameObject.AddComponent<T>();
+	}
+}

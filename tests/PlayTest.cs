@@ -1,0 +1,60 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class PlayTest : GameTest
+{
+	static UILabel StepsLabel { get { return GameObject.Find("SurpStepLabel").GetComponent<UILabel>(); } }
+
+	[Fact]
+	public void ThreeOfAColourBurstAndTheClearedBoardWinsTheLevel()
+	{
+		PlayScene scene = PlayScene.Load(0);
+		Assert.Equal(2, PlayScene.Bubbles.Count());
+
+		scene.Shoot(PlayScene.Bubbles.OrderBy(b => b.transform.position.x).Last().transform.position);
+		Assert.Empty(PlayScene.Bubbles);
+		Assert.True(Player.RunUntil(() => scene.RoleAction == 5, 6f));
+		scene.Role.gameObject.SendMessage("WinFinishAction");
+		Player.RunFrame();
+
+		int score = PlayUIScript.Instance.GetPlayerScore();
+		Assert.Equal(3 * 10 + 4 * (100 + 10), score);
+		Assert.Equal("0", StepsLabel.text);
+		Assert.Equal(score.ToString(), GameObject.Find("WinDlg(Clone)").GetComponent<WinPanel>().scoreLabel.text);
+		Assert.Equal(score, PlayerPrefs.GetInt("barrgoal0"));
+		Assert.Equal(3, UserInstanse.GetInstance().LevelData[0].star);
+		Assert.Equal(1, UserInstanse.GetInstance().LevelData[1].open);
+		Assert.True(GameObject.Find("JiNeng").GetComponent<SkillButton>().cullingSprite.fillAmount > 0);
+		Player.RunSeconds(2f);
+		Assert.Empty(Player.Exceptions);
+	}
+
+	[Fact]
+	public void AStepLevelIsLostWhenTheStepsRunOutAndTheReviveDialogOffersSteps()
+	{
+		PlayScene scene = PlayScene.Load(0);
+		scene.Shoot(new Vector3(-3.5f, -2f, 0));	//off the left wall: it lands on the right, away from the yellow pair
+		Assert.True(PlayScene.Bubbles.Last().transform.position.x > 0);
+		for (int i = 1; i < 5; i++) scene.Shoot(new Vector3(-3.5f, -2f, 0));
+
+		Assert.Equal("0", StepsLabel.text);
+		Assert.True(Player.RunUntil(() => scene.RoleAction == 4, 1f));
+		scene.Role.gameObject.SendMessage("FailFinishAction");
+		Player.RunFrame();
+		Assert.Equal("wenzi_zengjiangbushu", GameObject.Find("FailTipPerfab(Clone)").GetComponent<FailTipDlg>().tipLabel.spriteName);
+		Assert.Empty(Player.Exceptions);
+	}
+
+	[Fact]
+	public void ATimeLevelIsLostWhenTheTimeRunsOutAndTheReviveDialogOffersTime()
+	{
+		PlayScene scene = PlayScene.Load(1);
+		Assert.True(Player.RunUntil(() => scene.RoleAction == 4, 61f));
+		Assert.Equal("00:00", StepsLabel.text);
+		scene.Role.gameObject.SendMessage("FailFinishAction");
+		Player.RunFrame();
+		Assert.Equal("wenzi_zengjiashijian", GameObject.Find("FailTipPerfab(Clone)").GetComponent<FailTipDlg>().tipLabel.spriteName);
+		Assert.Empty(Player.Exceptions);
+	}
+}
