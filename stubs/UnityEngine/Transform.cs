@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public class Transform : Component
+	public class Transform : Component, IEnumerable
 	{
 		Transform parentTransform;
 		internal readonly List<Transform> children = new List<Transform>();
@@ -52,6 +52,9 @@ namespace UnityEngine
 				foreach (Transform t in child.SelfAndDescendants()) yield return t;
 			}
 		}
+
+		/// <summary>The children (host side: the host finds its way in what it built).</summary>
+		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
 		public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
 
