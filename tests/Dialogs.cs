@@ -79,8 +79,10 @@ public static class Dialogs
 	{
 		Player.Prefab("Animal_FunctionDialogue/WinDlg/WinDlg", root =>
 		{
+			root.AddComponent<TweenPosition>();
 			WinPanel win = root.AddComponent<WinPanel>();
 			win.scoreLabel = Add<UILabel>(root, "score");
+			win.title = Add<UILabel>(root, "title");
 			win.thrGrayStars = new[] { Child(root, "star1"), Child(root, "star2"), Child(root, "star3") };
 			win.firstItemPosition = win.firstItemPositionShared = Child(root, "first").transform;
 			win.secondItemPosition = win.secondItemPositionShared = Child(root, "second").transform;

@@ -66,30 +66,8 @@ public class PlayScene
 			target.titleSprite = Part<UISprite>(root, "TitleSprite");
 		});
 		Player.Prefab("Animal_Effects/SlideEffect/tuowei", root => { root.AddComponent<tuowei_Poollable>(); root.AddComponent<SkillEnergyMove>(); });
-		Player.Prefab("Animal_FunctionDialogue/WinDlg/WinDlg", root =>
-		{
-			root.AddComponent<TweenPosition>();
-			WinPanel win = root.AddComponent<WinPanel>();
-			win.scoreLabel = Part<UILabel>(root, "ScoreLabel");
-			win.title = Part<UILabel>(root, "Title");
-			win.thrGrayStars = new[] { Part<Transform>(root, "Star1").gameObject, Part<Transform>(root, "Star2").gameObject, Part<Transform>(root, "Star3").gameObject };
-			win.firstItemPosition = Part<Transform>(root, "First");
-			win.firstItemPositionShared = Part<Transform>(root, "FirstShared");
-			win.secondItemPosition = Part<Transform>(root, "Second");
-			win.secondItemPositionShared = Part<Transform>(root, "SecondShared");
-			win.shareBubble = Part<Transform>(root, "ShareBubble").gameObject;
-			win.heartSprite = Part<UISprite>(root, "Heart");
-			win.heartLabel = Part<UILabel>(root, "HeartLabel");
-			win.goodSprite = Part<UISprite>(root, "Good");
-			win.goodLabel = Part<UILabel>(root, "GoodLabel");
-		});
-		Player.Prefab("Animal_FunctionDialogue/new_tankuang/keepResourece/WordTipDlg", root => root.AddComponent<WordTipDlg>());
-		Player.Prefab("Prefabs/Tip/GoodsTipPrefab", root =>
-		{
-			GoodsTipScript tip = root.AddComponent<GoodsTipScript>();
-			tip.labelTip = Part<UILabel>(root, "Num");
-			tip.propSprite = Part<UISprite>(root, "Icon");
-		});
+		Dialogs.Tips();
+		Dialogs.Win();
 		Player.Prefab("Animal_FunctionDialogue/new_failTip/keepResourece/FailTipPerfab", root =>
 		{
 			root.AddComponent<TweenPosition>();
