@@ -87,6 +87,10 @@ public class ShopPropItem : MonoBehaviour {
 				DataEyeManager.CountGoodsEvent ( itemInfo.shopPropType  , Data_GOODS_STATE.DATA_GOODS_BUY_FIN) ;
 				//购买道具
 				TaskDayInstance.Instance.CountTaskNum ( TASK_TYPE.TASK_BUY_PROP_GOODS_TYPE ) ;
+				//购买特价道具
+				if ( itemInfo.shopPropType == TaskDayInstance.Instance.GetCorrectTaskInfo ( (int)TASK_TYPE.TASK_RULE_BUY_GOODS_TYPE ).TaskRulePropType ) {
+					TaskDayInstance.Instance.CountTaskNum ( TASK_TYPE.TASK_RULE_BUY_GOODS_TYPE ) ;
+				}
 				
 			}else{
 				//现在的需求改成新弹出框

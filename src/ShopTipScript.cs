@@ -127,6 +127,9 @@ public class ShopTipScript : UIDlgEffectScript {
 			DialogManager.ShowGoodTips ( tipStr ) ;
 			DataEyeManager.CountGoodsEvent ( itemInfo.shopPropType  , Data_GOODS_STATE.DATA_GOODS_BUY_FIN) ;
 			TaskDayInstance.Instance.CountTaskNum ( TASK_TYPE.TASK_BUY_PROP_GOODS_TYPE ) ;
+			if ( itemInfo.shopPropType == TaskDayInstance.Instance.GetCorrectTaskInfo ( (int)TASK_TYPE.TASK_RULE_BUY_GOODS_TYPE ).TaskRulePropType ) {
+				TaskDayInstance.Instance.CountTaskNum ( TASK_TYPE.TASK_RULE_BUY_GOODS_TYPE ) ;
+			}
 			if ( succesCallBack != null ){
 				succesCallBack () ;
 			}

@@ -47,6 +47,18 @@ public class ShopTest : GameTest
 	}
 
 	[Fact]
+	public void TheSpecialPropTaskCountsOnlyTheTasksProp()
+	{
+		PlayerPrefs.SetInt("playerMoneyNum", 400);
+		Dialogs.Build();
+		OpenShopItem(true, 3).BuyButtonAction();
+		Assert.Equal(0, PlayerPrefs.GetInt(TaskDayInstance.TaskBuySpecialPropKey));
+		OpenShopItem(true, 4).BuyButtonAction();
+		Assert.Equal(1, PlayerPrefs.GetInt(TaskDayInstance.TaskBuySpecialPropKey));
+		Assert.Equal(2, PlayerPrefs.GetInt(TaskDayInstance.TaskBuyPropKey));
+	}
+
+	[Fact]
 	public void TheConfirmTipBuysTheChosenNumberOfPacks()
 	{
 		PlayerPrefs.SetInt("playerMoneyNum", 350);
