@@ -147,7 +147,7 @@ public class GamePausePanel : MonoBehaviour
 			TaskDayInstance.Instance.CountTaskNum(TASK_TYPE.TASK_BUY_PROP_GOODS_TYPE);
 			UserInstanse.GetInstance().UsePlayerMoney(price);
 			ShopItemInfo propInfo = Configuration.Instance.GetBeforePropInfo(SHOP_PROP_TYPE.SHOP_PROP_ADD_TIME_TYPE);
-			PlayModelLogic.Instance.AddStepWhenPause(propInfo.extraNum);
+			PlayModelLogic.Instance.AddTimeWhenPause(propInfo.extraNum);
 			
 			DataEyeManager.CountGoodsEvent(SHOP_PROP_TYPE.SHOP_PROP_ADD_TIME_TYPE, Data_GOODS_STATE.DATA_GOODS_BUY_FIN);
 			

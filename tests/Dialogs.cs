@@ -18,6 +18,21 @@ public static class Dialogs
 		level.heartNumberLabel = Add<UILabel>(map, "Heart");
 		level.restoreHeartLabel = Add<UILabel>(map, "Restore");
 
+		Shop();
+		Player.Prefab(Dir + "new_shangdian/keepResourece/ShopTipPerfab", root =>
+		{
+			root.AddComponent<TweenPosition>();
+			root.AddComponent<ShopTipScript>();
+		});
+		Tips();
+		BigGift();
+		StartPanel();
+		Player.RunFrame();
+	}
+
+	/// <summary>The shop (DialogManager.PopBuyMoneyDialog): its prop and money lists.</summary>
+	public static void Shop()
+	{
 		Player.Prefab(Dir + "new_shangdian/keepResourece/ShopPerfab", root =>
 		{
 			root.AddComponent<TweenPosition>();
@@ -27,19 +42,15 @@ public static class Dialogs
 			shop.propListObject = ShopItems(root, "PropList", 8, true);
 			shop.moneyListObject = ShopItems(root, "MoneyList", 4, false);
 		});
-		Player.Prefab(Dir + "new_shangdian/keepResourece/ShopTipPerfab", root =>
-		{
-			root.AddComponent<TweenPosition>();
-			root.AddComponent<ShopTipScript>();
-		});
-		Tips();
+	}
+
+	public static void BigGift()
+	{
 		Player.Prefab(Dir + "new_libao/keepResourece/BigGiftPanelMM", root =>
 		{
 			root.AddComponent<TweenPosition>();
 			root.AddComponent<GiftScript>().shopPropType = SHOP_PROP_TYPE.SHOP_BIG_GIFT_TYPE;
 		});
-		StartPanel();
-		Player.RunFrame();
 	}
 
 	/// <summary>The word tip and the goods tip (DialogManager.PopTipWordDlg, Manager.SetTipTitles).</summary>
