@@ -76,6 +76,14 @@ public class PlayScene
 			fail.propSprite = Part<UISprite>(root, "PropSprite");
 			fail.moneyLabel = Part<UILabel>(root, "MoneyLabel");
 		});
+		Player.Prefab("Animal_FunctionDialogue/FailDlg/FailKeep/FailDlg", root =>
+		{
+			root.AddComponent<TweenPosition>();
+			root.AddComponent<LosePanel>().NormalNodesObject = Dialogs.Child(root, "Normal", false);
+			Part<Transform>(root, "FailBK/juesexingxiang");
+		});
+		Player.Prefab("Animal_PlayScene/Animal_Animation/xin_juese1/daiji/qiqijingzhi", root => { });
+		Dialogs.BigGift();
 
 		Camera camera = new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
 		camera.orthographicSize = 6.4f;

@@ -31,7 +31,7 @@ public class PlayTest : GameTest
 	}
 
 	[Fact]
-	public void AStepLevelIsLostWhenTheStepsRunOutAndTheReviveDialogOffersSteps()
+	public void AStepLevelIsLostWhenTheStepsRunOutAndDecliningTheReviveShowsTheLoseDialog()
 	{
 		PlayScene scene = PlayScene.Load(0);
 		scene.Shoot(new Vector3(-3.5f, -2f, 0));	//off the left wall: it lands on the right, away from the yellow pair
@@ -42,7 +42,16 @@ public class PlayTest : GameTest
 		Assert.True(Player.RunUntil(() => scene.RoleAction == 4, 1f));
 		scene.Role.gameObject.SendMessage("FailFinishAction");
 		Player.RunFrame();
-		Assert.Equal("wenzi_zengjiangbushu", GameObject.Find("FailTipPerfab(Clone)").GetComponent<FailTipDlg>().tipLabel.spriteName);
+		FailTipDlg revive = GameObject.Find("FailTipPerfab(Clone)").GetComponent<FailTipDlg>();
+		Assert.Equal("wenzi_zengjiangbushu", revive.tipLabel.spriteName);
+
+		revive.CloseTipDialog();								// declined: the dialog's close tween ends in the lose dialog
+		revive.gameObject.SendMessage("PlayCloseEffectEnd");
+		Player.RunFrame();
+		Assert.Null(GameObject.Find("FailTipPerfab(Clone)"));
+		Assert.True(GameObject.Find("FailDlg(Clone)").GetComponent<LosePanel>().NormalNodesObject.activeSelf);
+		Assert.NotNull(GameObject.Find("FailDlg(Clone)/FailBK/juesexingxiang/qiqiObject(Clone)"));
+		Assert.NotNull(GameObject.Find("BigGiftPanelMM(Clone)"));
 		Assert.Empty(Player.Exceptions);
 	}
 
