@@ -1,0 +1,133 @@
+// The tutorial (document/tuitiontxt, PlayerPrefs "tuitionIndex"): its map, play-begin and win steps as the
+// game runs them, with the panel TuitionManager loads put at its Resources path.
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using static Dialogs;
+
+public class TuitionTest : GameTest
+{
+	static TuitionInfo Step(int index) { return new TuitionInfo(ResourceManager.LoadTxtFile("document/tuitiontxt")[index]); }
+	static GameObject Panel() { return GameObject.Find("TuitionPanel(Clone)"); }
+
+	// The tutorial's panel (TuitionManager.CreateTuition loads it): the girl with her pages, the hand, the unlocked prop
+	static void PutPanel()
+	{
+		Player.Prefab("Animal_FunctionDialogue/new_xinshou/keepResourece/TuitionPanel", root =>
+		{
+			TuitionScript t = root.AddComponent<TuitionScript>();
+			t.girlObject = Child(root, "Girl");
+			t.girlDescLabel = Add<UILabel>(t.girlObject, "Desc");
+			t.BoradGameObject = Child(t.girlObject, "Board");
+			t.chuyinObject = Child(root, "Chuyin");
+			t.GirlAnimator = t.chuyinObject.AddComponent<Animator>();
+			t.handleObject = Child(root, "Hand");
+			t.playTouchObject = Child(root, "PlayTouch");
+			t.unLockPropObject = Child(root, "UnLockProp");
+			t.unLockPropIcon = Add<UISprite>(t.unLockPropObject, "Icon");
+			t.propDescLabel = Add<UILabel>(t.unLockPropObject, "Desc");
+			t.propNumLabel = Add<UILabel>(t.unLockPropObject, "Num");
+		});
+	}
+
+	// A bottom prop button, where the prop step's icon flies (its BottomPropItem reads the props' shop info)
+	static BottomPropItem PropButton(SHOP_PROP_TYPE type, string name)
+	{
+		GameObject go = Child(GameObject.Find("UILayer/BottomSprite/BottomProps"), name);
+		go.AddComponent<UISprite>();
+		go.AddComponent<UIButton>();
+		BottomPropItem item = go.AddComponent<BottomPropItem>();
+		item.bottomPropType = type;
+		item.numberLabel = Add<UILabel>(go, "Num");
+		item.buttonScaleScript = go.AddComponent<UIButtonScale>();
+		item.markObject = Child(go, "Mark");
+		item.lockObject = Child(go, "Lock");
+		return item;
+	}
+
+	static void Win(PlayScene scene)
+	{
+		scene.Shoot(PlayScene.Bubbles.OrderBy(b => b.transform.position.x).Last().transform.position);
+		Assert.True(Player.RunUntil(() => scene.RoleAction == 5, 6f));
+		scene.Role.gameObject.SendMessage("WinFinishAction");
+		Player.RunFrame();
+	}
+
+	[Fact]
+	public void TheFirstLevelsStepsGiveTheirColoursInOrderThenUnlockAndGrantTheProp()
+	{
+		PlayerPrefs.SetInt("tuitionIndex", 1);				// the map step is done: play begins with the colour step
+		PutPanel();
+		TuitionInfo colours = Step(1), prop = Step(2);
+		PlayScene scene = PlayScene.Load(0);
+		BottomPropItem button = PropButton(prop.tuitionPropType, "FireButton");
+		Assert.True(SlidePlayPanel.Instance.IsCurrentTuitonSlideType());
+		Assert.Equal(colours.tuitionBubbleTypes[0], StrikeManager.Instance.GetCurrentBubbleType());
+		scene.SwapButton.SendMessage("OnMouseUp");
+		Assert.Equal(colours.tuitionBubbleTypes[1], StrikeManager.Instance.GetCurrentBubbleType());
+		scene.SwapButton.SendMessage("OnMouseUp");
+
+		// the girl's pages, a tap each; the tap after the last ends the step and the round goes on
+		Panel().SendMessage("ShowGirlFinish");
+		for (int i = 0; i < colours.tuitionShowDescs.Length; i++)
+		{
+			Input.mouseButtonUp = true;
+			Player.RunFrame();
+			Input.mouseButtonUp = false;
+		}
+		Assert.Equal(2, TuitionManager.GetTuitionIndex());
+		Assert.True(Player.RunUntil(() => SlidePlayPanel.Instance.IsCanShootBubbleState(), 5f));
+
+		// the win shows the prop step: the prop is unlocked and granted, then the win dialog
+		Assert.False(TuitionManager.Instance.PropIsUnlock(prop.tuitionPropType));
+		int owned = UserInstanse.GetInstance().GetKindPropNum(prop.tuitionPropType);
+		Win(scene);
+		Player.RunFrame();
+		Assert.Equal(3, TuitionManager.GetTuitionIndex());
+		Assert.True(TuitionManager.Instance.PropIsUnlock(prop.tuitionPropType));
+		Assert.Equal(owned + prop.tuitionPropNum, UserInstanse.GetInstance().GetKindPropNum(prop.tuitionPropType));
+		Assert.True(Player.RunUntil(() => GameObject.Find("WinDlg(Clone)") != null, 5f));
+		Assert.Equal((owned + prop.tuitionPropNum).ToString(), button.numberLabel.text);
+		Assert.Null(Panel());
+		Assert.Empty(Player.Exceptions);
+	}
+
+	[Fact]
+	public void AFreshStartsMapPointsAtTheFirstLevelAndItsTapEndsTheStep()
+	{
+		PutPanel();
+		Player.Prefab("Animal_FunctionDialogue/new_xinshou/keepResourece/BoxColliderParent", root => root.AddComponent<BoxCollider>());
+		LevelScene.Enter();
+		Camera ui = new GameObject("UICamera").AddComponent<Camera>();		// the map's camera, not tagged main
+		Player.RunFrame();
+		Assert.NotNull(Panel());
+		Assert.Null(GameObject.Find("LoginAwardDialog(Clone)"));			// the day's login award waits while a map step shows
+		GameObject level1 = GameObject.Find(Step(0).tuitionOrderNames[0]);
+		Input.mousePosition = ui.WorldToScreenPoint(level1.transform.position);
+		Input.mouseButtonUp = true;
+		Player.RunFrame();
+		Input.mouseButtonUp = false;
+		Player.RunFrame();
+		Assert.Equal(1, TuitionManager.GetTuitionIndex());
+		Assert.Null(Panel());
+		Assert.Empty(Player.Exceptions);
+	}
+
+	[Fact]
+	public void AFinishedTutorialStartsNoStep()
+	{
+		PlayerPrefs.SetString("barrInfo1", "1,0,0");			// level 1 open from a save older than the tutorial's index
+		PutPanel();
+		PlayScene scene = PlayScene.Load(0);
+		Assert.Equal(3, TuitionManager.GetTuitionIndex());			// Validate: the index is behind level 0, the props unlocked
+		Assert.True(TuitionManager.Instance.PropIsUnlock(Step(2).tuitionPropType));
+		Assert.True(SlidePlayPanel.Instance.IsCanShootBubbleState());
+		Assert.Null(Panel());
+
+		Win(scene);
+		Assert.True(Player.RunUntil(() => GameObject.Find("WinDlg(Clone)") != null, 1f));
+		Assert.Null(Panel());
+		Assert.Equal(3, TuitionManager.GetTuitionIndex());
+		Assert.Empty(Player.Exceptions);
+	}
+}
