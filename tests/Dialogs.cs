@@ -33,13 +33,18 @@ public static class Dialogs
 			root.AddComponent<ShopTipScript>();
 		});
 		Tips();
+		BigGift();
+		StartPanel();
+		Player.RunFrame();
+	}
+
+	public static void BigGift()
+	{
 		Player.Prefab(Dir + "new_libao/keepResourece/BigGiftPanelMM", root =>
 		{
 			root.AddComponent<TweenPosition>();
 			root.AddComponent<GiftScript>().shopPropType = SHOP_PROP_TYPE.SHOP_BIG_GIFT_TYPE;
 		});
-		StartPanel();
-		Player.RunFrame();
 	}
 
 	/// <summary>The word tip and the goods tip (DialogManager.PopTipWordDlg, Manager.SetTipTitles).</summary>
@@ -95,9 +100,9 @@ public static class Dialogs
 	}
 
 	/// <summary>The level's start panel: number, target, stars (normal and limit form), buttons and the role list.</summary>
-	public static void StartPanel()
+	public static void StartPanel(string name = "StartPanel")
 	{
-		Player.Prefab(Dir + "new_guankaxuanze/keepResourece/StartPanel", StartPanel);
+		Player.Prefab(Dir + "new_guankaxuanze/keepResourece/" + name, StartPanel);
 	}
 
 	static void StartPanel(GameObject root)

@@ -24,9 +24,15 @@ public class PlayScene
 		Player.RunFrame();
 		UserInstanse.GetInstance().SetChooseIndex(levelIndex);
 		UserInstanse.GetInstance().ReadBarrInfo();
+		return Enter(() => DialogManager.LoadNextScene("PlayScene"));
+	}
+
+	/// <summary>The scene built when the game loads it (asked for by load), the bubbles shown and the round started by the first tap.</summary>
+	public static PlayScene Enter(System.Action load)
+	{
 		PlayScene scene = null;
 		Player.SceneBuilder = name => { if (name == "PlayScene") scene = Build(); };
-		DialogManager.LoadNextScene("PlayScene");
+		load();
 		Player.RunUntil(() => SlidePlayPanel.Instance != null && SlidePlayPanel.Instance.isTargetShowMiddle, 10f);
 		scene.Tap(Vector3.zero);
 		Player.RunUntil(() => SlidePlayPanel.Instance.IsCanShootBubbleState(), 5f);

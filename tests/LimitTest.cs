@@ -1,0 +1,96 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using static Dialogs;
+
+public class LimitTest : GameTest
+{
+	public LimitTest()
+	{
+		PlayerPrefs.SetInt("tuitionIndex", 3);				// the tutorial is behind the player
+	}
+
+	// the map's limit button, the limit start panel's start, the PlayScene loaded and the round started
+	static PlayScene Start()
+	{
+		LevelUI map = LevelScene.Enter();
+		StartPanel("StartPanel_Limit");
+		BigGift();
+		Player.Prefab("Animal_FunctionDialogue/new_failTip/keepResourece/FailTipPerfab_jixian", root =>
+		{
+			root.AddComponent<TweenPosition>().enabled = false;
+			FailTipDlg fail = root.AddComponent<FailTipDlg>();
+			fail.tipLabel = Add<UISprite>(root, "TipLabel");
+			fail.propSprite = Add<UISprite>(root, "PropSprite");
+			fail.moneyLabel = Add<UILabel>(root, "MoneyLabel");
+		});
+		Player.Prefab("Animal_FunctionDialogue/FailDlg/FailKeep/FailDlg", root =>
+		{
+			root.AddComponent<TweenPosition>().enabled = false;
+			LosePanel lose = root.AddComponent<LosePanel>();
+			lose.NormalNodesObject = Child(root, "Normal", false);
+			lose.LimitNodesObject = Child(root, "Limit", false);
+			lose.CurrentGoldLabel = Add<UILabel>(lose.LimitNodesObject, "Gold");
+			lose.MostGoldLabel = Add<UILabel>(lose.LimitNodesObject, "MostGold");
+			lose.MoneyNumLabel = Add<UILabel>(lose.LimitNodesObject, "Money");
+			Child(Child(root, "FailBK"), "juesexingxiang");
+		});
+		map.LimitButtonAction();
+		Player.RunFrame();
+		StartPanelBtn panel = GameObject.Find("StartPanel_Limit(Clone)").GetComponent<StartPanelBtn>();
+		return PlayScene.Enter(() => UIEventListener.Get(panel.startBtn).onClick(panel.startBtn));
+	}
+
+	// a shot at the nearest bubbles of the colour in hand
+	static void ShootMatch(PlayScene scene)
+	{
+		PubbleColorType hand = StrikeManager.Instance.GetCurrentBubbleType();
+		scene.Shoot(PlayScene.Bubbles.Where(b => b.baseBubbleType == hand).OrderBy(b => b.transform.position.y).ThenBy(b => Mathf.Abs(b.transform.position.x)).First().transform.position);
+	}
+
+	[Fact]
+	public void TheStageTargetReachedLoadsTheNextStageWithItsTarget()
+	{
+		PlayScene scene = Start();
+		Assert.Equal(50, SlidePlayPanel.Instance.LimitGold);
+		Assert.Equal(1, PlayerPrefs.GetInt(TaskDayInstance.TaskPlayLimitKey));
+		ShootMatch(scene);
+		Player.RunSeconds(3f);
+
+		Assert.Equal(1, LimitManager.Instance.getCurrentBarrIndex());
+		Assert.Equal(300, SlidePlayPanel.Instance.LimitGold);
+		Assert.Equal(300, PlayUIScript.Instance.LimitScore);
+		Assert.True(LimitManager.Instance.CountGetGold >= 50);
+		Assert.Contains(PlayScene.Bubbles, b => b.baseBubbleType == PubbleColorType.PUBBLE_CYAN_TYPE);	// barr01's colours
+		Assert.Empty(Player.Exceptions);
+	}
+
+	[Fact]
+	public void TheRoundEndsAtTheDeadLineAndKeepsTheBestGold()
+	{
+		PlayerPrefs.SetInt("LimitMostGoldKey", 20);
+		PlayerPrefs.SetInt("limitBarrGoalKey", 5000);
+		PlayScene scene = Start();
+		ShootMatch(scene);
+		Assert.True(Player.RunUntil(() => scene.RoleAction == 4, 120f));		// the sliding board has reached the dead line
+		scene.Role.gameObject.SendMessage("FailFinishAction");
+		Player.RunFrame();
+		FailTipDlg tip = GameObject.Find("FailTipPerfab_jixian(Clone)").GetComponent<FailTipDlg>();
+		tip.CloseTipDialog();
+		tip.gameObject.SendMessage("PlayCloseEffectEnd");
+		Player.RunFrame();
+
+		LosePanel lose = GameObject.Find("FailDlg(Clone)").GetComponent<LosePanel>();
+		int gold = LimitManager.Instance.CountGetGold;
+		Assert.True(gold >= 50);
+		Assert.Equal(gold.ToString(), lose.CurrentGoldLabel.text);
+		Assert.Equal("20", lose.MostGoldLabel.text);
+		Assert.Equal(gold, PlayerPrefs.GetInt("LimitMostGoldKey"));
+		Assert.Equal(5000, PlayerPrefs.GetInt("limitBarrGoalKey"));
+		lose.ReBackBtnClick();
+		lose.gameObject.SendMessage("CloseDlgEnd");
+		Assert.False(LimitManager.Instance.IsLimitModel);
+		Assert.Equal("LevelScene", Player.RequestedScene);
+		Assert.Empty(Player.Exceptions);
+	}
+}
