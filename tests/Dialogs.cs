@@ -106,9 +106,9 @@ public static class Dialogs
 	}
 
 	/// <summary>The level's start panel: number, target, stars (normal and limit form), buttons and the role list.</summary>
-	public static void StartPanel()
+	public static void StartPanel(string name = "StartPanel")
 	{
-		Player.Prefab(Dir + "new_guankaxuanze/keepResourece/StartPanel", StartPanel);
+		Player.Prefab(Dir + "new_guankaxuanze/keepResourece/" + name, StartPanel);
 	}
 
 	static void StartPanel(GameObject root)

@@ -24,9 +24,15 @@ public class PlayScene
 		Player.RunFrame();
 		UserInstanse.GetInstance().SetChooseIndex(levelIndex);
 		UserInstanse.GetInstance().ReadBarrInfo();
+		return Enter(() => DialogManager.LoadNextScene("PlayScene"));
+	}
+
+	/// <summary>The scene built when the game loads it (asked for by load), the bubbles shown and the round started by the first tap.</summary>
+	public static PlayScene Enter(System.Action load)
+	{
 		PlayScene scene = null;
 		Player.SceneBuilder = name => { if (name == "PlayScene") scene = Build(); };
-		DialogManager.LoadNextScene("PlayScene");
+		load();
 		Player.RunUntil(() => SlidePlayPanel.Instance != null && SlidePlayPanel.Instance.isTargetShowMiddle, 10f);
 		scene.Tap(Vector3.zero);
 		Player.RunUntil(() => SlidePlayPanel.Instance.IsCanShootBubbleState(), 5f);
@@ -68,21 +74,28 @@ public class PlayScene
 		Player.Prefab("Animal_Effects/SlideEffect/tuowei", root => { root.AddComponent<tuowei_Poollable>(); root.AddComponent<SkillEnergyMove>(); });
 		Dialogs.Tips();
 		Dialogs.Win();
-		Player.Prefab("Animal_FunctionDialogue/new_failTip/keepResourece/FailTipPerfab", root =>
+		foreach (string path in new[] { "FailTipPerfab", "FailTipPerfab_jixian" })
 		{
-			root.AddComponent<TweenPosition>();
-			FailTipDlg fail = root.AddComponent<FailTipDlg>();
-			fail.tipLabel = Part<UISprite>(root, "TipLabel");
-			fail.propSprite = Part<UISprite>(root, "PropSprite");
-			fail.moneyLabel = Part<UILabel>(root, "MoneyLabel");
-		});
+			Player.Prefab("Animal_FunctionDialogue/new_failTip/keepResourece/" + path, root =>
+			{
+				root.AddComponent<TweenPosition>();
+				FailTipDlg fail = root.AddComponent<FailTipDlg>();
+				fail.tipLabel = Part<UISprite>(root, "TipLabel");
+				fail.propSprite = Part<UISprite>(root, "PropSprite");
+				fail.moneyLabel = Part<UILabel>(root, "MoneyLabel");
+			});
+		}
 		Player.Prefab("Animal_FunctionDialogue/FailDlg/FailKeep/FailDlg", root =>
 		{
 			root.AddComponent<TweenPosition>();
-			root.AddComponent<LosePanel>().NormalNodesObject = Dialogs.Child(root, "Normal", false);
+			LosePanel lose = root.AddComponent<LosePanel>();
+			lose.NormalNodesObject = Dialogs.Child(root, "Normal", false);
+			lose.LimitNodesObject = Dialogs.Child(root, "Limit", false);
+			lose.CurrentGoldLabel = Dialogs.Add<UILabel>(lose.LimitNodesObject, "Gold");
+			lose.MostGoldLabel = Dialogs.Add<UILabel>(lose.LimitNodesObject, "MostGold");
+			lose.MoneyNumLabel = Dialogs.Add<UILabel>(lose.LimitNodesObject, "Money");
 			Part<Transform>(root, "FailBK/juesexingxiang");
 		});
-		Player.Prefab("Animal_PlayScene/Animal_Animation/xin_juese1/daiji/qiqijingzhi", root => { });
 		Dialogs.BigGift();
 
 		Camera camera = new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
