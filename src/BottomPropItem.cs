@@ -221,7 +221,7 @@ public class BottomPropItem : MonoBehaviour {
 			                                 null);
 		}
 
-		if (SlidePlayPanel.Instance.IsCanShootBubbleState()) {
+		if (RechargeInstanse.PopPropItemConfirm && SlidePlayPanel.Instance.IsCanShootBubbleState()) {
 			SlidePlayPanel.Instance.StopSlide();
 			GameObject tchObj = GameObject.Find("TouchLayer");
 			if(tchObj != null)

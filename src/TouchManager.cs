@@ -348,7 +348,7 @@ public class TouchManager : MonoBehaviour {
     //钥匙道具的使用方法
     private bool PlayLockLineEffect(GameObject bubbleObject) {
         BubbleBaseScript bubbleScript = bubbleObject.GetComponent<BubbleBaseScript>();
-        if (bubbleScript.baseBubbleType > PubbleColorType.PUBBLE_NULL_TYPE && bubbleScript.baseBubbleType <= PubbleColorType.PUBBLE_YELLOW_TYPE) {
+        if (bubbleScript.baseBubbleType > PubbleColorType.PUBBLE_NULL_TYPE && bubbleScript.baseBubbleType <= PubbleColorType.PUBBLE_RED_TYPE) {
             StartCoroutine(ShowLockLineOderEffect(bubbleScript));
             return true;
         }

@@ -34,10 +34,11 @@ public class PlayScene
 		return scene;
 	}
 
-	/// <summary>A touch of the screen at a world point: down, drag (aim) and up on the TouchLayer.</summary>
+	/// <summary>A touch of the screen at a world point (a touch has no depth): down, drag (aim) and up on the TouchLayer.</summary>
 	public void Tap(Vector3 worldPoint)
 	{
-		Input.mousePosition = Camera.main.WorldToScreenPoint(worldPoint);
+		Vector3 screen = Camera.main.WorldToScreenPoint(worldPoint);
+		Input.mousePosition = new Vector3(screen.x, screen.y, 0);
 		TouchLayer.SendMessage("OnMouseDown");
 		TouchLayer.SendMessage("OnMouseDrag");
 		TouchLayer.SendMessage("OnMouseUp");
@@ -125,6 +126,8 @@ public class PlayScene
 		skill.skillSprite = Part<UISprite>(skill.gameObject, "Icon");
 		skill.cullingSprite = Part<UISprite>(skill.gameObject, "Culling");
 		skill.buttonScript = skill.gameObject.AddComponent<UIButton>();
+		playUI.bottomPropItems = new[] { "ShootButton", "HammarButton", "FireButton", "BrushButton", "LockLineButton", "CrossButton" }
+			.Select((name, i) => BottomProp(ui, name, (SHOP_PROP_TYPE)new[] { 1, 5, 6, 9, 8, 7 }[i])).ToArray();
 
 		GameObject slide = Part<Transform>(other.transform.parent.gameObject, "SlidePanel").gameObject;
 		slide.transform.position = new Vector3(0, 6f, 0);
@@ -192,6 +195,21 @@ public class PlayScene
 			root.AddComponent<Rigidbody>();
 			Part<SpriteRenderer>(root, "Sprite");
 		});
+	}
+
+	/// <summary>A prop button under BottomSprite/BottomProps (PlayUIScript finds it by name).</summary>
+	static BottomPropItem BottomProp(GameObject ui, string name, SHOP_PROP_TYPE type)
+	{
+		GameObject button = Part<UISprite>(ui, "BottomSprite/BottomProps/" + name).gameObject;
+		button.AddComponent<UIButton>();
+		BottomPropItem prop = button.AddComponent<BottomPropItem>();
+		prop.bottomPropType = type;
+		prop.numberLabel = Part<UILabel>(button, "Num");
+		prop.plusImg = Part<Transform>(button, "Plus").gameObject;
+		prop.markObject = Part<Transform>(button, "Mark").gameObject;
+		prop.lockObject = Part<Transform>(button, "Lock").gameObject;
+		prop.buttonScaleScript = button.AddComponent<UIButtonScale>();
+		return prop;
 	}
 
 	static void Border(string name, float x)
