@@ -154,6 +154,19 @@ public static class Dialogs
 			role.actionObject = Child(cell, "Action");
 			role.roleScript = role.actionObject.AddComponent<PlayerRole>();
 		}
+		for (int i = 0; i < 2; i++)		// "Prop<n>": PropItem reads its line of frontpropitem from the name
+		{
+			GameObject item = Child(root, "Prop" + i);
+			PropItem prop = item.AddComponent<PropItem>();
+			prop.iconSp = item.AddComponent<UISprite>();
+			item.AddComponent<UIButton>();
+			item.AddComponent<UIButtonScale>();
+			prop.prop_Num_Label = Add<UILabel>(item, "Num");
+			prop.selectMarkObject = Child(item, "Select");
+			prop.lockMarkObject = Child(item, "Lock");
+			prop.buyButtonObject = Child(item, "Buy");
+			prop.priceObject = Child(item, "Price");
+		}
 	}
 
 	// Items are named "Item<n>": ShopPropItem reads its line of the goods list from the name.

@@ -24,9 +24,15 @@ public class PlayScene
 		Player.RunFrame();
 		UserInstanse.GetInstance().SetChooseIndex(levelIndex);
 		UserInstanse.GetInstance().ReadBarrInfo();
+		return Started(() => DialogManager.LoadNextScene("PlayScene"));
+	}
+
+	/// <summary>start loads the PlayScene (as StartPanelBtn.StartGame); then as Load: the scene built, the round started.</summary>
+	public static PlayScene Started(System.Action start)
+	{
 		PlayScene scene = null;
 		Player.SceneBuilder = name => { if (name == "PlayScene") scene = Build(); };
-		DialogManager.LoadNextScene("PlayScene");
+		start();
 		Player.RunUntil(() => SlidePlayPanel.Instance != null && SlidePlayPanel.Instance.isTargetShowMiddle, 10f);
 		scene.Tap(Vector3.zero);
 		Player.RunUntil(() => SlidePlayPanel.Instance.IsCanShootBubbleState(), 5f);
@@ -76,6 +82,7 @@ public class PlayScene
 			fail.tipLabel = Part<UISprite>(root, "TipLabel");
 			fail.propSprite = Part<UISprite>(root, "PropSprite");
 			fail.moneyLabel = Part<UILabel>(root, "MoneyLabel");
+			fail.moneyLabel.text = "100";
 		});
 
 		Camera camera = new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
@@ -122,6 +129,16 @@ public class PlayScene
 		playUI.bossBloodBk = Part<Transform>(ui, "BossBlood").gameObject;
 		playUI.bossBloodHightSp = Part<UISprite>(playUI.bossBloodBk, "Hight");
 		playUI.pauseButton = Part<UIButtonScale>(ui, "PauseButton");
+		GameObject helpUI = Part<Transform>(ui, "HelpParent").gameObject;
+		helpUI.SetActive(false);
+		HelpController help = helpUI.AddComponent<HelpController>();
+		help.help_1_Obj = Part<Transform>(helpUI, "Help1").gameObject;
+		help.help_2_Obj = Part<Transform>(helpUI, "Help2").gameObject;
+		help.help_3_Obj = Part<Transform>(helpUI, "Help3").gameObject;
+		help.helpKindSprite = Part<UISprite>(helpUI, "HelpKind");
+		help.helpNumLabel = Part<UILabel>(helpUI, "HelpKind/HelpNum");
+		help.targetSprite = Part<UISprite>(helpUI, "TargetKind");
+		helpUI.SetActive(true);
 		SkillButton skill = Part<SkillButton>(ui, "BottomSprite/JiNengParent/JiNeng");
 		skill.skillSprite = Part<UISprite>(skill.gameObject, "Icon");
 		skill.cullingSprite = Part<UISprite>(skill.gameObject, "Culling");
