@@ -24,15 +24,15 @@ public class PlayScene
 		Player.RunFrame();
 		UserInstanse.GetInstance().SetChooseIndex(levelIndex);
 		UserInstanse.GetInstance().ReadBarrInfo();
-		return Started(() => DialogManager.LoadNextScene("PlayScene"));
+		return Enter(() => DialogManager.LoadNextScene("PlayScene"));
 	}
 
-	/// <summary>start loads the PlayScene (as StartPanelBtn.StartGame); then as Load: the scene built, the round started.</summary>
-	public static PlayScene Started(System.Action start)
+	/// <summary>The scene built when the game loads it (asked for by load), the bubbles shown and the round started by the first tap.</summary>
+	public static PlayScene Enter(System.Action load)
 	{
 		PlayScene scene = null;
 		Player.SceneBuilder = name => { if (name == "PlayScene") scene = Build(); };
-		start();
+		load();
 		Player.RunUntil(() => SlidePlayPanel.Instance != null && SlidePlayPanel.Instance.isTargetShowMiddle, 10f);
 		scene.Tap(Vector3.zero);
 		Player.RunUntil(() => SlidePlayPanel.Instance.IsCanShootBubbleState(), 5f);
@@ -82,7 +82,6 @@ public class PlayScene
 			fail.tipLabel = Part<UISprite>(root, "TipLabel");
 			fail.propSprite = Part<UISprite>(root, "PropSprite");
 			fail.moneyLabel = Part<UILabel>(root, "MoneyLabel");
-			fail.moneyLabel.text = "100";
 		});
 
 		Camera camera = new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();

@@ -92,7 +92,7 @@ public class PropTest : GameTest
 		GameObject.Find("StartPanel(Clone)/Prop0").GetComponent<PropItem>().PropButtonAction();
 		Assert.Equal(100, User.GetPlayerMoney());
 		Assert.Equal(0, User.GetKindPropNum(SHOP_PROP_TYPE.SHOP_PROP_ADD_STEP_TYPE));
-		PlayScene.Started(() => UIEventListener.Get(panel.startBtn).onClick(panel.startBtn));
+		PlayScene.Enter(() => UIEventListener.Get(panel.startBtn).onClick(panel.startBtn));
 		Assert.Equal("15", GameObject.Find("SurpStepLabel").GetComponent<UILabel>().text);
 		Assert.Empty(Player.Exceptions);
 	}
@@ -102,7 +102,9 @@ public class PropTest : GameTest
 		Assert.True(Player.RunUntil(() => scene.RoleAction == 4, seconds));
 		scene.Role.gameObject.SendMessage("FailFinishAction");
 		Player.RunFrame();
-		return GameObject.Find("FailTipPerfab(Clone)").GetComponent<FailTipDlg>();
+		FailTipDlg revive = GameObject.Find("FailTipPerfab(Clone)").GetComponent<FailTipDlg>();
+		revive.moneyLabel.text = "100";													// the price the dialog shows (its art)
+		return revive;
 	}
 
 	[Fact]
