@@ -30,21 +30,6 @@ public class TuitionTest : GameTest
 		});
 	}
 
-	// A bottom prop button, where the prop step's icon flies (its BottomPropItem reads the props' shop info)
-	static BottomPropItem PropButton(SHOP_PROP_TYPE type, string name)
-	{
-		GameObject go = Child(GameObject.Find("UILayer/BottomSprite/BottomProps"), name);
-		go.AddComponent<UISprite>();
-		go.AddComponent<UIButton>();
-		BottomPropItem item = go.AddComponent<BottomPropItem>();
-		item.bottomPropType = type;
-		item.numberLabel = Add<UILabel>(go, "Num");
-		item.buttonScaleScript = go.AddComponent<UIButtonScale>();
-		item.markObject = Child(go, "Mark");
-		item.lockObject = Child(go, "Lock");
-		return item;
-	}
-
 	static void Win(PlayScene scene)
 	{
 		scene.Shoot(PlayScene.Bubbles.OrderBy(b => b.transform.position.x).Last().transform.position);
@@ -60,7 +45,7 @@ public class TuitionTest : GameTest
 		PutPanel();
 		TuitionInfo colours = Step(1), prop = Step(2);
 		PlayScene scene = PlayScene.Load(0);
-		BottomPropItem button = PropButton(prop.tuitionPropType, "FireButton");
+		BottomPropItem button = GameObject.Find("UILayer/BottomSprite/BottomProps/FireButton").GetComponent<BottomPropItem>();
 		Assert.True(SlidePlayPanel.Instance.IsCurrentTuitonSlideType());
 		Assert.Equal(colours.tuitionBubbleTypes[0], StrikeManager.Instance.GetCurrentBubbleType());
 		scene.SwapButton.SendMessage("OnMouseUp");
