@@ -66,6 +66,18 @@ public class PlayScene
 			target.titleSprite = Part<UISprite>(root, "TitleSprite");
 		});
 		Player.Prefab("Animal_Effects/SlideEffect/tuowei", root => { root.AddComponent<tuowei_Poollable>(); root.AddComponent<SkillEnergyMove>(); });
+		Player.Prefab("Animal_PlayScene/Animal_Boss/Boss1_Animation/GameObject", root => Boss(root, null));
+		Player.Prefab("Animal_PlayScene/Animal_Boss/Boss2_Animation/BOSS2GameObject", root => Boss(root, "Boss2EffectPosition"));
+		Player.Prefab("Animal_PlayScene/Animal_Boss/Boss3_Animation/Boss3Object", root => Boss(root, "MousePosition"));
+		Player.Prefab("Animal_Effects/xiaowuguiEffect/TutoriPerfab", root =>
+		{
+			root.tag = "TutoriPerfabTag";
+			root.AddComponent<BoxCollider>().size = new Vector3(1f, 0.6f, 4f);	//deep enough to meet the shots' plane from the turtle's (z -1.8)
+			root.AddComponent<TutorAnimScript>();
+			Part<Animator>(root, "Turtle");
+		});
+		Player.Prefab("Animal_Effects/BingdongEffect/BingdongPerfab", root => root.AddComponent<Animator>());
+		Player.Prefab("Animal_Effects/ShayuEffect/ThunderEffect", root => root.AddComponent<ThunderControll>());
 		Dialogs.Tips();
 		Dialogs.Win();
 		Player.Prefab("Animal_FunctionDialogue/new_failTip/keepResourece/FailTipPerfab", root =>
@@ -121,6 +133,16 @@ public class PlayScene
 		playUI.bossBloodBk = Part<Transform>(ui, "BossBlood").gameObject;
 		playUI.bossBloodHightSp = Part<UISprite>(playUI.bossBloodBk, "Hight");
 		playUI.pauseButton = Part<UIButtonScale>(ui, "PauseButton");
+		GameObject helpUI = Part<Transform>(ui, "HelpParent").gameObject;
+		helpUI.SetActive(false);
+		HelpController help = helpUI.AddComponent<HelpController>();
+		help.help_1_Obj = Part<Transform>(helpUI, "Help1").gameObject;
+		help.help_2_Obj = Part<Transform>(helpUI, "Help2").gameObject;
+		help.help_3_Obj = Part<Transform>(helpUI, "Help3").gameObject;
+		help.helpKindSprite = Part<UISprite>(helpUI, "HelpKind");
+		help.helpNumLabel = Part<UILabel>(helpUI, "HelpKind/HelpNum");
+		help.targetSprite = Part<UISprite>(helpUI, "TargetKind");
+		helpUI.SetActive(true);
 		SkillButton skill = Part<SkillButton>(ui, "BottomSprite/JiNengParent/JiNeng");
 		skill.skillSprite = Part<UISprite>(skill.gameObject, "Icon");
 		skill.cullingSprite = Part<UISprite>(skill.gameObject, "Culling");
@@ -192,6 +214,15 @@ public class PlayScene
 			root.AddComponent<Rigidbody>();
 			Part<SpriteRenderer>(root, "Sprite");
 		});
+	}
+
+	/// <summary>A boss: its animator (the clip's end event FinishShootEvent is the test's to send), its sprite and where its skill starts.</summary>
+	static void Boss(GameObject root, string skillStart)
+	{
+		root.AddComponent<Animator>();
+		root.AddComponent<Boss_Anim_Script>();
+		Part<SpriteRenderer>(root, "Body");
+		if (skillStart != null) Part<Transform>(root, skillStart);
 	}
 
 	static void Border(string name, float x)
