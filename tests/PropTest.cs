@@ -111,8 +111,7 @@ public class PropTest : GameTest
 	public void ACrushWaveBoughtWithGoldAfterALossPushesTheBubblesBackAndIsSpent()
 	{
 		PlayerPrefs.SetInt("playerMoneyNum", 200);
-		Player.Prefab("Animal_Effects/xiaowuguiEffect/TutoriPerfab", root => { root.AddComponent<TutorAnimScript>(); new GameObject("Anim").AddComponent<Animator>().transform.parent = root.transform; });
-		PlayScene scene = PlayScene.Load(4);											// the level whose bubbles slide down to the dead line
+		PlayScene scene = PlayScene.Load(8);											// the old-mode level: its bubbles slide down to the dead line
 		FailTipDlg revive = Lost(scene, 100f);
 		Assert.Equal("wenzi_chongjibo", revive.tipLabel.spriteName);
 		float lowest = ManageBottomBubble.Instance.getMinBubblePosition();
