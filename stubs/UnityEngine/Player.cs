@@ -1,6 +1,7 @@
 // Stand-in for the Unity player loop (UnityEngine): frames (one fixed step each), coroutines, pending
-// destroys, scene loading (Application), Time and AsyncOperation. Player is the host's side of the engine: Host/ and
-// the tests run frames, put prefabs at Resources paths and build the scene the game asks for.
+// destroys, scene loading (Application), Time and AsyncOperation. Player is the host's side of the
+// engine: Host/ and the tests run frames, put prefabs at Resources paths and build the scene the game
+// asks for.
 using System;
 using System.Collections;
 using System.Collections.Generic;
