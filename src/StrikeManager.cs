@@ -4,7 +4,8 @@ using System.Collections.Generic;
 
 // The shooter: the bubble in hand (FirstPosition) and the next one (SecondPosition). A shot flies
 // from StrikeObject in the bubble plane, bounces off LeftBorder/RightBorder and lands on the first
-// bubble or top margin its ray meets, as the aiming line of DrawLinePoint shows it.
+// bubble or top margin its ray meets, as the aiming line of DrawLinePoint shows it; a cross bursts
+// the colour bubbles on its way and leaves where it meets anything else.
 public class StrikeManager : MonoBehaviour {
 
 	private static StrikeManager m_Instance;
@@ -274,11 +275,24 @@ public class StrikeManager : MonoBehaviour {
 				shootTransform.position = hit.point - shootDir * 0.01f;
 				Vector3 reflectDir = Vector3.Reflect(shootDir, hit.normal);
 				shootDir = new Vector3(reflectDir.x, reflectDir.y, 0).normalized;
+			}else if(shootScript.baseBubbleType == PubbleColorType.PUBBLE_CROSS_TYPE && hitObject.tag == "Play Object" && hitObject.GetComponent<BubbleBaseScript>().baseBubbleType <= PubbleColorType.PUBBLE_RED_TYPE){
+				moveDis = Mathf.Max(0f, moveDis - minDistance);
+				shootTransform.position = hit.point;
+				CrossBubble(hitObject.GetComponent<BubbleBaseScript>());
 			}else{
 				shootTransform.position = hit.point;
 				FinishShoot(hitObject, hit.point);
 			}
 		}
+	}
+
+	//the cross passes through the colour bubbles on its way: each bursts at once and counts as a combo
+	private void CrossBubble(BubbleBaseScript crossedScript){
+		SoundManager.Instance.PlayKindAudio(AUDIO_TYPE.CROSS_TYPE);
+		crossedScript.RemoveMeFromNeighbourAdjacentObjects();
+		crossedScript.HiddenMe();
+		crossedScript.SimpleBurst();
+		BubbleGenerate.Instance.CrossCheckBurstTimes(crossedScript.transform.position);
 	}
 
 	private void FinishShoot(GameObject hitObject, Vector3 hitPoint){
@@ -287,6 +301,10 @@ public class StrikeManager : MonoBehaviour {
 		if(hitObject.tag == "TutoriPerfabTag"){
 			hitObject.GetComponentInParent<TutorAnimScript>().StopTutor();
 			ObjectPoolManager.getInstance().freeGameObject(landScript.gameObject);
+		}else if(landScript.baseBubbleType == PubbleColorType.PUBBLE_CROSS_TYPE){
+			//the cross leaves at the top or at a bubble it does not burst: what it cut loose drops
+			ObjectPoolManager.getInstance().freeGameObject(landScript.gameObject);
+			BubbleGenerate.Instance.CheckAllNeedDropBubble();
 		}else{
 			landScript.transform.parent = BubbleGenerate.Instance.transform;
 			landScript.GetComponent<SphereCollider>().enabled = true;

@@ -34,6 +34,25 @@ public class PropTest : GameTest
 	}
 
 	[Fact]
+	public void ACrossBurstsTheBubblesOnItsWayAndWhatItCutsLooseDropsThenPlayGoesOn()
+	{
+		PlayerPrefs.SetInt("crossNum", 1);
+		PlayerPrefs.SetInt("UnLockCross", 1);
+		PlayScene scene = PlayScene.Load(1);											// at the right two orange in the second row, the outer one held by the top corner only
+		Player.RunSeconds(2f);
+
+		BottomProp("CrossButton").BottomPropAction();
+		scene.Shoot(new Vector3(3.1f, 3.2f, 0));										// the top corner, through the inner one below it
+		Assert.Equal(0, User.GetKindPropNum(SHOP_PROP_TYPE.SHOP_PROP_CROSS_TYPE));
+		Assert.DoesNotContain(PlayScene.Bubbles, b => b.transform.position.x > 2.5f);
+		Assert.Equal(11, PlayScene.Bubbles.Count());
+		Assert.Equal(2, BubbleGenerate.Instance.GetBurstTimes());					// each burst a combo
+		scene.Shoot(new Vector3(2.4f, 3.2f, 0));
+		Assert.False(StrikeManager.Instance.GetStrikeState());
+		Assert.Empty(Player.Exceptions);
+	}
+
+	[Fact]
 	public void AHammerActsOnTheNextTouchOfABubbleAndATouchBesideTheBubblesGivesItBack()
 	{
 		PlayerPrefs.SetInt("hammerNum", 1);
