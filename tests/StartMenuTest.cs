@@ -21,8 +21,10 @@ public class StartMenuTest : GameTest
 		setting.ChangeAudioVolume();
 		AudioSource music = GameObject.FindGameObjectWithTag("Manager").GetComponent<AudioSource>();
 		Assert.Equal(0.25f, music.volume);
-		// What LevelUI.Start does when the level map opens (saved to the file).
-		UserInstanse.GetInstance().WriteLevelInfoToPersistent();
+		PlayerPrefs.SetInt("tuitionIndex", 3);				// the tutorial is behind the player
+		Player.SceneBuilder = name => LevelScene.Build();
+		start.StartBtnClick(start.gameObject);
+		LevelScene.Reached();								// the map saves the player's state
 
 		Restart();
 		start = StartScene.Build();
