@@ -29,9 +29,7 @@ namespace UnityEngine
 
 	public class AndroidJavaClass : AndroidJavaObject
 	{
-		readonly string className;
-
-		public AndroidJavaClass(string className) { this.className = className; }
+		public AndroidJavaClass(string className) { }
 
 		static AndroidJavaObject currentActivity { get { return UnityPlayerActivity.Current; } }
 	}
