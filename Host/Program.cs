@@ -1,8 +1,8 @@
-// The start: runs the StartScene on the engine stand-in, taps Start and runs until the game asks
-// for the LevelScene, then prints the player's state and saves PlayerPrefs to its file (the first
-// argument, else PlayerPrefs.txt), from which the next run starts.
+// The start: builds the StartScene on the engine stand-in (with every prefab in place and each scene
+// built whenever the game loads it), then runs the commands read from standard input (Commands), prints
+// the player's state and saves PlayerPrefs to its file (the first argument, else PlayerPrefs.txt), from
+// which the next run starts. The exit code is 1 when a script of the game threw.
 using System;
-using System.Linq;
 using UnityEngine;
 
 public static class Program
@@ -11,15 +11,11 @@ public static class Program
 	{
 		PlayerPrefs.File = args.Length > 0 ? args[0] : "PlayerPrefs.txt";
 		PlayerPrefs.Load();
-		StartPanel start = StartScene.Build();
-		Player.RunSeconds(1f);
-		start.StartBtnClick(start.gameObject);
-		bool asked = Player.RunUntil(() => Player.RequestedScene == "LevelScene" || Player.QuitRequested, 30f);
-		UserInstanse user = UserInstanse.GetInstance();
-		Console.WriteLine("scene asked for: " + Player.RequestedScene);
-		Console.WriteLine("power: " + user.GetPlayerPower() + ", money: " + user.GetPlayerMoney()
-			+ ", levels open: " + user.LevelData.Values.Count(l => l.open == 1) + " of " + user.LevelData.Count);
+		StartScene.Start();
+		Player.RunFrame();
+		Commands.Run(Console.In, Console.Out);
+		Commands.ShowPlayer(Console.Out);
 		PlayerPrefs.Save();
-		return asked ? 0 : 1;
+		return Player.Exceptions.Count == 0 ? 0 : 1;
 	}
 }

@@ -4,6 +4,20 @@ using UnityEngine;
 
 public static class StartScene
 {
+	/// <summary>The host's start: every prefab at its Resources path, each scene built whenever the game loads it, and the StartScene.</summary>
+	public static StartPanel Start()
+	{
+		Dialogs.Put();
+		PlayScene.Put();
+		Player.SceneBuilder = name =>
+		{
+			if (name == "StartScene") Build();
+			else if (name == "LevelScene") LevelScene.Build();
+			else if (name == "PlayScene") PlayScene.Build();
+		};
+		return Build();
+	}
+
 	public static StartPanel Build()
 	{
 		Player.Prefab("LoadingScene/LoadPanel", root => root.AddComponent<LoadingScene>());

@@ -1,5 +1,5 @@
-// Daily tasks and the seven-day login award: their dialogs at DialogManager's Resources paths, opened
-// from the level map's handlers (LevelUI disabled: its Start belongs to the level map).
+// Daily tasks and the seven-day login award, opened from the level map: the task button, and the login
+// award that the map pops by itself on the first visit of a day.
 using System;
 using System.Reflection;
 using UnityEngine;
@@ -10,46 +10,16 @@ public class DailyTest : GameTest
 	LevelUI map;
 	GameObject badge;
 
-	// What the dialogs look up: the Manager and tips (Dialogs) and LevelSceneUI with its "Complete" badge.
+	public DailyTest()
+	{
+		PlayerPrefs.SetInt("tuitionIndex", 3);				// the tutorial is behind the player
+	}
+
 	void BuildMap()
 	{
-		Dialogs.Build();
-		map = GameObject.Find("LevelSceneUI").GetComponent<LevelUI>();
-		map.TaskAlert = badge = new GameObject("Complete");
-		Player.Prefab("Animal_FunctionDialogue/new_meirirenwu/meirirenwu", root =>
-		{
-			root.AddComponent<TaskDlg>();
-			root.AddComponent<TweenPosition>();
-			for (int i = 0; i < 7; i++)
-			{
-				TaskCell cell = Dialogs.Child(root, "task" + i).AddComponent<TaskCell>();
-				cell.AwardSprite = Dialogs.Child(cell.gameObject, "Icon").AddComponent<UISprite>();
-				cell.AwardNumLabel = Dialogs.Child(cell.gameObject, "Num").AddComponent<UILabel>();
-				cell.TaskDescLabel = Dialogs.Child(cell.gameObject, "Desc").AddComponent<UILabel>();
-				cell.TaskFinishNumLabel = Dialogs.Child(cell.gameObject, "Finish").AddComponent<UILabel>();
-				cell.GoButtonObject = Dialogs.Child(cell.gameObject, "Go");
-				cell.GetButtonObject = Dialogs.Child(cell.gameObject, "Get");
-				cell.GotMarkObject = Dialogs.Child(cell.gameObject, "Got");
-			}
-		});
-		Player.Prefab("Animal_FunctionDialogue/LoginAwardDialog/keepResource/LoginAwardDialog", root =>
-		{
-			LoginDialog dialog = root.AddComponent<LoginDialog>();
-			dialog.awardEffect = Dialogs.Child(root, "Effect");
-			dialog.awardSprite = dialog.awardEffect.AddComponent<UISprite>();
-			for (int i = 0; i < 7; i++)
-			{
-				LoginItem item = Dialogs.Child(root, "item" + i).AddComponent<LoginItem>();
-				item.iconSprite = Dialogs.Child(item.gameObject, "Icon").AddComponent<UISprite>();
-				item.awardNumLabel = Dialogs.Child(item.gameObject, "Num").AddComponent<UILabel>();
-				item.DayObject = Dialogs.Child(item.gameObject, "Day");
-				item.ButtonObject = Dialogs.Child(item.gameObject, "Button");
-				item.markObject = Dialogs.Child(item.gameObject, "Mark");
-				item.DayObject.SetActive(false);
-				item.ButtonObject.SetActive(false);
-				item.markObject.SetActive(false);
-			}
-		});
+		map = LevelScene.Enter();
+		badge = map.TaskAlert;
+		Player.RunSeconds(0.1f);					// the map's first dialogs
 	}
 
 	// The game started again: the day checks run on first access.
@@ -116,8 +86,6 @@ public class DailyTest : GameTest
 	{
 		BuildMap();
 		int money = UserInstanse.GetInstance().GetPlayerMoney();
-		map.LoginAwardButton();
-		Player.RunFrame();
 		LoginItem day = GameObject.Find("LoginAwardDialog(Clone)/item0").GetComponent<LoginItem>();
 		Assert.True(day.ButtonObject.activeSelf);
 		day.ChangeGetState();

@@ -21,9 +21,7 @@ public class GiftExchangeTest : GameTest, IDisposable
 		address = "127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
 		probe.Stop();
 		Environment.SetEnvironmentVariable("GAME_SERVER", address);
-		StartScene.Build();
-		Dialogs.Tips();
-		Dialogs.GiftExchange();
+		StartScene.Start();
 		Player.RunSeconds(0.5f);
 	}
 

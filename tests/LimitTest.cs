@@ -1,7 +1,6 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using static Dialogs;
 
 public class LimitTest : GameTest
 {
@@ -14,8 +13,6 @@ public class LimitTest : GameTest
 	static PlayScene Start()
 	{
 		LevelUI map = LevelScene.Enter();
-		StartPanel("StartPanel_Limit");
-		BigGift();
 		map.LimitButtonAction();
 		Player.RunFrame();
 		StartPanelBtn panel = GameObject.Find("StartPanel_Limit(Clone)").GetComponent<StartPanelBtn>();

@@ -5,21 +5,10 @@ public class PauseTest : GameTest
 {
 	static UILabel SurpLabel { get { return GameObject.Find("SurpStepLabel").GetComponent<UILabel>(); } }
 
-	/// <summary>The level's gold, the pause prefab and the shop; then the pause button.</summary>
+	/// <summary>The level's gold, then the pause button.</summary>
 	static GamePausePanel Pause(int gold)
 	{
 		UserInstanse.GetInstance().AddPlayerMoney(gold);
-		Player.Prefab("Animal_FunctionDialogue/new_pause/keepResource/GamePausePerfab", root =>
-		{
-			GamePausePanel pause = root.AddComponent<GamePausePanel>();
-			pause.continueBtn = Dialogs.Child(root, "Continue");
-			pause.againBtn = Dialogs.Child(root, "Again");
-			pause.homeBtn = Dialogs.Child(root, "Home");
-			pause.BuySmallGiftBtn = Dialogs.Child(root, "SmallGift");
-			pause.BuyTimeBtn = Dialogs.Child(root, "BuyTime");
-			pause.BuyStepBtn = Dialogs.Child(root, "BuyStep");
-		});
-		Dialogs.Shop();
 		PlayUIScript.Instance.PauseButtonAction();
 		Player.RunFrame();
 		return GameObject.Find("GamePausePerfab(Clone)").GetComponent<GamePausePanel>();

@@ -121,9 +121,7 @@ public class PropTest : GameTest
 		Assert.True(Player.RunUntil(() => scene.RoleAction == 4, seconds));
 		scene.Role.gameObject.SendMessage("FailFinishAction");
 		Player.RunFrame();
-		FailTipDlg revive = GameObject.Find("FailTipPerfab(Clone)").GetComponent<FailTipDlg>();
-		revive.moneyLabel.text = "100";													// the price the dialog shows (its art)
-		return revive;
+		return GameObject.Find("FailTipPerfab(Clone)").GetComponent<FailTipDlg>();
 	}
 
 	[Fact]
@@ -167,7 +165,6 @@ public class PropTest : GameTest
 		RoleManager.Instance.RoleIndex = 2;												// the role whose skill fires a fire bubble, chosen on the start panel
 		PlayerPrefs.SetInt("playrole2level2", 5);										// its skill at the top level: full after 10 bubbles
 		PlayerPrefs.SetInt("fireNum", 1);
-		Player.Prefab("Animal_PlayScene/Animal_Animation/xin_juese2/daiji/dabaiObject", root => { root.AddComponent<Animator>(); root.AddComponent<PlayerRole>(); });
 		PlayScene scene = PlayScene.Load(1);											// seven yellow and seven orange
 		SkillButton skill = GameObject.Find("JiNeng").GetComponent<SkillButton>();
 		PubbleColorType first = StrikeManager.Instance.GetCurrentBubbleType();

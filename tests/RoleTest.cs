@@ -28,7 +28,7 @@ public class RoleTest : GameTest
 	public void ARoleOpensForGoldOnceItsLevelIsPassedAndOnlyAnOwnedRoleStarts()
 	{
 		PlayerPrefs.SetInt("playerMoneyNum", 250);
-		Dialogs.Build();
+		LevelScene.Enter();
 		UserInstanse.GetInstance().SuccessSaveCurrentLevel(3, 0);
 		StartPanelBtn start = PopStartPanel();
 		Assert.Equal(1, RoleManager.Instance.RoleIndex);
@@ -48,7 +48,7 @@ public class RoleTest : GameTest
 		Assert.Equal(1, PlayerPrefs.GetInt(TaskDayInstance.TaskRoleOpenOrGradeKey));
 		Assert.True(start.GetComponentInChildren<RoleScrollView>().JudgeRoleUnLockState());
 		Player.RunSeconds(0.5f);
-		Assert.Null(Player.RequestedScene);
+		Assert.Equal("LevelScene", Player.RequestedScene);
 		Assert.Empty(Player.Exceptions);
 	}
 
@@ -56,7 +56,7 @@ public class RoleTest : GameTest
 	public void ASkillIsUpgradedForGoldUpToLevelFive()
 	{
 		PlayerPrefs.SetInt("playerMoneyNum", 1000);
-		Dialogs.Build();
+		LevelScene.Enter();
 		PopStartPanel();
 		RoleCellInfo role = Cell(0);
 
@@ -67,6 +67,9 @@ public class RoleTest : GameTest
 
 		Player.RunSeconds(0.2f);
 		GameObject.Find("ShopPerfab(Clone)").GetComponent<ShopPanel>().deleteBtnClick();
+		GiftScript gift = GameObject.Find("SmallGiftPanelMM(Clone)").GetComponent<GiftScript>();	// the shop's gift offer, closed too
+		gift.CloseButton();
+		gift.PlayCloseEffectEnd();
 		UserInstanse.GetInstance().AddPlayerMoney(1000);
 		role.UpgradeLevel();
 		role.UpgradeLevel();

@@ -1,5 +1,6 @@
 // Share after a win: WinPanel.ShareButtonAction -> RechargeInstanse.CallWxShare -> the phone's
 // activity -> WxShareSuccess; the reward is paid once per level.
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -8,31 +9,15 @@ public class ShareTest : GameTest
 	[Fact]
 	public void TheShareRewardIsPaidOncePerLevel()
 	{
-		StartScene.Build();
-		Dialogs.Tips();
-		Dialogs.Win();
-		Player.RunSeconds(0.5f);
-		// The PlayScene's objects that the win dialog looks up.
-		Player.SceneBuilder = name =>
-		{
-			var layer = new GameObject("UILayer");
-			layer.transform.parent = new GameObject("UI Root") { tag = "UIRoot" }.transform;
-			PlayUIScript ui = layer.AddComponent<PlayUIScript>();
-			ui.moneyLabel = layer.AddComponent<UILabel>();
-			ui.scoreSp = layer.AddComponent<UISprite>();
-			ui.pauseButton = layer.AddComponent<UIButtonScale>();
-			ui.bossBloodBk = new GameObject("bossBlood");
-		};
+		PlayScene scene = PlayScene.Load(0);
+		scene.Shoot(PlayScene.Bubbles.OrderBy(b => b.transform.position.x).Last().transform.position);
+		Assert.True(Player.RunUntil(() => scene.RoleAction == 5, 6f));
+		scene.Role.gameObject.SendMessage("WinFinishAction");
+		Player.RunFrame();
 		UserInstanse user = UserInstanse.GetInstance();
-		user.GetPlayerPower();
 		user.UsePlayerPower();
 		user.UsePlayerPower();
-		Application.LoadLevel("PlayScene");
-		Player.RunFrame();
 		int money = user.GetPlayerMoney(), power = user.GetPlayerPower();
-
-		DialogManager.PopWinTipDialog();
-		Player.RunFrame();
 		WinPanel win = GameObject.Find("WinDlg(Clone)").GetComponent<WinPanel>();
 		Assert.True(win.shareBubble.activeSelf);
 		win.ShareButtonAction();

@@ -29,7 +29,7 @@ public class ShopTest : GameTest
 	public void APropIsBoughtWithGoldAndRefusedForWantOfGold()
 	{
 		PlayerPrefs.SetInt("playerMoneyNum", 200);
-		Dialogs.Build();
+		LevelScene.Enter();
 		ShopPropItem hammers = OpenShopItem(true, 3);
 
 		hammers.BuyButtonAction();
@@ -50,7 +50,7 @@ public class ShopTest : GameTest
 	public void TheSpecialPropTaskCountsOnlyTheTasksProp()
 	{
 		PlayerPrefs.SetInt("playerMoneyNum", 400);
-		Dialogs.Build();
+		LevelScene.Enter();
 		OpenShopItem(true, 3).BuyButtonAction();
 		Assert.Equal(0, PlayerPrefs.GetInt(TaskDayInstance.TaskBuySpecialPropKey));
 		OpenShopItem(true, 4).BuyButtonAction();
@@ -62,7 +62,7 @@ public class ShopTest : GameTest
 	public void TheConfirmTipBuysTheChosenNumberOfPacks()
 	{
 		PlayerPrefs.SetInt("playerMoneyNum", 350);
-		Dialogs.Build();
+		LevelScene.Enter();
 		RechargeInstanse.PopPropItemConfirm = true;
 		ShopPropItem hammers = OpenShopItem(true, 3);
 		hammers.BuyButtonAction();
@@ -83,7 +83,7 @@ public class ShopTest : GameTest
 	[Fact]
 	public void ACoinPackIsRefusedUnpaid()
 	{
-		Dialogs.Build();
+		LevelScene.Enter();
 		OpenShopItem(false, 0).BuyButtonAction();
 
 		Assert.Equal(0, User.GetPlayerMoney());
@@ -97,7 +97,7 @@ public class ShopTest : GameTest
 	public void PaidPurchasesGrantTheirGoods()
 	{
 		UnityPlayerActivity.Current = new PaidActivity();
-		Dialogs.Build();
+		LevelScene.Enter();
 		OpenShopItem(false, 0).BuyButtonAction();
 		Assert.Equal(100, User.GetPlayerMoney());
 		Assert.Null(GameObject.Find("LoadPanel(Clone)"));

@@ -9,8 +9,7 @@ public class StartMenuTest : GameTest
 	public void TheVolumesSetInSettingsAreKeptAcrossARestart()
 	{
 		PlayerPrefs.File = Path.GetTempFileName();
-		StartPanel start = StartScene.Build();
-		Dialogs.Setting();
+		StartPanel start = StartScene.Start();
 		Player.RunSeconds(0.5f);
 		start.SetButtonAction();
 		Player.RunFrame();
@@ -22,13 +21,11 @@ public class StartMenuTest : GameTest
 		AudioSource music = GameObject.FindGameObjectWithTag("Manager").GetComponent<AudioSource>();
 		Assert.Equal(0.25f, music.volume);
 		PlayerPrefs.SetInt("tuitionIndex", 3);				// the tutorial is behind the player
-		Player.SceneBuilder = name => LevelScene.Build();
 		start.StartBtnClick(start.gameObject);
 		LevelScene.Reached();								// the map saves the player's state
 
 		Restart();
-		start = StartScene.Build();
-		Dialogs.Setting();
+		start = StartScene.Start();
 		Player.RunSeconds(0.5f);
 		Assert.Equal(0.25f, GameObject.FindGameObjectWithTag("Manager").GetComponent<AudioSource>().volume);
 		start.SetButtonAction();
@@ -43,7 +40,7 @@ public class StartMenuTest : GameTest
 	[Fact]
 	public void WithoutTheChannelFlagsAboutAndMoreGamesAreHidden()
 	{
-		StartPanel start = StartScene.Build();
+		StartPanel start = StartScene.Start();
 		Player.RunSeconds(0.5f);
 		Assert.False(start.aboutButton.activeSelf);
 		Assert.False(start.moveGameButton.activeSelf);
@@ -52,7 +49,7 @@ public class StartMenuTest : GameTest
 	[Fact]
 	public void TheConfirmedExitQuitsTheGame()
 	{
-		StartScene.Build();
+		StartScene.Start();
 		Player.RunSeconds(0.5f);
 		// The pay SDK's exit panel answers as UnitySendMessage does.
 		GameObject.FindGameObjectWithTag("Manager").SendMessage("EGameExitConfirmedCall", "");

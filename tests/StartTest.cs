@@ -7,7 +7,7 @@ public class StartTest : GameTest
 	[Fact]
 	public void StartLoadsTheLevelsAndTheStartTapLoadsTheLevelScene()
 	{
-		StartPanel start = StartScene.Build();
+		StartPanel start = StartScene.Start();
 		Player.RunSeconds(0.5f);
 
 		Assert.Equal(1, UserInstanse.GetInstance().LevelData[0].open);

@@ -1,34 +1,13 @@
 // The tutorial (document/tuitiontxt, PlayerPrefs "tuitionIndex"): its map, play-begin and win steps as the
-// game runs them, with the panel TuitionManager loads put at its Resources path.
+// game runs them.
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using static Dialogs;
 
 public class TuitionTest : GameTest
 {
 	static TuitionInfo Step(int index) { return new TuitionInfo(ResourceManager.LoadTxtFile("document/tuitiontxt")[index]); }
 	static GameObject Panel() { return GameObject.Find("TuitionPanel(Clone)"); }
-
-	// The tutorial's panel (TuitionManager.CreateTuition loads it): the girl with her pages, the hand, the unlocked prop
-	static void PutPanel()
-	{
-		Player.Prefab("Animal_FunctionDialogue/new_xinshou/keepResourece/TuitionPanel", root =>
-		{
-			TuitionScript t = root.AddComponent<TuitionScript>();
-			t.girlObject = Child(root, "Girl");
-			t.girlDescLabel = Add<UILabel>(t.girlObject, "Desc");
-			t.BoradGameObject = Child(t.girlObject, "Board");
-			t.chuyinObject = Child(root, "Chuyin");
-			t.GirlAnimator = t.chuyinObject.AddComponent<Animator>();
-			t.handleObject = Child(root, "Hand");
-			t.playTouchObject = Child(root, "PlayTouch");
-			t.unLockPropObject = Child(root, "UnLockProp");
-			t.unLockPropIcon = Add<UISprite>(t.unLockPropObject, "Icon");
-			t.propDescLabel = Add<UILabel>(t.unLockPropObject, "Desc");
-			t.propNumLabel = Add<UILabel>(t.unLockPropObject, "Num");
-		});
-	}
 
 	static void Win(PlayScene scene)
 	{
@@ -42,7 +21,6 @@ public class TuitionTest : GameTest
 	public void TheFirstLevelsStepsGiveTheirColoursInOrderThenUnlockAndGrantTheProp()
 	{
 		PlayerPrefs.SetInt("tuitionIndex", 1);				// the map step is done: play begins with the colour step
-		PutPanel();
 		TuitionInfo colours = Step(1), prop = Step(2);
 		PlayScene scene = PlayScene.Load(0);
 		BottomPropItem button = GameObject.Find("UILayer/BottomSprite/BottomProps/FireButton").GetComponent<BottomPropItem>();
@@ -80,10 +58,8 @@ public class TuitionTest : GameTest
 	[Fact]
 	public void AFreshStartsMapPointsAtTheFirstLevelAndItsTapEndsTheStep()
 	{
-		PutPanel();
-		Player.Prefab("Animal_FunctionDialogue/new_xinshou/keepResourece/BoxColliderParent", root => root.AddComponent<BoxCollider>());
 		LevelScene.Enter();
-		Camera ui = new GameObject("UICamera").AddComponent<Camera>();		// the map's camera, not tagged main
+		Camera ui = GameObject.Find("UICamera").GetComponent<Camera>();
 		Player.RunFrame();
 		Assert.NotNull(Panel());
 		Assert.Null(GameObject.Find("LoginAwardDialog(Clone)"));			// the day's login award waits while a map step shows
@@ -102,7 +78,6 @@ public class TuitionTest : GameTest
 	public void AFinishedTutorialStartsNoStep()
 	{
 		PlayerPrefs.SetString("barrInfo1", "1,0,0");			// level 1 open from a save older than the tutorial's index
-		PutPanel();
 		PlayScene scene = PlayScene.Load(0);
 		Assert.Equal(3, TuitionManager.GetTuitionIndex());			// Validate: the index is behind level 0, the props unlocked
 		Assert.True(TuitionManager.Instance.PropIsUnlock(Step(2).tuitionPropType));

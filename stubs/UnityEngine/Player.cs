@@ -33,7 +33,7 @@ namespace UnityEngine
 		public static string RequestedScene { get; private set; }
 		public static bool QuitRequested { get; internal set; }
 
-		internal static IEnumerable<GameObject> SceneObjects() { return objects.Where(o => !o.isAsset && !o.destroyed).ToList(); }
+		public static IEnumerable<GameObject> SceneObjects() { return objects.Where(o => !o.isAsset && !o.destroyed).ToList(); }
 
 		/// <summary>Builds a prefab with build(root) and, when path is given, puts it at that Resources path.</summary>
 		public static GameObject Prefab(string path, Action<GameObject> build)

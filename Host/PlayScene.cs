@@ -9,10 +9,11 @@ using UnityEngine;
 
 public class PlayScene
 {
-	const string RolePath = "Animal_PlayScene/Animal_Animation/xin_juese1/daiji/qiqiObject";
+	/// <summary>The roles' play prefabs, at RoleManager's paths under Animal_PlayScene/Animal_Animation.</summary>
+	static readonly string[] Roles = { "xin_juese1/daiji/qiqiObject", "xn_juese4/daiji/ChuYinObject", "xin_juese2/daiji/dabaiObject", "xn_juese5/daiji/lufeiObject", "xn_juese3/daiji/gangtiexiaObject" };
 
-	public GameObject TouchLayer;
-	public GameObject SwapButton;
+	public GameObject TouchLayer { get { return GameObject.Find("UI Root/TouchLayer"); } }
+	public GameObject SwapButton { get { return GameObject.Find("ExChangeButton"); } }
 	public PlayerRole Role { get { return SlidePlayPanel.Instance.myPlayerRole; } }
 	/// <summary>The role's Animator value: 2 shoot, 4 lose, 5 win (the clip whose end event the test sends).</summary>
 	public int RoleAction { get { return Role.GetComponent<Animator>().GetInteger("Girl_Idl_State"); } }
@@ -20,7 +21,7 @@ public class PlayScene
 
 	public static PlayScene Load(int levelIndex)
 	{
-		StartScene.Build();
+		StartScene.Start();
 		Player.RunFrame();
 		UserInstanse.GetInstance().SetChooseIndex(levelIndex);
 		UserInstanse.GetInstance().ReadBarrInfo();
@@ -30,8 +31,7 @@ public class PlayScene
 	/// <summary>The scene built when the game loads it (asked for by load), the bubbles shown and the round started by the first tap.</summary>
 	public static PlayScene Enter(System.Action load)
 	{
-		PlayScene scene = null;
-		Player.SceneBuilder = name => { if (name == "PlayScene") scene = Build(); };
+		var scene = new PlayScene();
 		load();
 		Player.RunUntil(() => SlidePlayPanel.Instance != null && SlidePlayPanel.Instance.isTargetShowMiddle, 10f);
 		scene.Tap(Vector3.zero);
@@ -59,9 +59,10 @@ public class PlayScene
 		Player.RunUntil(() => !StrikeManager.Instance.GetStrikeState(), 3f);
 	}
 
-	public static PlayScene Build()
+	/// <summary>The prefabs that play loads: each role, the target panel, the bosses and the effects that scripts drive.</summary>
+	public static void Put()
 	{
-		Player.Prefab(RolePath, root => { root.AddComponent<Animator>(); root.AddComponent<PlayerRole>(); });
+		foreach (string role in Roles) Player.Prefab("Animal_PlayScene/Animal_Animation/" + role, root => { root.AddComponent<Animator>(); root.AddComponent<PlayerRole>(); });
 		Player.Prefab("Animal_FunctionDialogue/new_mubiaokuang/mubiaokuang", root =>
 		{
 			BarrTargetScript target = root.AddComponent<BarrTargetScript>();
@@ -73,9 +74,9 @@ public class PlayScene
 			target.titleSprite = Part<UISprite>(root, "TitleSprite");
 		});
 		Player.Prefab("Animal_Effects/SlideEffect/tuowei", root => { root.AddComponent<tuowei_Poollable>(); root.AddComponent<SkillEnergyMove>(); });
-		Player.Prefab("Animal_PlayScene/Animal_Boss/Boss1_Animation/GameObject", root => Boss(root, null));
+		Player.Prefab("Animal_PlayScene/Animal_Boss/Boss1_Animation/GameObject", root => Boss(root, "07", "08"));
 		Player.Prefab("Animal_PlayScene/Animal_Boss/Boss2_Animation/BOSS2GameObject", root => Boss(root, "Boss2EffectPosition"));
-		Player.Prefab("Animal_PlayScene/Animal_Boss/Boss3_Animation/Boss3Object", root => Boss(root, "MousePosition"));
+		Player.Prefab("Animal_PlayScene/Animal_Boss/Boss3_Animation/Boss3Object", root => Boss(root, "MousePosition", "LeftPosition", "RightPosition"));
 		Player.Prefab("Animal_Effects/xiaowuguiEffect/TutoriPerfab", root =>
 		{
 			root.tag = "TutoriPerfabTag";
@@ -85,32 +86,10 @@ public class PlayScene
 		});
 		Player.Prefab("Animal_Effects/BingdongEffect/BingdongPerfab", root => root.AddComponent<Animator>());
 		Player.Prefab("Animal_Effects/ShayuEffect/ThunderEffect", root => root.AddComponent<ThunderControll>());
-		Dialogs.Tips();
-		Dialogs.Win();
-		foreach (string path in new[] { "FailTipPerfab", "FailTipPerfab_jixian" })
-		{
-			Player.Prefab("Animal_FunctionDialogue/new_failTip/keepResourece/" + path, root =>
-			{
-				root.AddComponent<TweenPosition>();
-				FailTipDlg fail = root.AddComponent<FailTipDlg>();
-				fail.tipLabel = Part<UISprite>(root, "TipLabel");
-				fail.propSprite = Part<UISprite>(root, "PropSprite");
-				fail.moneyLabel = Part<UILabel>(root, "MoneyLabel");
-			});
-		}
-		Player.Prefab("Animal_FunctionDialogue/FailDlg/FailKeep/FailDlg", root =>
-		{
-			root.AddComponent<TweenPosition>();
-			LosePanel lose = root.AddComponent<LosePanel>();
-			lose.NormalNodesObject = Dialogs.Child(root, "Normal", false);
-			lose.LimitNodesObject = Dialogs.Child(root, "Limit", false);
-			lose.CurrentGoldLabel = Dialogs.Add<UILabel>(lose.LimitNodesObject, "Gold");
-			lose.MostGoldLabel = Dialogs.Add<UILabel>(lose.LimitNodesObject, "MostGold");
-			lose.MoneyNumLabel = Dialogs.Add<UILabel>(lose.LimitNodesObject, "Money");
-			Part<Transform>(root, "FailBK/juesexingxiang");
-		});
-		Dialogs.BigGift();
+	}
 
+	public static void Build()
+	{
 		Camera camera = new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
 		camera.orthographicSize = 6.4f;
 		camera.transform.position = new Vector3(0, 0, -10);
@@ -173,12 +152,15 @@ public class PlayScene
 			.Select((name, i) => BottomProp(ui, name, (SHOP_PROP_TYPE)new[] { 1, 5, 6, 9, 8, 7 }[i])).ToArray();
 
 		GameObject slide = Part<Transform>(other.transform.parent.gameObject, "SlidePanel").gameObject;
-		slide.transform.position = new Vector3(0, 6f, 0);
+		slide.transform.position = new Vector3(0, 6f, 1f);			//the bubble layer at local z -1, where every limit stage puts it: bubbles, shots and walls meet at z 0
 		slide.AddComponent<SlidePlayPanel>();
 		slide.AddComponent<PlayModelLogic>();
 		slide.AddComponent<BossController>();
 		BubbleGenerate generate = Part<BubbleGenerate>(slide, "BubbleGenerate");
+		generate.transform.localPosition = new Vector3(0, 0, -1f);
 		generate.pubbleKindPrefabs = Enumerable.Range(1, (int)PubbleColorType.PUBBLE_MONEY_TYPE).Select(BubblePrefab).ToArray();
+		generate.specialKindPerfabs = new[] { BubblePrefab((int)PubbleColorType.PUBBLE_ROTATE_WHEEL_TYPE) };
+		generate.ribandSilkObject = Player.Prefab(null, root => { });
 		generate.markTopPanel = Part<Transform>(generate.gameObject, "TopPanel").gameObject;
 		BoxCollider top = Part<BoxCollider>(generate.markTopPanel, "TopPanelSprite");
 		top.size = new Vector3(8f, 1f, 1f);
@@ -194,6 +176,7 @@ public class PlayScene
 		generate.ComboSoundType = new AUDIO_TYPE[4];
 		generate.ComboExtraScoreObject = Player.Prefab(null, root =>
 		{
+			root.name = "combosprite";
 			ComboScript combo = root.AddComponent<ComboScript>();
 			combo.TimesLabel = Part<UILabel>(root, "Times");
 			combo.ScoreLabel = Part<UILabel>(root, "Score");
@@ -216,7 +199,7 @@ public class PlayScene
 		ground.topTexture = Part<UITexture>(ground.gameObject, "Top");
 		ground.bottomTexture = Part<UITexture>(ground.gameObject, "Bottom");
 		ground.bgTransform = ground.groundSprite.transform;
-		return new PlayScene { TouchLayer = touch.gameObject, SwapButton = Part<ExChangeButton>(other, "ExChangeButton").gameObject };
+		Part<ExChangeButton>(other, "ExChangeButton");
 	}
 
 	/// <summary>The bubble of a type as pubbleKindPrefabs holds it (a pooled prefab, one per type).</summary>
@@ -227,7 +210,8 @@ public class PlayScene
 			root.tag = "Play Object";
 			root.layer = LayerMask.NameToLayer("PlayObject");
 			BubbleBaseScript bubble;
-			if (type <= (int)PubbleColorType.PUBBLE_RED_TYPE || type == (int)PubbleColorType.PUBBLE_MONEY_TYPE) bubble = root.AddComponent<BubbleNomalScript>();
+			if (type == (int)PubbleColorType.PUBBLE_ROTATE_WHEEL_TYPE) bubble = root.AddComponent<BubbleRollScript>();
+			else if (type <= (int)PubbleColorType.PUBBLE_RED_TYPE || type == (int)PubbleColorType.PUBBLE_MONEY_TYPE) bubble = root.AddComponent<BubbleNomalScript>();
 			else if (type > (int)PubbleColorType.PUBBLE_CROSS_TYPE && type < (int)PubbleColorType.PUBBLE_FIRE_TYPE) bubble = root.AddComponent<BubbleDropScript>();
 			else if (type >= (int)PubbleColorType.PUBBLE_HEART_TYPE) bubble = root.AddComponent<BubbleHelpScript>();
 			else bubble = root.AddComponent<BubblePropScript>();
@@ -255,13 +239,13 @@ public class PlayScene
 		return prop;
 	}
 
-	/// <summary>A boss: its animator (the clip's end event FinishShootEvent is the test's to send), its sprite and where its skill starts.</summary>
-	static void Boss(GameObject root, string skillStart)
+	/// <summary>A boss: its animator (the clip's end event FinishShootEvent is the host's to send), its sprite and the places its skills start from.</summary>
+	static void Boss(GameObject root, params string[] places)
 	{
 		root.AddComponent<Animator>();
 		root.AddComponent<Boss_Anim_Script>();
 		Part<SpriteRenderer>(root, "Body");
-		if (skillStart != null) Part<Transform>(root, skillStart);
+		foreach (string place in places) Part<Transform>(root, place);
 	}
 
 	static void Border(string name, float x)

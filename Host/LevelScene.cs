@@ -1,20 +1,16 @@
 // The host's part of the LevelScene (the level map): a Unity scene file is not here, so this builds the
-// objects that the map's scripts look up or are handed, as Unity would when it loads the scene, and puts
-// the dialog prefabs that the map opens at their Resources paths.
+// objects that the map's scripts look up or are handed, as Unity would when it loads the scene.
 using System;
 using UnityEngine;
 using static Dialogs;
 
 public static class LevelScene
 {
-	public const int Levels = 8;
-	const string Dir = "Animal_FunctionDialogue/";
 
 	/// <summary>Starts the game (StartScene), taps Start and runs until the map is up; returns its LevelUI.</summary>
 	public static LevelUI Enter()
 	{
-		Player.SceneBuilder = name => { if (name == "LevelScene") Build(); };
-		StartPanel start = StartScene.Build();
+		StartPanel start = StartScene.Start();
 		Player.RunFrame();
 		start.StartBtnClick(start.gameObject);
 		return Reached();
@@ -39,14 +35,15 @@ public static class LevelScene
 
 	public static void Build()
 	{
-		PutDialogs();
+		int levels = UserInstanse.GetInstance().LevelData.Count;
+		new GameObject("UICamera").AddComponent<Camera>();		//the map's camera, not tagged main
 		var uiRoot = new GameObject("UI Root") { tag = "UIRoot" };
 		GameObject scroll = Child(uiRoot, "Scroll View");
 		scroll.AddComponent<UIPanel>();
 		scroll.AddComponent<UIScrollView>();
 		GameObject guanka = Child(scroll, "guanka");
-		for (int n = 1; n <= Levels; n++) LevelButton(guanka, n);
-		Child(scroll, "top_limit_position").transform.localPosition = new Vector3(0, (Levels + 2) * 200, 0);
+		for (int n = 1; n <= levels; n++) LevelButton(guanka, n);
+		Child(scroll, "top_limit_position").transform.localPosition = new Vector3(0, (levels + 2) * 200, 0);
 		Chest(scroll, 0);
 
 		GameObject cloudRoot = Child(scroll, "Cloud");
@@ -67,6 +64,7 @@ public static class LevelScene
 		level.headObject = Child(ui, "head");
 		level.CatHeadSprite = level.headObject.AddComponent<UISprite>();
 		level.oneGiftObject = Child(ui, "OneGift");
+		Child(ui, "ExchangeButton").AddComponent<GiftExchange>();	//its ClickAction opens the gift code dialog
 		Child(ui, "Complete");
 		ui.SetActive(true);
 	}
@@ -120,46 +118,5 @@ public static class LevelScene
 		area.LockEffectGameObject = Child(go, "LockEffect", false);
 		area.CountNumBKObject = Child(go, "CountBk", false);
 		area.CountNumLabel = Child(area.CountNumBKObject, "CountLabel").AddComponent<UILabel>();
-	}
-
-	// The dialogs that the map's jobs open, at DialogManager's paths
-	static void PutDialogs()
-	{
-		string tip = Dir + "new_tankuang/keepResourece/";
-		StartPanel();
-		Tips();
-		Player.Prefab(tip + "tishikuang_tili", root =>
-		{
-			root.AddComponent<BuyPowerTipScript>();
-			root.AddComponent<TweenPosition>().enabled = false;
-		});
-		Player.Prefab(Dir + "new_baoxiangUI/baoxiang_UI", root =>
-		{
-			PassBarrDlg dlg = root.AddComponent<PassBarrDlg>();
-			root.AddComponent<TweenPosition>().enabled = false;
-			dlg.starNumLabel = Child(root, "StarNum").AddComponent<UILabel>();
-			dlg.barrIndexLabel = Child(root, "BarrIndex").AddComponent<UILabel>();
-			dlg.cellList = new CellGiftDlg[3];
-			for (int i = 0; i < dlg.cellList.Length; i++) dlg.cellList[i] = Cell(Child(root, "cell" + i));
-		});
-	}
-
-	static CellGiftDlg Cell(GameObject go)
-	{
-		CellGiftDlg cell = go.AddComponent<CellGiftDlg>();
-		cell.starSprite = Child(go, "Star").AddComponent<UISprite>();
-		cell.starNumLabel = Child(go, "StarNum").AddComponent<UILabel>();
-		cell.awardSprites = new UISprite[2];
-		cell.awardLabels = new UILabel[2];
-		for (int i = 0; i < 2; i++)
-		{
-			GameObject award = Child(go, "award" + i, false);
-			cell.awardSprites[i] = Child(award, "Icon").AddComponent<UISprite>();
-			cell.awardLabels[i] = Child(award, "Num").AddComponent<UILabel>();
-		}
-		cell.grayGetObject = Child(go, "GrayGet", false);
-		cell.getButtonObject = Child(go, "GetButton", false);
-		cell.markGotObject = Child(go, "Got", false);
-		return cell;
 	}
 }

@@ -1,23 +1,15 @@
 // The host's part of the dialogs (their art and layout are not here): prefabs put at the Resources
-// paths that DialogManager loads, with their scripts and the children and fields the scripts use; and
-// the map's LevelSceneUI that money and power are shown on (its LevelUI's own start is the map's part).
+// paths that DialogManager and the scripts load, with their scripts and the children and fields the
+// scripts use.
 using UnityEngine;
 
 public static class Dialogs
 {
 	const string Dir = "Animal_FunctionDialogue/";
 
-	/// <summary>The StartScene (Manager, UI Root), the map's LevelSceneUI and the dialog prefabs; one frame run.</summary>
-	public static void Build()
+	/// <summary>Every dialog and tip prefab at its Resources path, as Unity's assets are there from the start.</summary>
+	public static void Put()
 	{
-		StartScene.Build();
-		var map = new GameObject("LevelSceneUI");
-		LevelUI level = map.AddComponent<LevelUI>();
-		level.enabled = false;
-		level.moneyLabel = Add<UILabel>(map, "Money");
-		level.heartNumberLabel = Add<UILabel>(map, "Heart");
-		level.restoreHeartLabel = Add<UILabel>(map, "Restore");
-
 		Shop();
 		Player.Prefab(Dir + "new_shangdian/keepResourece/ShopTipPerfab", root =>
 		{
@@ -25,13 +17,28 @@ public static class Dialogs
 			root.AddComponent<ShopTipScript>();
 		});
 		Tips();
-		BigGift();
+		Gift("BigGiftPanelMM", SHOP_PROP_TYPE.SHOP_BIG_GIFT_TYPE);
+		Gift("SmallGiftPanelMM", SHOP_PROP_TYPE.SHOP_SMALL_GIFT_TYPE);
+		Gift("OneGiftPanelMM", SHOP_PROP_TYPE.SHOP_ONE_GIFT_TYPE);
 		StartPanel();
-		Player.RunFrame();
+		StartPanel("StartPanel_Limit");
+		Setting();
+		GiftExchange();
+		Win();
+		Map();
+		Task();
+		Login();
+		Pause();
+		Tuition();
+		Play();
+		Player.Prefab(Dir + "new_bangzhuguanyu/guanyu", root => root.AddComponent<AboutPanel>().returnBtn = Child(root, "returnBtn"));
+		Player.Prefab(Dir + "shengyutishi/bushushengyu", root => root.AddComponent<SurpTip>());
+		Player.Prefab(Dir + "shengyutishi/shijianshengyu", root => root.AddComponent<SurpTip>());
+		Player.Prefab(Dir + "new_tankuang/keepResourece/tishikuang_jiesuo", root => root.AddComponent<BuyUnlockStarsScript>());
 	}
 
 	/// <summary>The shop (DialogManager.PopBuyMoneyDialog): its prop and money lists.</summary>
-	public static void Shop()
+	static void Shop()
 	{
 		Player.Prefab(Dir + "new_shangdian/keepResourece/ShopPerfab", root =>
 		{
@@ -44,17 +51,18 @@ public static class Dialogs
 		});
 	}
 
-	public static void BigGift()
+	/// <summary>A gift panel (big, small or one-level gift) that sells its gift of the given type.</summary>
+	static void Gift(string name, SHOP_PROP_TYPE type)
 	{
-		Player.Prefab(Dir + "new_libao/keepResourece/BigGiftPanelMM", root =>
+		Player.Prefab(Dir + "new_libao/keepResourece/" + name, root =>
 		{
 			root.AddComponent<TweenPosition>();
-			root.AddComponent<GiftScript>().shopPropType = SHOP_PROP_TYPE.SHOP_BIG_GIFT_TYPE;
+			root.AddComponent<GiftScript>().shopPropType = type;
 		});
 	}
 
 	/// <summary>The word tip and the goods tip (DialogManager.PopTipWordDlg, Manager.SetTipTitles).</summary>
-	public static void Tips()
+	static void Tips()
 	{
 		Player.Prefab("Animal_FunctionDialogue/new_tankuang/keepResourece/WordTipDlg", root =>
 		{
@@ -70,23 +78,27 @@ public static class Dialogs
 		});
 	}
 
-	public static void Setting()
+	static void Setting()
 	{
 		Player.Prefab("Animal_FunctionDialogue/new_shezhi/keepResourece/SettingDialog", root =>
 		{
+			root.AddComponent<TweenPosition>().enabled = false;
 			SettingScript setting = root.AddComponent<SettingScript>();
 			setting.musicSlider = Add<UISlider>(root, "music");
 			setting.audioSlider = Add<UISlider>(root, "audio");
 		});
 	}
 
-	public static void GiftExchange()
+	static void GiftExchange()
 	{
 		Player.Prefab("Animal_FunctionDialogue/new_libao/keepResourece/duihuan", root =>
-			root.AddComponent<GiftExchange>().codeInput = Add<UILabel>(root, "input"));
+		{
+			root.AddComponent<TweenPosition>().enabled = false;
+			root.AddComponent<GiftExchange>().codeInput = Add<UILabel>(root, "input");
+		});
 	}
 
-	public static void Win()
+	static void Win()
 	{
 		Player.Prefab("Animal_FunctionDialogue/WinDlg/WinDlg", root =>
 		{
@@ -105,8 +117,151 @@ public static class Dialogs
 		});
 	}
 
+	/// <summary>The map's power tip and star chest dialog.</summary>
+	static void Map()
+	{
+		Player.Prefab(Dir + "new_tankuang/keepResourece/tishikuang_tili", root =>
+		{
+			root.AddComponent<BuyPowerTipScript>();
+			root.AddComponent<TweenPosition>().enabled = false;
+		});
+		Player.Prefab(Dir + "new_baoxiangUI/baoxiang_UI", root =>
+		{
+			PassBarrDlg dlg = root.AddComponent<PassBarrDlg>();
+			root.AddComponent<TweenPosition>().enabled = false;
+			dlg.starNumLabel = Child(root, "StarNum").AddComponent<UILabel>();
+			dlg.barrIndexLabel = Child(root, "BarrIndex").AddComponent<UILabel>();
+			dlg.cellList = new CellGiftDlg[3];
+			for (int i = 0; i < dlg.cellList.Length; i++) dlg.cellList[i] = Cell(Child(root, "cell" + i));
+		});
+	}
+
+	static CellGiftDlg Cell(GameObject go)
+	{
+		CellGiftDlg cell = go.AddComponent<CellGiftDlg>();
+		cell.starSprite = Child(go, "Star").AddComponent<UISprite>();
+		cell.starNumLabel = Child(go, "StarNum").AddComponent<UILabel>();
+		cell.awardSprites = new UISprite[2];
+		cell.awardLabels = new UILabel[2];
+		for (int i = 0; i < 2; i++)
+		{
+			GameObject award = Child(go, "award" + i, false);
+			cell.awardSprites[i] = Child(award, "Icon").AddComponent<UISprite>();
+			cell.awardLabels[i] = Child(award, "Num").AddComponent<UILabel>();
+		}
+		cell.grayGetObject = Child(go, "GrayGet", false);
+		cell.getButtonObject = Child(go, "GetButton", false);
+		cell.markGotObject = Child(go, "Got", false);
+		return cell;
+	}
+
+	/// <summary>The daily tasks: a cell a task.</summary>
+	static void Task()
+	{
+		Player.Prefab(Dir + "new_meirirenwu/meirirenwu", root =>
+		{
+			root.AddComponent<TaskDlg>();
+			root.AddComponent<TweenPosition>();
+			for (int i = 0; i < 7; i++)
+			{
+				TaskCell cell = Child(root, "task" + i).AddComponent<TaskCell>();
+				cell.AwardSprite = Add<UISprite>(cell.gameObject, "Icon");
+				cell.AwardNumLabel = Add<UILabel>(cell.gameObject, "Num");
+				cell.TaskDescLabel = Add<UILabel>(cell.gameObject, "Desc");
+				cell.TaskFinishNumLabel = Add<UILabel>(cell.gameObject, "Finish");
+				cell.GoButtonObject = Child(cell.gameObject, "Go");
+				cell.GetButtonObject = Child(cell.gameObject, "Get");
+				cell.GotMarkObject = Child(cell.gameObject, "Got");
+			}
+		});
+	}
+
+	/// <summary>The seven-day login award: an item a day.</summary>
+	static void Login()
+	{
+		Player.Prefab(Dir + "LoginAwardDialog/keepResource/LoginAwardDialog", root =>
+		{
+			root.AddComponent<TweenPosition>().enabled = false;
+			LoginDialog dialog = root.AddComponent<LoginDialog>();
+			dialog.awardEffect = Child(root, "Effect");
+			dialog.awardSprite = dialog.awardEffect.AddComponent<UISprite>();
+			for (int i = 0; i < 7; i++)
+			{
+				LoginItem item = Child(root, "item" + i).AddComponent<LoginItem>();
+				item.iconSprite = Add<UISprite>(item.gameObject, "Icon");
+				item.awardNumLabel = Add<UILabel>(item.gameObject, "Num");
+				item.DayObject = Child(item.gameObject, "Day", false);
+				item.ButtonObject = Child(item.gameObject, "Button", false);
+				item.markObject = Child(item.gameObject, "Mark", false);
+			}
+		});
+	}
+
+	static void Pause()
+	{
+		Player.Prefab(Dir + "new_pause/keepResource/GamePausePerfab", root =>
+		{
+			GamePausePanel pause = root.AddComponent<GamePausePanel>();
+			pause.continueBtn = Child(root, "Continue");
+			pause.againBtn = Child(root, "Again");
+			pause.homeBtn = Child(root, "Home");
+			pause.BuySmallGiftBtn = Child(root, "SmallGift");
+			pause.BuyTimeBtn = Child(root, "BuyTime");
+			pause.BuyStepBtn = Child(root, "BuyStep");
+		});
+	}
+
+	/// <summary>The tutorial's panel (the girl with her pages, the hand, the unlocked prop) and the collider that blocks the map behind it.</summary>
+	static void Tuition()
+	{
+		Player.Prefab(Dir + "new_xinshou/keepResourece/TuitionPanel", root =>
+		{
+			TuitionScript t = root.AddComponent<TuitionScript>();
+			t.girlObject = Child(root, "Girl");
+			t.girlDescLabel = Add<UILabel>(t.girlObject, "Desc");
+			t.BoradGameObject = Child(t.girlObject, "Board");
+			t.chuyinObject = Child(root, "Chuyin");
+			t.GirlAnimator = t.chuyinObject.AddComponent<Animator>();
+			t.handleObject = Child(root, "Hand");
+			t.playTouchObject = Child(root, "PlayTouch");
+			t.unLockPropObject = Child(root, "UnLockProp");
+			t.unLockPropIcon = Add<UISprite>(t.unLockPropObject, "Icon");
+			t.propDescLabel = Add<UILabel>(t.unLockPropObject, "Desc");
+			t.propNumLabel = Add<UILabel>(t.unLockPropObject, "Num");
+		});
+		Player.Prefab(Dir + "new_xinshou/keepResourece/BoxColliderParent", root => root.AddComponent<BoxCollider>());
+	}
+
+	/// <summary>The play's revive tips (normal and limit), with the price they ask, and the lose dialog.</summary>
+	static void Play()
+	{
+		foreach (string path in new[] { "FailTipPerfab", "FailTipPerfab_jixian" })
+		{
+			Player.Prefab(Dir + "new_failTip/keepResourece/" + path, root =>
+			{
+				root.AddComponent<TweenPosition>();
+				FailTipDlg fail = root.AddComponent<FailTipDlg>();
+				fail.tipLabel = Add<UISprite>(root, "TipLabel");
+				fail.propSprite = Add<UISprite>(root, "PropSprite");
+				fail.moneyLabel = Add<UILabel>(root, "MoneyLabel");
+				fail.moneyLabel.text = "100";
+			});
+		}
+		Player.Prefab(Dir + "FailDlg/FailKeep/FailDlg", root =>
+		{
+			root.AddComponent<TweenPosition>();
+			LosePanel lose = root.AddComponent<LosePanel>();
+			lose.NormalNodesObject = Child(root, "Normal", false);
+			lose.LimitNodesObject = Child(root, "Limit", false);
+			lose.CurrentGoldLabel = Add<UILabel>(lose.LimitNodesObject, "Gold");
+			lose.MostGoldLabel = Add<UILabel>(lose.LimitNodesObject, "MostGold");
+			lose.MoneyNumLabel = Add<UILabel>(lose.LimitNodesObject, "Money");
+			Child(Child(root, "FailBK"), "juesexingxiang");
+		});
+	}
+
 	/// <summary>The level's start panel: number, target, stars (normal and limit form), buttons and the role list.</summary>
-	public static void StartPanel(string name = "StartPanel")
+	static void StartPanel(string name = "StartPanel")
 	{
 		Player.Prefab(Dir + "new_guankaxuanze/keepResourece/" + name, StartPanel);
 	}

@@ -1,0 +1,130 @@
+// The player's input, typed: one command a line, each followed by one frame (README lists them). An
+// object is named as GameObject.Find takes it; the words after it are the command's values.
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+public static class Commands
+{
+	/// <summary>Runs the commands read until the end of input or "quit"; lines starting with # are comments.</summary>
+	public static void Run(TextReader input, TextWriter output)
+	{
+		string line;
+		while ((line = input.ReadLine()) != null)
+		{
+			string[] words = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+			if (words.Length == 0 || words[0].StartsWith("#")) continue;
+			if (words[0] == "quit") break;
+			output.WriteLine("> " + line.Trim());
+			try
+			{
+				Do(words, output);
+			}
+			catch (Exception e)
+			{
+				output.WriteLine(words[0] + ": " + e.Message);
+			}
+			Player.RunFrame();
+			Input.mouseButtonUp = false;
+		}
+	}
+
+	static void Do(string[] words, TextWriter output)
+	{
+		switch (words[0])
+		{
+			case "send":
+				GameObject receiver = Active(Name(words, 1), output);
+				if (receiver != null) receiver.SendMessage(words[words.Length - 1], receiver);
+				break;
+			case "set":
+				GameObject widget = Active(Name(words, 1), output);
+				if (widget == null) break;
+				string value = words[words.Length - 1];
+				UISlider slider = widget.GetComponent<UISlider>();
+				if (slider != null) slider.value = Number(value);
+				else widget.GetComponent<UILabel>().text = value;
+				break;
+			case "drag":
+				GameObject scroll = Active(Name(words, 2), output);
+				if (scroll == null) break;
+				UIScrollView view = scroll.GetComponent<UIScrollView>();
+				if (view.onDragStarted != null) view.onDragStarted();
+				view.MoveRelative(new Vector3(Number(words[words.Length - 2]), Number(words[words.Length - 1]), 0));
+				if (view.onStoppedMoving != null) view.onStoppedMoving();
+				break;
+			case "touch":
+				Vector3 point = new Vector3(Number(words[1]), Number(words[2]), 0);
+				if (GameObject.Find("UI Root/TouchLayer") != null) new PlayScene().Tap(point);
+				else
+				{
+					var cameras = new Camera[1];
+					Camera.GetAllCameras(cameras);
+					Input.mousePosition = (Camera.main ?? cameras[0]).WorldToScreenPoint(point);
+				}
+				Input.mouseButtonUp = true;		//for the frame after it
+				break;
+			case "wait":
+				Player.RunSeconds(Number(words[1]));
+				break;
+			case "show":
+				Show(output);
+				break;
+			default:
+				output.WriteLine("no command " + words[0]);
+				break;
+		}
+	}
+
+	/// <summary>The object's name: the words between the command and its last values (a name may hold spaces).</summary>
+	static string Name(string[] words, int values) { return string.Join(" ", words.Skip(1).Take(words.Length - 1 - values)); }
+
+	/// <summary>The active object of that name or path; said in one line when it is not there.</summary>
+	static GameObject Active(string name, TextWriter output)
+	{
+		GameObject found = GameObject.Find(name);
+		if (found == null) output.WriteLine("no active object " + name);
+		return found;
+	}
+
+	static float Number(string text) { return float.Parse(text, CultureInfo.InvariantCulture); }
+
+	/// <summary>What the player would read: the scene, every active label, the board in play and the player's state.</summary>
+	public static void Show(TextWriter output)
+	{
+		output.WriteLine("scene: " + Application.loadedLevelName);
+		foreach (GameObject go in Player.SceneObjects().Where(o => Shown(o.transform)))
+		{
+			UILabel label = go.GetComponent<UILabel>();
+			if (label != null && label.enabled) output.WriteLine(Path(go.transform) + ": " + label.text);
+		}
+		if (Application.loadedLevelName == "PlayScene" && BubbleGenerate.Instance != null)
+		{
+			output.WriteLine("score: " + PlayUIScript.Instance.GetPlayerScore() + ", left: " + GameObject.Find("SurpStepLabel").GetComponent<UILabel>().text);
+			output.WriteLine("bubbles: " + string.Join(", ", PlayScene.Bubbles.GroupBy(b => b.baseBubbleType).Select(g => g.Key + " x" + g.Count())));
+			Transform next = GameObject.Find("PositionParent/SecondPosition").transform;
+			BubbleBaseScript second = next.parent.GetComponentsInChildren<BubbleBaseScript>().FirstOrDefault(b => Vector3.Distance(b.transform.position, next.position) < 0.01f);
+			output.WriteLine("in hand: " + StrikeManager.Instance.GetCurrentBubbleType() + ", next: " + (second == null ? "none" : second.baseBubbleType.ToString()));
+		}
+		ShowPlayer(output);
+	}
+
+	/// <summary>The player's state: power, money, the levels open with their stars, the props held.</summary>
+	public static void ShowPlayer(TextWriter output)
+	{
+		UserInstanse user = UserInstanse.GetInstance();
+		output.WriteLine("power: " + user.GetPlayerPower() + ", money: " + user.GetPlayerMoney());
+		output.WriteLine("levels open (stars): " + string.Join(" ", user.LevelData.Where(l => l.Value.open == 1).OrderBy(l => l.Key).Select(l => (l.Key + 1) + ":" + l.Value.star)));
+		var props = Enumerable.Range(1, 9).Append((int)SHOP_PROP_TYPE.SHOP_CRUSH_TYPE).Select(t => (SHOP_PROP_TYPE)t).Where(t => user.GetKindPropNum(t) > 0);
+		output.WriteLine("props: " + string.Join(", ", props.Select(t => t + " x" + user.GetKindPropNum(t))));
+	}
+
+	static bool Shown(Transform t) { return t == null || t.gameObject.activeSelf && Shown(t.parent); }
+
+	static string Path(Transform t)
+	{
+		return t.parent == null ? t.name : Path(t.parent) + "/" + t.name;
+	}
+}
