@@ -103,7 +103,10 @@ public static class Commands
 		if (Application.loadedLevelName == "PlayScene" && BubbleGenerate.Instance != null)
 		{
 			output.WriteLine("score: " + PlayUIScript.Instance.GetPlayerScore() + ", left: " + GameObject.Find("SurpStepLabel").GetComponent<UILabel>().text);
-			output.WriteLine("bubbles: " + string.Join(", ", PlayScene.Bubbles.GroupBy(b => b.baseBubbleType).Select(g => g.Key + " x" + g.Count())));
+			foreach (var kind in PlayScene.Bubbles.GroupBy(b => b.baseBubbleType))
+			{
+				output.WriteLine(kind.Key + " x" + kind.Count() + ": " + string.Join(" ", kind.Select(b => string.Format(CultureInfo.InvariantCulture, "({0:0.00},{1:0.00})", b.transform.position.x, b.transform.position.y))));
+			}
 			Transform next = GameObject.Find("PositionParent/SecondPosition").transform;
 			BubbleBaseScript second = next.parent.GetComponentsInChildren<BubbleBaseScript>().FirstOrDefault(b => Vector3.Distance(b.transform.position, next.position) < 0.01f);
 			output.WriteLine("in hand: " + StrikeManager.Instance.GetCurrentBubbleType() + ", next: " + (second == null ? "none" : second.baseBubbleType.ToString()));

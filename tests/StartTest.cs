@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -18,6 +19,26 @@ public class StartTest : GameTest
 
 		Assert.Equal("LevelScene", Application.loadedLevelName);
 		Assert.NotNull(GameObject.FindGameObjectWithTag("Manager"));
+		Assert.Empty(Player.Exceptions);
+	}
+
+	[Fact]
+	public void TypedCommandsPlayFromTheStartScreenToAShotOnTheFirstLevel()
+	{
+		PlayerPrefs.SetInt("tuitionIndex", 3);				// the tutorial is behind the player
+		StartScene.Start();
+		Player.RunFrame();
+		var output = new StringWriter();
+		Commands.Run(new StringReader(string.Join("\n", "send StartPanel StartBtnClick", "wait 1", "# the map",
+			"send UI Root/Scroll View/guanka/1 BarrButtonAction", "send StartPanel(Clone)/StartButton OnClick", "wait 5", "touch 0 0", "wait 1",
+			"touch -3.5 -2", "send qiqiObject(Clone) ShootFinishAction", "wait 1", "show", "send guanka/2 BarrButtonAction", "quit", "show")), output);
+
+		Assert.Equal("PlayScene", Application.loadedLevelName);
+		Assert.Equal(4, UserInstanse.GetInstance().GetPlayerPower());
+		Assert.Equal("4", GameObject.Find("SurpStepLabel").GetComponent<UILabel>().text);
+		Assert.Equal(3, PlayScene.Bubbles.Count());
+		Assert.Contains("PUBBLE_YELLOW_TYPE x3: ", output.ToString());
+		Assert.EndsWith("> send guanka/2 BarrButtonAction\nno active object guanka/2\n", output.ToString().Replace("\r", ""));
 		Assert.Empty(Player.Exceptions);
 	}
 }
