@@ -4,11 +4,12 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
 public static class Commands
 {
-	/// <summary>Runs the commands read until the end of input or "quit"; lines starting with # are comments.</summary>
+	/// <summary>Runs the commands read until the end of input, "quit" or the game's own quit; lines starting with # are comments.</summary>
 	public static void Run(TextReader input, TextWriter output)
 	{
 		string line;
@@ -28,6 +29,7 @@ public static class Commands
 			}
 			Player.RunFrame();
 			Input.mouseButtonUp = false;
+			if (Player.QuitRequested) break;		//the game quit (Application.Quit)
 		}
 	}
 
@@ -37,7 +39,11 @@ public static class Commands
 		{
 			case "send":
 				GameObject receiver = Active(Name(words, 1), output);
-				if (receiver != null) receiver.SendMessage(words[words.Length - 1], receiver);
+				if (receiver == null) break;
+				string message = words[words.Length - 1];
+				bool takesObject = receiver.GetComponents<MonoBehaviour>().SelectMany(m => m.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+					.Any(m => m.Name == message && m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType == typeof(GameObject));
+				receiver.SendMessage(message, takesObject ? receiver : null);		//a method that takes other than the object gets none
 				break;
 			case "set":
 				GameObject widget = Active(Name(words, 1), output);
