@@ -40,6 +40,9 @@ public class LimitTest : GameTest
 		Assert.Equal(300, PlayUIScript.Instance.LimitScore);
 		Assert.True(LimitManager.Instance.CountGetGold >= 50);
 		Assert.Contains(PlayScene.Bubbles, b => b.baseBubbleType == PubbleColorType.PUBBLE_CYAN_TYPE);	// barr01's colours
+		Player.RunSeconds(2f);
+		scene.Shoot(new Vector3(-3.5f, -2f, 0));										// off the wall, at the depth the second stage plays at
+		Assert.False(StrikeManager.Instance.GetStrikeState());
 		Assert.Empty(Player.Exceptions);
 	}
 
