@@ -20,6 +20,7 @@ public class StartMenuTest : GameTest
 		setting.ChangeAudioVolume();
 		AudioSource music = GameObject.FindGameObjectWithTag("Manager").GetComponent<AudioSource>();
 		Assert.Equal(0.25f, music.volume);
+		setting.CloseDialog();
 		PlayerPrefs.SetInt("tuitionIndex", 3);				// the tutorial is behind the player
 		start.StartBtnClick(start.gameObject);
 		LevelScene.Reached();								// the map saves the player's state
