@@ -118,12 +118,12 @@ public class LimitManager {
     }
 
     /// <summary>
-    /// True once the index reaches the stage count; with 5 stages, index 4 gives 5 &gt; 5, which is
-    /// false, and index 5 gives true.
+    /// True on the last stage, which has no next one; with 5 stages, index 3 gives 4 &gt;= 5, which
+    /// is false, and index 4 gives true.
     /// </summary>
     public bool CheckIsWin()
     {
-        if (limitBarrIndex + 1 > LimitInfos.Length)
+        if (limitBarrIndex + 1 >= LimitInfos.Length)
             return true;
 
         return false;

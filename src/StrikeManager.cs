@@ -270,9 +270,9 @@ public class StrikeManager : MonoBehaviour {
 			RaycastHit hit = raycast[hitIndex];
 			GameObject hitObject = hit.collider.gameObject;
 			if(hitObject.name == "LeftBorder" || hitObject.name == "RightBorder"){
-				//bounce off the wall and fly on for the rest of the step
+				//turn where the aiming line turns, 0.3 short of the wall along the shot, and fly on for the rest of the step
 				moveDis = Mathf.Max(0f, moveDis - minDistance);
-				shootTransform.position = hit.point - shootDir * 0.01f;
+				shootTransform.position = hit.point - shootDir * (0.3f / Mathf.Abs(shootDir.x));
 				Vector3 reflectDir = Vector3.Reflect(shootDir, hit.normal);
 				shootDir = new Vector3(reflectDir.x, reflectDir.y, 0).normalized;
 			}else if(shootScript.baseBubbleType == PubbleColorType.PUBBLE_CROSS_TYPE && hitObject.tag == "Play Object" && hitObject.GetComponent<BubbleBaseScript>().baseBubbleType <= PubbleColorType.PUBBLE_RED_TYPE){
@@ -330,6 +330,9 @@ public class StrikeManager : MonoBehaviour {
 		if(ManageBottomBubble.Instance.checkMinBubblePositionHit(SlidePlayPanel.Instance.GetDeadLinePos().y)){
 			SlidePlayPanel.Instance.StopSlide();
 			SlidePlayPanel.Instance.myPlayerRole.PlayFailAnimation();
+			if(LimitManager.Instance.IsLimitModel){
+				PlayUIScript.Instance.LimitAddGold();
+			}
 		}
 	}
 	#endregion

@@ -74,4 +74,35 @@ public class LimitTest : GameTest
 		Assert.Equal("LevelScene", Player.RequestedScene);
 		Assert.Empty(Player.Exceptions);
 	}
+
+	[Fact]
+	public void ALossAtTheDeadLineAfterALandingKeepsTheStagesGold()
+	{
+		PlayScene scene = Start();
+		ShootMatch(scene);
+		Player.RunSeconds(3f);
+		ShootMatch(scene);																// the second stage's first gold
+		int gold = LimitManager.Instance.CountGetGold;
+		for (int i = 0; i < 20 && scene.RoleAction != 4; i++) scene.Shoot(Vector3.zero);	// straight up until a bubble lands under the dead line
+		Assert.Equal(4, scene.RoleAction);
+		Assert.Equal(gold + PlayUIScript.Instance.GetPlayerScore(), LimitManager.Instance.CountGetGold);
+		Assert.Empty(Player.Exceptions);
+	}
+
+	[Fact]
+	public void TheLastStagesTargetWinsTheRound()
+	{
+		PlayScene scene = Start();
+		for (int i = 0; i < 20 && LimitManager.Instance.getCurrentBarrIndex() < 2; i++) { ShootMatch(scene); Player.RunSeconds(3f); }
+		ShootMatch(scene);
+		int gold = LimitManager.Instance.CountGetGold + PlayUIScript.Instance.GetPlayerScore();
+		SlidePlayPanel.Instance.LimitGold = PlayUIScript.Instance.GetPlayerScore();	// the last stage's target (99999) lowered to the gold won in it
+		Player.RunSeconds(1f);
+		Assert.Equal(2, LimitManager.Instance.getCurrentBarrIndex());
+		Assert.Equal(5, scene.RoleAction);												// won
+		scene.Role.gameObject.SendMessage("WinFinishAction");
+		Player.RunFrame();
+		Assert.Equal(gold.ToString(), GameObject.Find("FailDlg(Clone)").GetComponent<LosePanel>().CurrentGoldLabel.text);	// the round's summary
+		Assert.Empty(Player.Exceptions);
+	}
 }

@@ -31,6 +31,26 @@ public class PlayTest : GameTest
 	}
 
 	[Fact]
+	public void AShotOffTheWallMeetsTheBubbleTheAimingLineMeets()
+	{
+		PlayerPrefs.SetInt("shootLineNum", 1);
+		PlayScene scene = PlayScene.Load(1);
+		Player.RunSeconds(2f);
+		GameObject.Find("UILayer/BottomSprite/BottomProps/ShootButton").GetComponent<BottomPropItem>().BottomPropAction();	// the line goes on past the wall
+		Vector3 aim = new Vector3(-3.7f, -2f, 0), screen = Camera.main.WorldToScreenPoint(aim);
+		Input.mousePosition = new Vector3(screen.x, screen.y, 0);
+		scene.TouchLayer.SendMessage("OnMouseDrag");												// aimed off the left wall, not yet let go
+		Vector3[] dots = GameObject.Find("AimLine").GetComponent<DrawLinePoint>().allLinePoints.Where(d => d.activeSelf).Select(d => d.transform.position).ToArray();
+		RaycastHit met;
+		Physics.Raycast(dots[dots.Length - 1], dots[dots.Length - 1] - dots[dots.Length - 2], out met, 20f, ~0);
+		BubbleBaseScript[] board = PlayScene.Bubbles.ToArray();
+
+		scene.Shoot(aim);
+		Assert.Contains(met.collider.GetComponent<BubbleBaseScript>(), PlayScene.Bubbles.Except(board).Single().adjacentPlayObjects);	// it lands against the bubble the line meets
+		Assert.Empty(Player.Exceptions);
+	}
+
+	[Fact]
 	public void AStepLevelIsLostWhenTheStepsRunOutAndDecliningTheReviveShowsTheLoseDialog()
 	{
 		PlayScene scene = PlayScene.Load(0);
