@@ -69,6 +69,21 @@ public class GiftExchangeTest : GameTest, IDisposable
 	}
 
 	[Fact]
+	public void EveryCodeOfARunReachesTheServerAlsoOneSentAsTheServerLetsAnIdleConnectionGo()
+	{
+		using (new GiftServer(address, Path.Combine(AppContext.BaseDirectory, "codes.txt")))
+		{
+			Assert.Equal("兑换码错误", Exchange("NOSUCHCODE"));
+			foreach (int idle in new[] { 14994, 14996 })							// the listener drops a kept-alive connection after 15 s idle
+			{
+				Thread.Sleep(idle);
+				Assert.Equal("兑换码错误", Exchange("NOSUCHCODE"));
+			}
+		}
+		Assert.Empty(Player.Exceptions);
+	}
+
+	[Fact]
 	public void WithTheServerDownTheNetworkFailureShows()
 	{
 		int money = UserInstanse.GetInstance().GetPlayerMoney();

@@ -46,6 +46,7 @@ namespace GameServer
 		void Answer(HttpListenerContext context)
 		{
 			HttpListenerResponse response = context.Response;
+			response.KeepAlive = false;	//the listener drops a kept-alive connection after 15 s idle, under a request the client may be sending on it
 			if (context.Request.Url.AbsolutePath != "/paopaolong/global/gift_exchange.php")
 			{
 				response.StatusCode = 404;
