@@ -108,7 +108,8 @@ public static class Commands
 		}
 		if (Application.loadedLevelName == "PlayScene" && BubbleGenerate.Instance != null)
 		{
-			output.WriteLine("score: " + PlayUIScript.Instance.GetPlayerScore() + ", left: " + GameObject.Find("SurpStepLabel").GetComponent<UILabel>().text);
+			GameObject left = GameObject.Find("SurpStepLabel");		//the steps or time left, hidden in limit mode
+			output.WriteLine("score: " + PlayUIScript.Instance.GetPlayerScore() + (left == null ? "" : ", left: " + left.GetComponent<UILabel>().text));
 			foreach (var kind in PlayScene.Bubbles.GroupBy(b => b.baseBubbleType))
 			{
 				output.WriteLine(kind.Key + " x" + kind.Count() + ": " + string.Join(" ", kind.Select(b => string.Format(CultureInfo.InvariantCulture, "({0:0.00},{1:0.00})", b.transform.position.x, b.transform.position.y))));

@@ -1,7 +1,7 @@
 // Stand-in for the Unity player loop (UnityEngine): frames (one fixed step each), coroutines, pending
 // destroys, scene loading (Application), Time and AsyncOperation. Player is the host's side of the
-// engine: Host/ and the tests run frames, put prefabs at Resources paths and build the scene the game
-// asks for.
+// engine: Host/ and the tests run frames, put prefabs at Resources paths, build the scene the game
+// asks for and list the scene's objects.
 using System;
 using System.Collections;
 using System.Collections.Generic;
