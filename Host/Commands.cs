@@ -98,7 +98,7 @@ public static class Commands
 	static float Number(string text) { return float.Parse(text, CultureInfo.InvariantCulture); }
 
 	/// <summary>What the player would read: the scene, every active label, the board in play and the player's state.</summary>
-	public static void Show(TextWriter output)
+	static void Show(TextWriter output)
 	{
 		output.WriteLine("scene: " + Application.loadedLevelName);
 		foreach (GameObject go in Player.SceneObjects().Where(o => Shown(o.transform)))

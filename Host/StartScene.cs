@@ -7,6 +7,7 @@ public static class StartScene
 	/// <summary>The host's start: every prefab at its Resources path, each scene built whenever the game loads it, and the StartScene.</summary>
 	public static StartPanel Start()
 	{
+		Player.Prefab("LoadingScene/LoadPanel", root => root.AddComponent<LoadingScene>());
 		Dialogs.Put();
 		PlayScene.Put();
 		Player.SceneBuilder = name =>
@@ -18,9 +19,8 @@ public static class StartScene
 		return Build();
 	}
 
-	public static StartPanel Build()
+	static StartPanel Build()
 	{
-		Player.Prefab("LoadingScene/LoadPanel", root => root.AddComponent<LoadingScene>());
 		new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
 		var uiRoot = new GameObject("UI Root") { tag = "UIRoot" };
 		var panel = new GameObject("StartPanel");
