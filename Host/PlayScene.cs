@@ -15,7 +15,7 @@ public class PlayScene
 	public GameObject TouchLayer { get { return GameObject.Find("UI Root/TouchLayer"); } }
 	public GameObject SwapButton { get { return GameObject.Find("ExChangeButton"); } }
 	public PlayerRole Role { get { return SlidePlayPanel.Instance.myPlayerRole; } }
-	/// <summary>The role's Animator value: 2 shoot, 4 lose, 5 win (the clip whose end event the test sends).</summary>
+	/// <summary>The role's Animator value: 2 shoot, 4 lose, 5 win (the clip whose end event the host sends).</summary>
 	public int RoleAction { get { return Role.GetComponent<Animator>().GetInteger("Girl_Idl_State"); } }
 	public static IEnumerable<BubbleBaseScript> Bubbles { get { return BubbleGenerate.Instance.allBubbleScriptsArr.Cast<BubbleBaseScript>(); } }
 
