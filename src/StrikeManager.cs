@@ -3,8 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 
 // The shooter: the bubble in hand (FirstPosition) and the next one (SecondPosition). A shot flies
-// from StrikeObject in the bubble plane, bounces off LeftBorder/RightBorder and lands on the first
-// bubble or top margin its ray meets, as the aiming line of DrawLinePoint shows it; a cross bursts
+// from StrikeObject in the bubble plane, bounces off LeftBorder/RightBorder where the aiming line of
+// DrawLinePoint turns, and lands on the first bubble it touches or the top margin; a cross bursts
 // the colour bubbles on its way and leaves where it meets anything else.
 public class StrikeManager : MonoBehaviour {
 
@@ -246,12 +246,13 @@ public class StrikeManager : MonoBehaviour {
 
 	private void MoveShootBubble(float moveDis){
 		Transform shootTransform = shootScript.transform;
-		//half a bubble further: the shot's edge meets first, and a board sliding onto it is not passed
+		//half a bubble further: a board sliding onto the shot is not passed
 		float reachDis = BubbleGenerate.bubble_radius / 2;
 		while(isShooting){
 			Vector3 pos = shootTransform.position;
 			RaycastHit[] raycast = Physics.RaycastAll(pos, shootDir, moveDis + reachDis);
-			int hitIndex = -1;
+			GameObject hitObject = null;
+			Vector3 hitPoint = pos, hitNormal = Vector3.zero;
 			float minDistance = moveDis + reachDis;
 			for (int i = 0; i < raycast.Length; i++) {
 				GameObject obj = raycast[i].collider.gameObject;
@@ -259,31 +260,54 @@ public class StrikeManager : MonoBehaviour {
 					float tempDis = Vector3.Distance(pos, raycast[i].point);
 					if(tempDis <= minDistance){
 						minDistance = tempDis;
-						hitIndex = i;
+						hitObject = obj;
+						hitPoint = raycast[i].point;
+						hitNormal = raycast[i].normal;
 					}
 				}
 			}
-			if(hitIndex < 0){
+			//a board bubble is met where the shot's centre comes one bubble width from its own: the two touch
+			foreach(BubbleBaseScript script in BubbleGenerate.Instance.GetAllBubbleScriptArr()){
+				float touchDis = TouchDistance(pos, script);
+				if(touchDis <= minDistance){
+					minDistance = touchDis;
+					hitObject = script.gameObject;
+					hitPoint = pos + shootDir * touchDis;
+				}
+			}
+			if(hitObject == null){
 				shootTransform.position = pos + shootDir * moveDis;
 				return;
 			}
-			RaycastHit hit = raycast[hitIndex];
-			GameObject hitObject = hit.collider.gameObject;
 			if(hitObject.name == "LeftBorder" || hitObject.name == "RightBorder"){
 				//turn where the aiming line turns, 0.3 short of the wall along the shot, and fly on for the rest of the step
 				moveDis = Mathf.Max(0f, moveDis - minDistance);
-				shootTransform.position = hit.point - shootDir * (0.3f / Mathf.Abs(shootDir.x));
-				Vector3 reflectDir = Vector3.Reflect(shootDir, hit.normal);
+				shootTransform.position = hitPoint - shootDir * (0.3f / Mathf.Abs(shootDir.x));
+				Vector3 reflectDir = Vector3.Reflect(shootDir, hitNormal);
 				shootDir = new Vector3(reflectDir.x, reflectDir.y, 0).normalized;
 			}else if(shootScript.baseBubbleType == PubbleColorType.PUBBLE_CROSS_TYPE && hitObject.tag == "Play Object" && hitObject.GetComponent<BubbleBaseScript>().baseBubbleType <= PubbleColorType.PUBBLE_RED_TYPE){
 				moveDis = Mathf.Max(0f, moveDis - minDistance);
-				shootTransform.position = hit.point;
+				shootTransform.position = hitPoint;
 				CrossBubble(hitObject.GetComponent<BubbleBaseScript>());
 			}else{
-				shootTransform.position = hit.point;
-				FinishShoot(hitObject, hit.point);
+				shootTransform.position = hitPoint;
+				FinishShoot(hitObject, hitPoint);
 			}
 		}
+	}
+
+	//how far the shot flies before it touches the bubble (0 if they already overlap), or further than any step if its path passes
+	private float TouchDistance(Vector3 pos, BubbleBaseScript script){
+		if(!script.GetComponent<SphereCollider>().enabled){
+			return float.MaxValue;
+		}
+		Vector3 toCenter = script.transform.position - pos;
+		float along = toCenter.x * shootDir.x + toCenter.y * shootDir.y;
+		float gap = Mathf.Abs(toCenter.x * shootDir.y - toCenter.y * shootDir.x);
+		if(along < 0 || gap >= BubbleGenerate.bubble_radius){
+			return float.MaxValue;
+		}
+		return Mathf.Max(0f, along - Mathf.Sqrt(BubbleGenerate.bubble_radius * BubbleGenerate.bubble_radius - gap * gap));
 	}
 
 	//the cross passes through the colour bubbles on its way: each bursts at once and counts as a combo

@@ -5,9 +5,12 @@ using Xunit;
 
 public class LevelKindsTest : GameTest
 {
-	/// <summary>Shots until done: the colour in hand into the free place under two bubbles of its colour (a match), else off the left wall.</summary>
+	/// <summary>Shots until done: the colour in hand into the free place under two bubbles of its colour (a match), straight or off the left wall where
+	/// the way there touches no other bubble, else off the left wall.</summary>
 	static void ShootMatches(PlayScene scene, Func<bool> done)
 	{
+		Vector3 from = GameObject.Find("PositionParent/StrikeObject").transform.position;
+		const float turnX = -4.34f + 0.5f + 0.3f;		// the shot turns 0.3 short of the left wall
 		for (int i = 0; i < 12 && !done(); i++)
 		{
 			PubbleColorType colour = StrikeManager.Instance.GetCurrentBubbleType();
@@ -17,12 +20,26 @@ public class LevelKindsTest : GameTest
 				foreach (BubbleBaseScript n in b.adjacentPlayObjects.Where(n => n != null && n.baseBubbleType == colour && Mathf.Abs(n.transform.position.y - b.transform.position.y) < 0.1f))
 				{
 					Vector3 place = (b.transform.position + n.transform.position) / 2 - new Vector3(0, 0.63f, 0);
-					if (!PlayScene.Bubbles.Any(o => Vector3.Distance(o.transform.position, place) < 0.3f)) aim = place;
+					if (PlayScene.Bubbles.Any(o => Vector3.Distance(o.transform.position, place) < 0.3f)) continue;
+					Vector3 mirror = new Vector3(2 * turnX - place.x, place.y, 0), turn = from + (mirror - from) * ((turnX - from.x) / (mirror.x - from.x));
+					if (Clear(from, place)) aim = place;
+					else if (Clear(from, turn) && Clear(turn, place)) aim = mirror;
 				}
 			}
 			scene.Shoot(aim);
 			Player.RunSeconds(0.5f);
 		}
+	}
+
+	/// <summary>No bubble comes nearer than a bubble width to the way from a to b.</summary>
+	static bool Clear(Vector3 a, Vector3 b)
+	{
+		return PlayScene.Bubbles.All(o =>
+		{
+			Vector3 p = o.transform.position;
+			float t = Math.Clamp(((p.x - a.x) * (b.x - a.x) + (p.y - a.y) * (b.y - a.y)) / ((b.x - a.x) * (b.x - a.x) + (b.y - a.y) * (b.y - a.y)), 0f, 1f);
+			return Vector3.Distance(a + (b - a) * t, p) > BubbleGenerate.bubble_radius - 0.01f;
+		});
 	}
 
 	static int BossState(GameObject boss) { return boss.GetComponent<Animator>().GetInteger("BossAnimState"); }

@@ -31,22 +31,40 @@ public class PlayTest : GameTest
 	}
 
 	[Fact]
-	public void AShotOffTheWallMeetsTheBubbleTheAimingLineMeets()
+	public void AShotOffTheWallMeetsTheFirstBubbleTheAimingLineTouches()
 	{
 		PlayerPrefs.SetInt("shootLineNum", 1);
 		PlayScene scene = PlayScene.Load(1);
 		Player.RunSeconds(2f);
 		GameObject.Find("UILayer/BottomSprite/BottomProps/ShootButton").GetComponent<BottomPropItem>().BottomPropAction();	// the line goes on past the wall
-		Vector3 aim = new Vector3(-3.7f, -2f, 0), screen = Camera.main.WorldToScreenPoint(aim);
+		Vector3 aim = new Vector3(-3.7f, -2.2f, 0), screen = Camera.main.WorldToScreenPoint(aim);
 		Input.mousePosition = new Vector3(screen.x, screen.y, 0);
 		scene.TouchLayer.SendMessage("OnMouseDrag");												// aimed off the left wall, not yet let go
 		Vector3[] dots = GameObject.Find("AimLine").GetComponent<DrawLinePoint>().allLinePoints.Where(d => d.activeSelf).Select(d => d.transform.position).ToArray();
-		RaycastHit met;
-		Physics.Raycast(dots[dots.Length - 1], dots[dots.Length - 1] - dots[dots.Length - 2], out met, 20f, ~0);
+		Vector3 end = dots[dots.Length - 1], leg = (end - dots[dots.Length - 2]) / Vector3.Distance(end, dots[dots.Length - 2]);
+		System.Func<BubbleBaseScript, float> along = b => (b.transform.position.x - end.x) * leg.x + (b.transform.position.y - end.y) * leg.y;
+		BubbleBaseScript met = PlayScene.Bubbles.Where(b => Vector3.Distance(end + leg * along(b), b.transform.position) < BubbleGenerate.bubble_radius).OrderBy(along).First();	// the first its last leg comes a bubble width near
 		BubbleBaseScript[] board = PlayScene.Bubbles.ToArray();
 
 		scene.Shoot(aim);
-		Assert.Contains(met.collider.GetComponent<BubbleBaseScript>(), PlayScene.Bubbles.Except(board).Single().adjacentPlayObjects);	// it lands against the bubble the line meets
+		Assert.Contains(met, PlayScene.Bubbles.Except(board).Single().adjacentPlayObjects);
+		Assert.Empty(Player.Exceptions);
+	}
+
+	[Fact]
+	public void AShotThatGrazesABubbleLandsBesideItInAFreeCell()
+	{
+		PlayScene scene = PlayScene.Load(3);
+		scene.Shoot(new Vector3(-1.643f, 1.968f, 0));		// an orange under the two cyans, alone in its row
+		BubbleBaseScript grazed = PlayScene.Bubbles.Last();
+		Vector3 origin = GameObject.Find("PositionParent/StrikeObject").transform.position, to = grazed.transform.position - origin;
+		float angle = Mathf.Atan2(to.y, to.x) - Mathf.Asin(0.4f / Vector3.Distance(grazed.transform.position, origin));
+		scene.Shoot(origin + new Vector3(Mathf.Cos(angle), Mathf.Sin(angle), 0) * 5);	// the shot's centre passes 0.4 right of the orange's, half in it
+
+		BubbleBaseScript landed = PlayScene.Bubbles.Last();
+		Assert.Equal(31, PlayScene.Bubbles.Count());
+		Assert.Contains(grazed, landed.adjacentPlayObjects);
+		Assert.All(PlayScene.Bubbles.Where(b => b != landed), b => Assert.True(Vector3.Distance(b.transform.position, landed.transform.position) > 0.7f));
 		Assert.Empty(Player.Exceptions);
 	}
 

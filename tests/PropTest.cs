@@ -42,11 +42,11 @@ public class PropTest : GameTest
 		Player.RunSeconds(2f);
 
 		BottomProp("CrossButton").BottomPropAction();
-		scene.Shoot(new Vector3(3.1f, 3.2f, 0));										// the top corner, through the inner one below it
+		scene.Shoot(new Vector3(2.8f, 3.2f, 0));										// the top corner, through the inner one below it, touching the top one beside it
 		Assert.Equal(0, User.GetKindPropNum(SHOP_PROP_TYPE.SHOP_PROP_CROSS_TYPE));
 		Assert.DoesNotContain(PlayScene.Bubbles, b => b.transform.position.x > 2.5f);
-		Assert.Equal(11, PlayScene.Bubbles.Count());
-		Assert.Equal(2, BubbleGenerate.Instance.GetBurstTimes());					// each burst a combo
+		Assert.Equal(10, PlayScene.Bubbles.Count());
+		Assert.Equal(3, BubbleGenerate.Instance.GetBurstTimes());					// each burst a combo
 		scene.Shoot(new Vector3(2.4f, 3.2f, 0));
 		Assert.False(StrikeManager.Instance.GetStrikeState());
 		Assert.Empty(Player.Exceptions);
