@@ -50,8 +50,12 @@ public static class Commands
 				if (widget == null) break;
 				string value = words[words.Length - 1];
 				UISlider slider = widget.GetComponent<UISlider>();
-				if (slider != null) slider.value = Number(value);
-				else widget.GetComponent<UILabel>().text = value;
+				if (slider == null) widget.GetComponent<UILabel>().text = value;
+				else
+				{
+					slider.value = Number(value);
+					if (slider.onChange != null) slider.onChange();
+				}
 				break;
 			case "drag":
 				GameObject scroll = Active(Name(words, 2), output);

@@ -20,18 +20,24 @@ public static class Dialogs
 		Gift("BigGiftPanelMM", SHOP_PROP_TYPE.SHOP_BIG_GIFT_TYPE);
 		Gift("SmallGiftPanelMM", SHOP_PROP_TYPE.SHOP_SMALL_GIFT_TYPE);
 		Gift("OneGiftPanelMM", SHOP_PROP_TYPE.SHOP_ONE_GIFT_TYPE);
-		StartPanel();
-		StartPanel("StartPanel_Limit");
+		foreach (string name in new[] { "StartPanel", "StartPanel_MM", "StartPanel_xiaowo", "StartPanel_Limit", "StartPanel_Limit_MM", "StartPanel_Limit_xiaowo" })
+		{
+			Player.Prefab(Dir + "new_guankaxuanze/keepResourece/" + name, StartPanel);		// the channels' panels (SDKCONF) are the default's
+		}
 		Setting();
 		GiftExchange();
 		Win();
 		Map();
 		Task();
 		Login();
-		Pause();
+		Pause("GamePausePerfab");
+		Pause("GamePausePerfab_MM");		// its three-star pass is the panel's BuyThreeStarAction
 		Tuition();
 		Play();
-		Player.Prefab(Dir + "new_bangzhuguanyu/guanyu", root => root.AddComponent<AboutPanel>().returnBtn = Child(root, "returnBtn"));
+		foreach (string about in new[] { "new_bangzhuguanyu/guanyu", "new_shuoming/keepResource/shuoming" })		// About, and the start panel's explanation
+		{
+			Player.Prefab(Dir + about, root => root.AddComponent<AboutPanel>().returnBtn = Child(root, "returnBtn"));
+		}
 		Player.Prefab(Dir + "shengyutishi/bushushengyu", root => root.AddComponent<SurpTip>());
 		Player.Prefab(Dir + "shengyutishi/shijianshengyu", root => root.AddComponent<SurpTip>());
 		Player.Prefab(Dir + "new_tankuang/keepResourece/tishikuang_jiesuo", root => root.AddComponent<BuyUnlockStarsScript>());
@@ -86,6 +92,8 @@ public static class Dialogs
 			SettingScript setting = root.AddComponent<SettingScript>();
 			setting.musicSlider = Add<UISlider>(root, "music");
 			setting.audioSlider = Add<UISlider>(root, "audio");
+			setting.musicSlider.onChange = setting.ChangeMusicVolume;
+			setting.audioSlider.onChange = setting.ChangeAudioVolume;
 		});
 	}
 
@@ -197,9 +205,9 @@ public static class Dialogs
 		});
 	}
 
-	static void Pause()
+	static void Pause(string name)
 	{
-		Player.Prefab(Dir + "new_pause/keepResource/GamePausePerfab", root =>
+		Player.Prefab(Dir + "new_pause/keepResource/" + name, root =>
 		{
 			GamePausePanel pause = root.AddComponent<GamePausePanel>();
 			pause.continueBtn = Child(root, "Continue");
@@ -261,11 +269,6 @@ public static class Dialogs
 	}
 
 	/// <summary>The level's start panel: number, target, stars (normal and limit form), buttons and the role list.</summary>
-	static void StartPanel(string name = "StartPanel")
-	{
-		Player.Prefab(Dir + "new_guankaxuanze/keepResourece/" + name, StartPanel);
-	}
-
 	static void StartPanel(GameObject root)
 	{
 		root.AddComponent<TweenPosition>().enabled = false;
@@ -318,6 +321,7 @@ public static class Dialogs
 			role.maxGradeObject = Child(cell, "MaxGrade");
 			role.spriteObject = Child(cell, "Sprite");
 			role.actionObject = Child(cell, "Action");
+			role.actionObject.AddComponent<Animator>();
 			role.roleScript = role.actionObject.AddComponent<PlayerRole>();
 		}
 		for (int i = 0; i < 2; i++)		// "Prop<n>": PropItem reads its line of frontpropitem from the name

@@ -51,8 +51,9 @@ public class GiftExchangeTest : GameTest, IDisposable
 		int fire = user.GetKindPropNum(SHOP_PROP_TYPE.SHOP_PROP_FIRE_TYPE), cross = user.GetKindPropNum(SHOP_PROP_TYPE.SHOP_PROP_CROSS_TYPE);
 		using (new GiftServer(address, Path.Combine(AppContext.BaseDirectory, "codes.txt")))
 		{
-			Assert.Null(Exchange("PROPS3A"));
-			Player.RunSeconds(0.1f);
+			DialogManager.PopGiftExchangePanel();
+			Commands.Run(new StringReader("set duihuan(Clone)/input PROPS3A\nsend duihuan(Clone) ExchangeAction\nwait 1"), new StringWriter());	// typed: the answer is in after the next frame
+			Assert.Null(GameObject.Find("duihuan(Clone)"));
 			Assert.Equal(fire + 3, user.GetKindPropNum(SHOP_PROP_TYPE.SHOP_PROP_FIRE_TYPE));
 			Assert.Equal(cross + 3, user.GetKindPropNum(SHOP_PROP_TYPE.SHOP_PROP_CROSS_TYPE));
 			GoodsTipScript goods = GameObject.Find("UI Root/GoodsTipPrefab(Clone)").GetComponent<GoodsTipScript>();

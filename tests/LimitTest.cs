@@ -94,15 +94,13 @@ public class LimitTest : GameTest
 	{
 		PlayScene scene = Start();
 		for (int i = 0; i < 20 && LimitManager.Instance.getCurrentBarrIndex() < 2; i++) { ShootMatch(scene); Player.RunSeconds(3f); }
-		ShootMatch(scene);
-		int gold = LimitManager.Instance.CountGetGold + PlayUIScript.Instance.GetPlayerScore();
-		SlidePlayPanel.Instance.LimitGold = PlayUIScript.Instance.GetPlayerScore();	// the last stage's target (99999) lowered to the gold won in it
-		Player.RunSeconds(1f);
+		int earlier = LimitManager.Instance.CountGetGold;
+		for (int i = 0; i < 20 && scene.RoleAction != 5; i++) { ShootMatch(scene); Player.RunSeconds(1f); }
 		Assert.Equal(2, LimitManager.Instance.getCurrentBarrIndex());
-		Assert.Equal(5, scene.RoleAction);												// won
+		Assert.Equal(5, scene.RoleAction);												// won: the last stage's target (limitprofile) reached
 		scene.Role.gameObject.SendMessage("WinFinishAction");
 		Player.RunFrame();
-		Assert.Equal(gold.ToString(), GameObject.Find("FailDlg(Clone)").GetComponent<LosePanel>().CurrentGoldLabel.text);	// the round's summary
+		Assert.Equal((earlier + PlayUIScript.Instance.GetPlayerScore()).ToString(), GameObject.Find("FailDlg(Clone)").GetComponent<LosePanel>().CurrentGoldLabel.text);	// the round's summary
 		Assert.Empty(Player.Exceptions);
 	}
 }

@@ -53,6 +53,19 @@ public class RoleTest : GameTest
 	}
 
 	[Fact]
+	public void ATapOnTheRolePlaysItsWinOrLosePose()
+	{
+		LevelScene.Enter();
+		PopStartPanel();
+		Player.RunSeconds(0.2f);
+		Input.mousePosition = new Vector3(Screen.width / 4, Screen.height / 2, 0);	// where the role stands
+		Cell(0).gameObject.SendMessage("OnClick");
+		Player.RunFrame();
+		Assert.Contains(Cell(0).actionObject.GetComponent<Animator>().GetInteger("Girl_Idl_State"), new[] { 4, 5 });
+		Assert.Empty(Player.Exceptions);
+	}
+
+	[Fact]
 	public void ASkillIsUpgradedForGoldUpToLevelFive()
 	{
 		PlayerPrefs.SetInt("playerMoneyNum", 1000);

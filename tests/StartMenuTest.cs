@@ -13,11 +13,8 @@ public class StartMenuTest : GameTest
 		Player.RunSeconds(0.5f);
 		start.SetButtonAction();
 		Player.RunFrame();
+		Commands.Run(new StringReader("set SettingDialog(Clone)/music 0.25\nset SettingDialog(Clone)/audio 0.5"), new StringWriter());	// the sliders dragged
 		SettingScript setting = GameObject.Find("SettingDialog(Clone)").GetComponent<SettingScript>();
-		setting.musicSlider.value = 0.25f;
-		setting.ChangeMusicVolume();
-		setting.audioSlider.value = 0.5f;
-		setting.ChangeAudioVolume();
 		AudioSource music = GameObject.FindGameObjectWithTag("Manager").GetComponent<AudioSource>();
 		Assert.Equal(0.25f, music.volume);
 		setting.CloseDialog();

@@ -56,6 +56,8 @@ public class UIButtonScale : MonoBehaviour { }
 public class UIProgressBar : MonoBehaviour
 {
 	public float value = 1f;
+	/// <summary>What the prefab wires to a drag of it (NGUI's onChange): the host calls it after it sets the value.</summary>
+	public System.Action onChange;
 }
 
 public class UISlider : UIProgressBar { }

@@ -40,7 +40,8 @@ namespace UnityEngine
 			});
 		}
 
-		internal bool isDone { get { return request.IsCompleted; } }
+		/// <summary>The player asks on the first frame after a coroutine yields it: it waits there for the answer (the request times out).</summary>
+		internal bool isDone { get { return ((IAsyncResult)request).AsyncWaitHandle.WaitOne(); } }
 
 		public string error { get { return request.IsFaulted ? request.Exception.GetBaseException().Message : null; } }
 

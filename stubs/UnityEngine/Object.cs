@@ -97,6 +97,7 @@ namespace UnityEngine
 		static object CopyValue(object value, Dictionary<Object, Object> map)
 		{
 			if (value is Object o) return o != null && map.TryGetValue(o, out Object mapped) ? mapped : value;
+			if (value is Delegate d && d.Target is Object target && map.TryGetValue(target, out Object copyTarget)) return Delegate.CreateDelegate(d.GetType(), copyTarget, d.Method);	// a wired call (NGUI's EventDelegate), to the copy
 			if (value is Array array)
 			{
 				var copy = (Array)array.Clone();
