@@ -246,7 +246,7 @@ public class StrikeManager : MonoBehaviour {
 
 	private void MoveShootBubble(float moveDis){
 		Transform shootTransform = shootScript.transform;
-		//half a bubble further: a board sliding onto the shot is not passed
+		//half a bubble further: the shot's edge meets the top margin first, and a board sliding onto the shot is not passed
 		float reachDis = BubbleGenerate.bubble_radius / 2;
 		while(isShooting){
 			Vector3 pos = shootTransform.position;
