@@ -1,7 +1,6 @@
 // Gift codes (GiftExchange) against the game server stand-in, started here on a free loopback port
 // that GAME_SERVER points the game at; and with no server there.
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -34,12 +33,7 @@ public class GiftExchangeTest : GameTest, IDisposable
 		GiftExchange panel = GameObject.Find("duihuan(Clone)").GetComponent<GiftExchange>();
 		panel.codeInput.text = code;
 		panel.ExchangeAction();
-		var watch = Stopwatch.StartNew();
-		while (panel != null && watch.Elapsed.TotalSeconds < 15)
-		{
-			Player.RunFrame();
-			Thread.Sleep(1);
-		}
+		Player.RunUntil(() => panel == null, 1f);
 		GameObject tip = GameObject.Find("WordTipDlg(Clone)");
 		return tip == null ? null : tip.GetComponent<WordTipDlg>().titleLabel.text;
 	}
