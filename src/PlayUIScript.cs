@@ -186,6 +186,7 @@ public class PlayUIScript : MonoBehaviour {
 
     public void ResetPlayerGold() {
         playerScore = 0;
+        SlidePlayPanel.Instance.CurrentGold = playerScore;
         scoreSp.fillAmount = 0f;
     }
 

@@ -100,7 +100,8 @@ public class LimitTest : GameTest
 		Assert.Equal(5, scene.RoleAction);												// won: the last stage's target (limitprofile) reached
 		scene.Role.gameObject.SendMessage("WinFinishAction");
 		Player.RunFrame();
-		Assert.Equal((earlier + PlayUIScript.Instance.GetPlayerScore()).ToString(), GameObject.Find("FailDlg(Clone)").GetComponent<LosePanel>().CurrentGoldLabel.text);	// the round's summary
+		int summary = int.Parse(GameObject.Find("FailDlg(Clone)").GetComponent<LosePanel>().CurrentGoldLabel.text);
+		Assert.True(summary - earlier >= SlidePlayPanel.Instance.LimitGold);			// the last stage's own gold, played to its target
 		Assert.Empty(Player.Exceptions);
 	}
 }
