@@ -130,6 +130,7 @@ public class PlayScene
 		playUI.star1Sp = Part<UISprite>(ui, "Star1");
 		playUI.star2Sp = Part<UISprite>(ui, "Star2");
 		playUI.star3Sp = Part<UISprite>(ui, "Star3");
+		playUI.star1Sp.enabled = playUI.star2Sp.enabled = playUI.star3Sp.enabled = false;	//lit as the score reaches each
 		playUI.scoreSp = Part<UISprite>(ui, "Score");
 		playUI.bossBloodBk = Part<Transform>(ui, "BossBlood").gameObject;
 		playUI.bossBloodHightSp = Part<UISprite>(playUI.bossBloodBk, "Hight");

@@ -1237,7 +1237,7 @@ public class BubbleGenerate : MonoBehaviour {
 			originPos.y = 15;
 		}
 		myTransform.position = originPos;
-		Vector3 currentPos = Vector3.zero;
+		Vector3 currentPos = originPos;
 		float spendTime = 0f;
 		while(currentPos.y>0){
 			spendTime += Time.deltaTime;

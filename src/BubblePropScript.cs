@@ -100,7 +100,7 @@ public class BubblePropScript : BubbleBaseScript {
 		{
 			Vector3 newPos = new Vector3(0,crushEffect.transform.position.y + crush_speed*Time.deltaTime,0);
 			crushEffect.transform.position = newPos;
-			float distance = Mathf.Abs(bottomPosY - newPos.y);
+			float distance = bottomPosY - newPos.y;
 			
 			if (distance < 0.1f) {
 				isStep = true;

@@ -25,7 +25,7 @@ class LimitInfo
 
         LimitBarrIndex = int.Parse(infoArr[0]);
         LimitBarrGold = int.Parse(infoArr[1]);
-        LimitSpeedScale = float.Parse(infoArr[2]);
+        LimitSpeedScale = float.Parse(infoArr[2], System.Globalization.CultureInfo.InvariantCulture);
     }
 }
 
@@ -194,14 +194,15 @@ public class LimitManager {
     }
 
     /// <summary>
-    /// Unlike RestartLimitBarr, this also leaves limit mode; neither method clears nextGoldLimit or
-    /// filePath.
+    /// Unlike RestartLimitBarr, this also leaves limit mode; both clear nextGoldLimit, so the next round
+    /// reads stage 0's target, and neither clears filePath.
     /// </summary>
     public void RestoreLimitBarr()
     {
         limitBarrIndex = 0;
         countMoneyNum = 0;
         countGetGold = 0;
+        nextGoldLimit = 0;
 
         isLimitModel = false;
     }
@@ -211,6 +212,7 @@ public class LimitManager {
         limitBarrIndex = 0;
         countMoneyNum = 0;
         countGetGold = 0;
+        nextGoldLimit = 0;
     }
 
     public void AddMoneyNum(int num = 1)

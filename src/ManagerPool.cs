@@ -18,6 +18,7 @@ public class ManagerPool : MonoBehaviour
 	void  Start ()
 	{
 		myTransform = transform;
+		LoadDragParticalObject ();
 		LoadBurstEffectObject ();
 		LoadWinBurstEffectObject ();
 	}

@@ -437,8 +437,8 @@ public class PlayModelLogic : MonoBehaviour {
 	{
 		if (time_SurplusTimeNum<=0)
 		{
-			yield return new WaitForSeconds(0.05f);
 			SlidePlayPanel.Instance.StopSlide();
+			yield return new WaitForSeconds(0.05f);
 			SlidePlayPanel.Instance.myPlayerRole.PlayFailAnimation();
 		}
 	}

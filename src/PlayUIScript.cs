@@ -91,13 +91,15 @@ public class PlayUIScript : MonoBehaviour {
         if (!LimitManager.Instance.IsLimitModel) {
             float disPercent = (float)this.playerScore / (float)this.star3Score;
             this.scoreSp.fillAmount = disPercent;
-            if (this.playerScore > star1Score && this.playerScore < star2Score) {
+            if (this.playerScore >= star1Score) {
                 this.star1Sp.enabled = true;
                 this.playerStar = 1;
-            } else if (this.playerScore > star2Score && this.playerScore < star3Score) {
+            }
+            if (this.playerScore >= star2Score) {
                 this.star2Sp.enabled = true;
                 this.playerStar = 2;
-            } else if (this.playerScore > star3Score) {
+            }
+            if (this.playerScore >= star3Score) {
                 this.star3Sp.enabled = true;
                 this.playerStar = 3;
             }

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -40,10 +41,28 @@ public class LimitTest : GameTest
 		Assert.Equal(300, PlayUIScript.Instance.LimitScore);
 		Assert.True(LimitManager.Instance.CountGetGold >= 50);
 		Assert.Contains(PlayScene.Bubbles, b => b.baseBubbleType == PubbleColorType.PUBBLE_CYAN_TYPE);	// barr01's colours
+		Assert.True(BubbleGenerate.Instance.transform.position.y <= 0);						// the new board has come down to the bottom of the field
 		Player.RunSeconds(2f);
 		scene.Shoot(new Vector3(-3.5f, -2f, 0));										// off the wall, at the depth the second stage plays at
 		Assert.False(StrikeManager.Instance.GetStrikeState());
 		Assert.Empty(Player.Exceptions);
+	}
+
+	[Fact]
+	public void APhoneWithACommaDecimalReadsTheStagesSpeedAlike()
+	{
+		CultureInfo phone = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			PlayScene scene = Start();
+			ShootMatch(scene);
+			Player.RunSeconds(3f);
+			Assert.Equal(1, LimitManager.Instance.getCurrentBarrIndex());
+			Assert.Equal(1.2f, LimitManager.Instance.GetSpeedScale());				// limitprofile's "1.2"
+			Assert.Empty(Player.Exceptions);
+		}
+		finally { CultureInfo.CurrentCulture = phone; }
 	}
 
 	[Fact]
@@ -71,6 +90,7 @@ public class LimitTest : GameTest
 		lose.ReBackBtnClick();
 		lose.gameObject.SendMessage("CloseDlgEnd");
 		Assert.False(LimitManager.Instance.IsLimitModel);
+		Assert.Equal(50, LimitManager.Instance.GetLimitGold());						// the next round starts at stage 0's target
 		Assert.Equal("LevelScene", Player.RequestedScene);
 		Assert.Empty(Player.Exceptions);
 	}

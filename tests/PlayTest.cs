@@ -31,6 +31,17 @@ public class PlayTest : GameTest
 	}
 
 	[Fact]
+	public void AScoreThatReachesAStarsScoreLightsItAndTheStarsBelow()
+	{
+		PlayScene.Load(0);																// stars at 20, 200 and 400
+		PlayUIScript.Instance.AddBubbleSelfScoreWhenBust(200, Vector3.zero);			// one burst from 0 to the second star's score
+		Assert.Equal(2, PlayUIScript.Instance.GetPlayerStarNum());
+		Assert.True(PlayUIScript.Instance.star1Sp.enabled && PlayUIScript.Instance.star2Sp.enabled);
+		Assert.False(PlayUIScript.Instance.star3Sp.enabled);
+		Assert.Empty(Player.Exceptions);
+	}
+
+	[Fact]
 	public void AShotOffTheWallMeetsTheFirstBubbleTheAimingLineTouches()
 	{
 		PlayerPrefs.SetInt("shootLineNum", 1);

@@ -124,8 +124,10 @@ public class PropTest : GameTest
 		return GameObject.Find("FailTipPerfab(Clone)").GetComponent<FailTipDlg>();
 	}
 
-	[Fact]
-	public void ACrushWaveBoughtWithGoldAfterALossPushesTheBubblesBackAndIsSpent()
+	[Theory]
+	[InlineData(0.02f)]
+	[InlineData(0.08f)]																			// a slow phone: the wave moves further than its reach in one frame
+	public void ACrushWaveBoughtWithGoldAfterALossPushesTheBubblesBackAndIsSpent(float frame)
 	{
 		PlayerPrefs.SetInt("playerMoneyNum", 200);
 		PlayScene scene = PlayScene.Load(8);											// the old-mode level: its bubbles slide down to the dead line
@@ -133,6 +135,7 @@ public class PropTest : GameTest
 		Assert.Equal("wenzi_chongjibo", revive.tipLabel.spriteName);
 		float lowest = ManageBottomBubble.Instance.getMinBubblePosition();
 
+		Time.deltaTime = frame;
 		revive.SureButtonAction();
 		Assert.Equal(100, User.GetPlayerMoney());
 		Assert.Equal(1, User.GetKindPropNum(SHOP_PROP_TYPE.SHOP_CRUSH_TYPE));

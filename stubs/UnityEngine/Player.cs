@@ -113,6 +113,7 @@ namespace UnityEngine
 			Input.mouseButtonUp = false;
 			Input.touches = new Touch[0];
 			time = 0;
+			Time.deltaTime = 0.02f;
 			frameCount = 0;
 		}
 
