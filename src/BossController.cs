@@ -130,7 +130,7 @@ public class BossController : MonoBehaviour
 
         while (!bossEndSlide)
         {
-            originPosY += perDis;
+            originPosY += slideSpeed * Time.deltaTime;
             correctBoss.transform.localPosition = new Vector3(originPos.x, originPosY, 0);
             if (originPosY > bossTargetPos.y)
             {

@@ -130,7 +130,9 @@ public class BubbleBaseScript : ResetableBubbleScript
 
         adjacentPlayObjects = null;
 
-        myAnimator = null;
+        myAnimator = GetComponent<Animator>();
+
+        isPopMark = false;
 
         bubbleInfo = null;
 
@@ -1132,7 +1134,7 @@ public class BubbleBaseScript : ResetableBubbleScript
         BubbleBaseScript newBubbleScript = target.GetComponent<BubbleBaseScript>();
         ManageBottomBubble.Instance.insert(newBubbleScript);
         BubbleGenerate.Instance.ReplaceBaseScript(this, newBubbleScript);
-        gameObject.layer = 1 << LayerMask.NameToLayer("Default");
+        gameObject.layer = LayerMask.NameToLayer("Default");
 
         newBubbleScript.CalculateAdjacentObjects();
         GetComponent<SphereCollider>().enabled = false;

@@ -805,10 +805,11 @@ public class BubbleGenerate : MonoBehaviour {
 			GetPrepareLimitNum();
 		}
 		int totalNum = allBubbleScriptsArr.Count;
-		if(totalNum < prepareBubbleNum){
-			prepareBubbleNum = totalNum;
+		int checkNum = prepareBubbleNum;
+		if(totalNum < checkNum){
+			checkNum = totalNum;
 		}
-		for (int i = 0; i < prepareBubbleNum; i++) {
+		for (int i = 0; i < checkNum; i++) {
 			BubbleBaseScript script = allBubbleScriptsArr[totalNum - 1 - i] as BubbleBaseScript;
 			if(script!=null){
 				PubbleColorType colorType = script.baseBubbleType;

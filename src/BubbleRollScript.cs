@@ -29,7 +29,7 @@ public class BubbleRollScript : BubbleBaseScript {
 		
 		float rotateSpeed = constant_degre/time;
 		while (roll_countTime < roll_limitAllTime) {
-			roll_countTime += Time.deltaTime;
+			roll_countTime = Mathf.Min(roll_countTime + Time.deltaTime, roll_limitAllTime);
 			myTransform.localEulerAngles = new Vector3(0,0,rotateSpeed*roll_countTime);
 			foreach (BubbleBaseScript baseScript in adjacentPlayObjects) {
 				if (baseScript != null) {

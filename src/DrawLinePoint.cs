@@ -27,6 +27,7 @@ public class DrawLinePoint : MonoBehaviour
 	private float oldDegrees;
 	private float newDegrees;
 	private bool isDrawLine = false;
+	private int shownColor = -1;
 
 	private Vector3 firstColliderPos = Vector3.zero;
 	/// <summary>
@@ -78,9 +79,10 @@ public class DrawLinePoint : MonoBehaviour
 	private void ChangeTextureColor ()
 	{
 		// Bubble types map one lower into colorTextures, so type 1 uses index 0; every renderer
-		// gets a newly created sprite on each draw.
+		// gets a newly created sprite when the colour changes.
 		int currentColor = (int)StrikeManager.Instance.GetCurrentBubbleType () - 1;
-		if (currentColor < colorTextures.Length) {
+		if (currentColor < colorTextures.Length && currentColor != shownColor) {
+			shownColor = currentColor;
 			Texture2D currentTexture = colorTextures [currentColor];
 			foreach (SpriteRenderer renders in allPointsRenders) {
 				Sprite sp = Sprite.Create (currentTexture, new Rect (0, 0, currentTexture.width, currentTexture.height), new Vector2 (0.5f, 0.5f));

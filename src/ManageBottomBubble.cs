@@ -81,7 +81,7 @@ public class ManageBottomBubble : MonoBehaviour
 		bubbles.Remove(bubbleBase);
 
 		// find next lestY
-		if (bubbles.Count <= 0)
+		if (bubbles.Count <= 0 && row == lestY)
 			row += 1;
 		else return;
 
@@ -180,7 +180,7 @@ public class ManageBottomBubble : MonoBehaviour
 				if (row != lestY)
 				{
 					Debug.LogError("球的位置被偷偷修改");
-					bufferedResult = row * 2f / 3 - 10f;
+					bufferedResult = row * 2f / 3 - 10f + item.gameObject.transform.position.y - pos;
 					return bufferedResult; 
 				}
 				bufferedResult = item.gameObject.transform.position.y;

@@ -522,7 +522,7 @@ public class PlayModelLogic : MonoBehaviour {
 		//判断当前是否是旧类型
 		public bool CurrentModelIsOld ()
 		{
-				if (playModeType <= PlayModelStyle.PLAY_NEW_STEP_NORMAL_STYLE) {
+				if (playModeType < PlayModelStyle.PLAY_NEW_STEP_NORMAL_STYLE) {
 						return true;
 				} else {
 						return false;

@@ -149,7 +149,7 @@ public class PlayerRole : MonoBehaviour
 				if (isWarningState) {
 						nextType = ROLE_ACTION_TYPE.ROLE_CONFUSE_IDL_TYPE;
 				} else {
-						nextType = ROLE_ACTION_TYPE.ROLE_CONFUSE_IDL_TYPE;
+						nextType = ROLE_ACTION_TYPE.ROLE_IDL_ACTION_TYPE;
 				}
 		}
 		public void PlayWinAnimation ()

@@ -86,7 +86,8 @@ public class SlidePlayPanel : MonoBehaviour {
     }
 	// Use this for initialization
 	void Start () {
-        PrepareLimitInfo();
+        if (LimitManager.Instance.IsLimitModel)
+            PrepareLimitInfo();
 	}
 
     public IEnumerator SlidePanelShowAllPubble()
@@ -443,6 +444,7 @@ public class SlidePlayPanel : MonoBehaviour {
     }
 
     private void SlidePanelMoveType(){
+        limit_PerMoveDis = limit_PanelUpSpeed*Time.deltaTime;
         limit_CountUpDis += limit_PerMoveDis;
         if(limit_CountUpDis < limit_PanelUpDis){
           
@@ -462,6 +464,7 @@ public class SlidePlayPanel : MonoBehaviour {
     }
 
     private void SlideBoss2DwonSlideType(){
+        boss2_PerMowDis = boss2_DownSpeed*Time.deltaTime;
         boss2_countDownDis += boss2_PerMowDis;
         if(boss2_countDownDis < boss2_DownDis){
             Vector3 mypos = myTransform.position;

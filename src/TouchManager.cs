@@ -63,7 +63,7 @@ public class TouchManager : MonoBehaviour {
         if (!StrikeManager.Instance.isInitFinish || StrikeManager.Instance.GetStrikeState()) {
             return;
         }
-        if (isShowEnd && isDelayEnd) {
+        if (isShowEnd && isDelayEnd && notPause) {
             //如果没有道具 RotateCannonObject
             RotateCannonObject();
             if (!UserInstanse.GetInstance().IsUseTouchProp()) {

@@ -110,7 +110,7 @@ public class TutorAnimScript : MonoBehaviour
 		}
 		
 		if (!isDirLeft && pos.x > rightMargin - 0.5f) {
-			gameObject.transform.localRotation = new Quaternion (0, 0, 0, 0);
+			gameObject.transform.localRotation = new Quaternion (0, 0, 0, 1);
 			isDirLeft = true;
 			return true;
 		}

@@ -80,6 +80,17 @@ public class PlayTest : GameTest
 	}
 
 	[Fact]
+	public void ARowEmptiedAboveTheLowestLeavesTheLowestRowToTheDeadLineCheck()
+	{
+		PlayScene.Load(4);
+		BubbleBaseScript[][] rows = PlayScene.Bubbles.GroupBy(b => b.bubbleBottomMgr_Row).OrderBy(r => r.Key).Select(r => r.ToArray()).ToArray();
+		float lowest = ManageBottomBubble.Instance.getMinBubblePosition();
+		foreach (BubbleBaseScript b in rows[1]) ManageBottomBubble.Instance.remove(b);	// the row above the lowest burst
+		Assert.Equal(lowest, ManageBottomBubble.Instance.getMinBubblePosition());
+		Assert.Empty(Player.Exceptions);
+	}
+
+	[Fact]
 	public void AStepLevelIsLostWhenTheStepsRunOutAndDecliningTheReviveShowsTheLoseDialog()
 	{
 		PlayScene scene = PlayScene.Load(0);
