@@ -41,4 +41,17 @@ public class StartTest : GameTest
 		Assert.EndsWith("> send guanka/2 BarrButtonAction\nno active object guanka/2\n", output.ToString().Replace("\r", ""));
 		Assert.Empty(Player.Exceptions);
 	}
+
+	[Fact]
+	public void TheAsyncSceneLoaderShowsTheSceneItLoads()
+	{
+		StartScene.Start();
+		Player.RunFrame();
+		LoadSceneTool.LoadSceneAsync("LevelScene");
+		Player.RunSeconds(0.5f);
+
+		Assert.Equal("LevelScene", Application.loadedLevelName);
+		Assert.NotNull(GameObject.Find("UI Root/LevelSceneUI"));
+		Assert.Empty(Player.Exceptions);
+	}
 }
