@@ -51,7 +51,7 @@ public static class LevelScene
 		cloud.CloudObject = Child(cloudRoot, "CloudObject");
 		cloud.CloudTexture = Child(cloud.CloudObject, "CloudTexture").AddComponent<UITexture>();
 		cloud.CloudPosObject = Child(cloudRoot, "CloudPos");
-		ChapterLock(cloudRoot, 0);
+		for (int i = 0; i < Configuration.GetOpenBarrInfoLenght(); i++) ChapterLock(cloudRoot, i);
 
 		GameObject ui = Child(uiRoot, "LevelSceneUI");
 		ui.SetActive(false);

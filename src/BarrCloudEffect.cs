@@ -75,6 +75,9 @@ public class BarrCloudEffect : MonoBehaviour
 	private void MoveCloudEffect ()
 	{
 		
+		if (countIndex + 1 >= Configuration.GetOpenBarrInfoLenght ()) {
+			return;
+		}
 		ChangeTextureSize (++countIndex, false);
 		
 		Vector3 targetPos = GetMoveTargetLocalPos ();

@@ -161,6 +161,23 @@ public class LevelMapTest : GameTest
 	}
 
 	[Fact]
+	public void TheLastChapterOpens()
+	{
+		Saved(3, 3, 3, 3, 3, 3, 3, 3);
+		PlayerPrefs.SetInt("BarrOpenKey0", 1);
+		LevelScene.Enter();
+		BarrAreaScript chapter = GameObject.Find("BarrOpenIndex1").GetComponent<BarrAreaScript>();
+		Assert.True(LevelScene.Tap(chapter.LockButtonGameObject, chapter.UnLockButtonAction));
+		chapter.gameObject.SendMessage("OpenEndEffect");
+		chapter.gameObject.SendMessage("CloudEffect");
+		Player.RunSeconds(2f);
+
+		Assert.Equal(1, PlayerPrefs.GetInt("BarrOpenKey1"));
+		Assert.Null(GameObject.Find("BarrOpenIndex1"));
+		Assert.Empty(Player.Exceptions);
+	}
+
+	[Fact]
 	public void ChestCellIsPaidOnce()
 	{
 		Saved(3, 3);
