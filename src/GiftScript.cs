@@ -68,7 +68,7 @@ public class GiftScript : UIDlgEffectScript {
 			
 			GameObject.Find("LevelSceneUI").SendMessage("CheckThreeGift");
 			
-			Destroy(this.gameObject);
+			CloseButton();
 		}
 		else if(shopPropType == SHOP_PROP_TYPE.SHOP_BIG_GIFT_TYPE)
 		{

@@ -112,4 +112,32 @@ public class ShopTest : GameTest
 		Assert.False(DialogManager.PopBigGiftDialog());
 		Assert.Empty(Player.Exceptions);
 	}
+
+	[Fact]
+	public void ABoughtOneLevelGiftClosesLikeTheOtherDialogs()
+	{
+		PlayerPrefs.SetInt("tuitionIndex", 3);
+		UnityPlayerActivity.Current = new PaidActivity();
+		LevelUI map = LevelScene.Enter();
+		Player.RunFrame();
+		GameObject.Find("LoginAwardDialog(Clone)").GetComponent<LoginDialog>().CloseDialog();		// the day's award, popped by the map
+		map.OneGiftButtonAction();
+		Player.RunFrame();
+		GiftScript gift = GameObject.Find("OneGiftPanelMM(Clone)").GetComponent<GiftScript>();
+		gift.BuyButtonAction();
+		gift.gameObject.SendMessage("PlayCloseEffectEnd");		// the close tween's end
+		Assert.Equal(1, PlayerPrefs.GetInt("OneGift"));
+
+		DialogManager.PopStartPanelDialog();
+		Player.RunFrame();
+		GameObject role = GameObject.Find("RoleCell" + RoleManager.Instance.RoleIndex).GetComponent<RoleCellInfo>().actionObject;
+		OpenShopItem(true, 3);
+		Assert.False(role.activeSelf);
+		GameObject.Find("ShopPerfab(Clone)").GetComponent<ShopPanel>().deleteBtnClick();
+		gift = GameObject.Find("SmallGiftPanelMM(Clone)").GetComponent<GiftScript>();	// the shop's gift offer, closed too
+		gift.CloseButton();
+		gift.PlayCloseEffectEnd();
+		Assert.True(role.activeSelf);									// the last dialog's close shows the role's action again
+		Assert.Empty(Player.Exceptions);
+	}
 }
