@@ -282,5 +282,9 @@ public class StartPanelBtn : UIDlgEffectScript {
 		{
 			TaskDayInstance.Instance.CountTaskNum(TASK_TYPE.TASK_USE_PROP_GOODS_TYPE);
 		}
+		if(isSelectExChange)
+		{
+			TaskDayInstance.Instance.CountTaskNum(TASK_TYPE.TASK_USE_PROP_GOODS_TYPE);
+		}
 	}
 }

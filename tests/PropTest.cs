@@ -116,6 +116,20 @@ public class PropTest : GameTest
 		Assert.Empty(Player.Exceptions);
 	}
 
+	[Fact]
+	public void ABrushChosenOnTheStartPanelCountsTheDaysUsePropTask()
+	{
+		PlayerPrefs.SetInt("tuitionIndex", 3);
+		LevelScene.Enter();
+		DialogManager.PopStartPanelDialog();
+		Player.RunFrame();
+		StartPanelBtn panel = GameObject.Find("StartPanel(Clone)").GetComponent<StartPanelBtn>();
+		panel.gameObject.SendMessage("ReceiveChooseInfo", new[] { (int)SHOP_PROP_TYPE.SHOP_PROP_BRUSH_TYPE, 1 });	// what a chosen prop item sends
+		PlayScene.Enter(() => UIEventListener.Get(panel.startBtn).onClick(panel.startBtn));
+		Assert.Equal(1, PlayerPrefs.GetInt(TaskDayInstance.TaskUsePropKey));
+		Assert.Empty(Player.Exceptions);
+	}
+
 	static FailTipDlg Lost(PlayScene scene, float seconds)
 	{
 		Assert.True(Player.RunUntil(() => scene.RoleAction == 4, seconds));
