@@ -24,7 +24,7 @@ public class CamreScale : MonoBehaviour {
 		float aspect = Screen.width * 1.0f / Screen.height ;
 		
 		//获取当前界面的宽度
-		float currentDesignWidth = currentDesignHeight * tempCamera.aspect * 2 * aspect ;
+		float currentDesignWidth = currentDesignHeight * 2 * aspect ;
 		
 		//判断宽度与设计宽度的关系，如果当前宽度小于设计宽度，则调整摄像机拉远范围，以包含设计界面
 		if ( currentDesignWidth < 7.68f ){
