@@ -6,15 +6,16 @@ public class ToolsManager
 	public static List<Vector3> GetBezierVecList(Vector3 startPos, Vector3 midPos,Vector3 endPos ,int count = 100,float z = 0)
 	{
 		List<Vector3> posList = new List<Vector3>();
-		for(int i=0; i<count; ++i)
+		for(int i=0; i<=count; ++i)
 		{
+			float t= i*1.0f/count;
 			Vector3 tmp= Vector3.zero;
-			tmp.x= (1-i*0.01f)*(1-i*0.01f)*startPos.x+2*i*0.01f*(1-i*0.01f)*midPos.x+i*0.01f*i*0.01f*endPos.x;
-			tmp.y= (1-i*0.01f)*(1-i*0.01f)*startPos.y+2*i*0.01f*(1-i*0.01f)*midPos.y+i*0.01f*i*0.01f*endPos.y;
+			tmp.x= (1-t)*(1-t)*startPos.x+2*t*(1-t)*midPos.x+t*t*endPos.x;
+			tmp.y= (1-t)*(1-t)*startPos.y+2*t*(1-t)*midPos.y+t*t*endPos.y;
 			
 			if(z!= 0)
 			{
-				tmp.z= (1-i*0.01f)*(1-i*0.01f)*startPos.z+2*i*0.01f*(1-i*0.01f)*midPos.z+i*0.01f*i*0.01f*endPos.z;
+				tmp.z= (1-t)*(1-t)*startPos.z+2*t*(1-t)*midPos.z+t*t*endPos.z;
 			}
 			
 			posList.Add(tmp);
