@@ -26,9 +26,9 @@ public class SZUIRenderQueue : MonoBehaviour
 		{
 				if (allRender != null) {
 						foreach (Renderer each in allRender) {
-								if (each != null) {
-										// A child whose sharedMaterial is null would throw here.
-										// The own-renderer branch checks for that case.
+								if (each != null && each.sharedMaterial != null) {
+										// A child without a sharedMaterial is skipped, as in the
+										// own-renderer branch.
 										each.sharedMaterial.renderQueue = renderQueue;
 								}	
 						}
