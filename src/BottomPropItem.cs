@@ -198,7 +198,7 @@ public class BottomPropItem : MonoBehaviour {
 	{
 		if(!RechargeInstanse.PopPropItemConfirm)
 		{
-			if(UserInstanse.GetInstance().GetPlayerMoney() > bottomInfo.itemPrice)
+			if(UserInstanse.GetInstance().GetPlayerMoney() >= bottomInfo.itemPrice)
 			{
 				TaskDayInstance.Instance.CountTaskNum(TASK_TYPE.TASK_BUY_PROP_GOODS_TYPE);
 				UserInstanse.GetInstance().UsePlayerMoney(bottomInfo.itemPrice);

@@ -160,7 +160,7 @@ public class PropItem : MonoBehaviour {
     //购买道具的方法
     private void BuyPropGoods(bool isUse = true) {
         if (!RechargeInstanse.PopPropItemConfirm) {
-            if (UserInstanse.GetInstance().GetPlayerMoney() > itemInfo.itemPrice) {
+            if (UserInstanse.GetInstance().GetPlayerMoney() >= itemInfo.itemPrice) {
                 TaskDayInstance.Instance.CountTaskNum(TASK_TYPE.TASK_BUY_PROP_GOODS_TYPE);
                 //可以购买道具 扣除金币
                 UserInstanse.GetInstance().UsePlayerMoney(itemInfo.itemPrice);

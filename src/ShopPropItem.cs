@@ -71,7 +71,7 @@ public class ShopPropItem : MonoBehaviour {
 		
 		if ( !RechargeInstanse.PopPropItemConfirm) {
 			
-			if ( UserInstanse.GetInstance ().GetPlayerMoney () > itemInfo.itemPrice ) {
+			if ( UserInstanse.GetInstance ().GetPlayerMoney () >= itemInfo.itemPrice ) {
 				
 				UserInstanse.GetInstance ().UsePlayerMoney ( itemInfo.itemPrice ) ;
 				

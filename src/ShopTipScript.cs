@@ -115,8 +115,8 @@ public class ShopTipScript : UIDlgEffectScript {
 	}
 	
 	public void BuyAction () {
-		//花瓣大于包裹的价格
-		if ( UserInstanse.GetInstance().GetPlayerMoney () > itemInfo.itemPrice * buyPackNum ){
+		//花瓣不少于包裹的价格
+		if ( UserInstanse.GetInstance().GetPlayerMoney () >= itemInfo.itemPrice * buyPackNum ){
 			
 			UserInstanse.GetInstance().UsePlayerMoney ( itemInfo.itemPrice * buyPackNum ) ;
 			

@@ -47,6 +47,26 @@ public class ShopTest : GameTest
 	}
 
 	[Fact]
+	public void GoldEqualToThePriceBuys()
+	{
+		PlayerPrefs.SetInt("playerMoneyNum", 150);
+		LevelScene.Enter();
+		OpenShopItem(true, 3).BuyButtonAction();
+		Assert.Equal(0, User.GetPlayerMoney());
+		Assert.Equal(3, User.GetKindPropNum(SHOP_PROP_TYPE.SHOP_PROP_HAMMAR_TYPE));
+
+		User.AddPlayerMoney(300);
+		RechargeInstanse.PopPropItemConfirm = true;
+		OpenShopItem(true, 3).BuyButtonAction();
+		ShopTipScript tip = GameObject.Find("ShopTipPerfab(Clone)").GetComponent<ShopTipScript>();
+		tip.BuyNumPlus();
+		tip.BuyAction();
+		Assert.Equal(0, User.GetPlayerMoney());
+		Assert.Equal(9, User.GetKindPropNum(SHOP_PROP_TYPE.SHOP_PROP_HAMMAR_TYPE));
+		Assert.Empty(Player.Exceptions);
+	}
+
+	[Fact]
 	public void TheSpecialPropTaskCountsOnlyTheTasksProp()
 	{
 		PlayerPrefs.SetInt("playerMoneyNum", 400);
