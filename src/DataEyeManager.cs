@@ -31,7 +31,7 @@ public class DataEyeManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Resolves the event type to a name and label with a single switch, then makes exactly one
+	/// Resolves the event type to a name and label with a single switch, then makes at most one
 	/// DCEvent.onEvent call. The five BARR_* level events use the label 第N关, where N is the
 	/// zero-based chosen level index plus one: an index of 0 gives 第1关. Shop click and purchase
 	/// events send an empty label.
@@ -42,8 +42,7 @@ public class DataEyeManager : MonoBehaviour
 			return;
 
 		int barrIndex = 0;
-		// Both strings start empty so that every path, the default case included, has a defined
-		// value at the onEvent call.
+		// Both strings start empty so that every path has a defined value at the onEvent call.
 		string eventName = string.Empty;
 		string lable = string.Empty;
 
@@ -247,10 +246,9 @@ public class DataEyeManager : MonoBehaviour
 			eventName = "冲击波使用";
 			lable = "第" + barrIndex.ToString() + "冲击波使用";
 			break;
-		// DATA_EVENT_NULL and any other unlisted value land here, so the name and label are both
-		// still empty when they are sent.
+		// DATA_EVENT_NULL and any other unlisted value land here and send nothing.
 		default:
-			break;
+			return;
 		}
 
 		DCEvent.onEvent (eventName, lable);
@@ -433,12 +431,11 @@ public class DataEyeManager : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// pauseStatus is not checked, so the agent's exit handler runs both when the app goes to the
-	/// background and when it resumes.
+	/// The agent's exit handler runs when the app goes to the background, not when it resumes.
 	/// </summary>
 	void OnApplicationPause(bool pauseStatus) 
 	{
-		if (RechargeInstanse.IsOpenDataCount == false)
+		if (RechargeInstanse.IsOpenDataCount == false || !pauseStatus)
 			return;
 
 		DCAgent.onKillProcessOrExit();
