@@ -161,6 +161,8 @@ public class RoleScrollView : MonoBehaviour {
 			}
 			yield return null;
 		}
+		scrolPanel.clipOffset = new Vector2(targetPosx, 0);
+		scrolTran.localPosition = new Vector2(-targetPosx, 0);
 		
 		ShowCorrectAction();
 	}
