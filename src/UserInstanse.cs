@@ -345,8 +345,8 @@ public class UserInstanse
 		Dictionary<int, PubbleRowInfo> pubbleAllRowInfo = new Dictionary<int, PubbleRowInfo> ();
 		string[] rowText = ResourceManager.LoadTxtFile("document/barr901");
 		int allLength = rowText.Length;
-		int tempIndex1 =  UnityEngine.Random.Range (0, allLength-1);
-		int tempIndex2 =  UnityEngine.Random.Range (0, allLength-1);
+		int tempIndex1 =  UnityEngine.Random.Range (0, allLength);
+		int tempIndex2 =  UnityEngine.Random.Range (0, allLength);
 		int[] tempArr = {tempIndex1, tempIndex2};
 		for(int i = 0; i < tempArr.Length; i ++ )
 		{
@@ -734,7 +734,7 @@ public class UserInstanse
 				PlayerPrefs.SetString(lastUsePowerTime, string.Empty);
 			}
 		} else {
-			playerPowerNum = 5;
+			playerPowerNum = powerConstant;
 			SavePlayerInfo();
 		}
 	}
