@@ -22,7 +22,7 @@ public class DialogManager : MonoBehaviour {
     {
         get
         {
-            if(mInstance == null)
+            if((object)mInstance == null)
             {
                 mInstance = new DialogManager();
             }
