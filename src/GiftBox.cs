@@ -56,6 +56,7 @@ public class GiftBox : MonoBehaviour
 			
 		} else {
 			
+			giftBoxState = 0;
 			for (int i = 0; i < giftInfo.awardIndexArr.Length; i++) {
 				StarCellInfo tmpInfo = Configuration.GetCellGiftInfo (giftInfo.awardIndexArr [i]);
 				if (tmpInfo.limitStarNum <= ownNumber) {
