@@ -35,9 +35,9 @@ public class LoginDialog : UIDlgEffectScript
 	
 	public void ShowAwardEffect (string file)
 	{
-		StopCoroutine ("ShowAwardEffect");
+		StopCoroutine ("ShowContineAwardEffect");
 		
-		StartCoroutine (ShowContineAwardEffect (file));
+		StartCoroutine ("ShowContineAwardEffect", file);
 	}
 	
 	IEnumerator ShowContineAwardEffect (string file)
