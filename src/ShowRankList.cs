@@ -102,7 +102,7 @@ public class ShowRankList : UIDlgEffectScript {
 			int cellHeight = 148;
 			//修正区域
 			if(myIndex > playerCellList.list.Count - 4){
-				myIndex = playerCellList.list.Count - 4;
+				myIndex = Mathf.Max(playerCellList.list.Count - 4, 1);
 			}
 			UIScrollView scrollviewScript = gameObject.GetComponentInChildren<UIScrollView>();
 			//挪动相对位置
