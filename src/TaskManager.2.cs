@@ -74,8 +74,8 @@ public class TaskDayInstance
 	
 	public static TaskDayInstance Instance {
 		get {
-			// The day check runs only once per process. A session that crosses midnight keeps
-			// yesterday's counts until the next launch.
+			// The day check runs on first access, and CountTaskNum runs it again before it counts
+			// and stamps, so a count after midnight starts the new day.
 			if (taskInstance == null) {
 				taskInstance = new TaskDayInstance ();
 				taskInstance.CheckResetTask ();
@@ -103,6 +103,7 @@ public class TaskDayInstance
 
 	public void CountTaskNum (TASK_TYPE taskType)
 	{
+		CheckResetTask ();
 		switch (taskType) {
 		case TASK_TYPE.TASK_ROLE_BUY_GRADE_TYPE:
 			// Each case reads, increments and writes back one counter.
