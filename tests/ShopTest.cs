@@ -47,6 +47,26 @@ public class ShopTest : GameTest
 	}
 
 	[Fact]
+	public void GoldEqualToThePriceBuys()
+	{
+		PlayerPrefs.SetInt("playerMoneyNum", 150);
+		LevelScene.Enter();
+		OpenShopItem(true, 3).BuyButtonAction();
+		Assert.Equal(0, User.GetPlayerMoney());
+		Assert.Equal(3, User.GetKindPropNum(SHOP_PROP_TYPE.SHOP_PROP_HAMMAR_TYPE));
+
+		User.AddPlayerMoney(300);
+		RechargeInstanse.PopPropItemConfirm = true;
+		OpenShopItem(true, 3).BuyButtonAction();
+		ShopTipScript tip = GameObject.Find("ShopTipPerfab(Clone)").GetComponent<ShopTipScript>();
+		tip.BuyNumPlus();
+		tip.BuyAction();
+		Assert.Equal(0, User.GetPlayerMoney());
+		Assert.Equal(9, User.GetKindPropNum(SHOP_PROP_TYPE.SHOP_PROP_HAMMAR_TYPE));
+		Assert.Empty(Player.Exceptions);
+	}
+
+	[Fact]
 	public void TheSpecialPropTaskCountsOnlyTheTasksProp()
 	{
 		PlayerPrefs.SetInt("playerMoneyNum", 400);
@@ -110,6 +130,34 @@ public class ShopTest : GameTest
 		Assert.Equal(1, PlayerPrefs.GetInt("playrole4"));
 		Assert.Equal(1100, User.GetPlayerMoney());
 		Assert.False(DialogManager.PopBigGiftDialog());
+		Assert.Empty(Player.Exceptions);
+	}
+
+	[Fact]
+	public void ABoughtOneLevelGiftClosesLikeTheOtherDialogs()
+	{
+		PlayerPrefs.SetInt("tuitionIndex", 3);
+		UnityPlayerActivity.Current = new PaidActivity();
+		LevelUI map = LevelScene.Enter();
+		Player.RunFrame();
+		GameObject.Find("LoginAwardDialog(Clone)").GetComponent<LoginDialog>().CloseDialog();		// the day's award, popped by the map
+		map.OneGiftButtonAction();
+		Player.RunFrame();
+		GiftScript gift = GameObject.Find("OneGiftPanelMM(Clone)").GetComponent<GiftScript>();
+		gift.BuyButtonAction();
+		gift.gameObject.SendMessage("PlayCloseEffectEnd");		// the close tween's end
+		Assert.Equal(1, PlayerPrefs.GetInt("OneGift"));
+
+		DialogManager.PopStartPanelDialog();
+		Player.RunFrame();
+		GameObject role = GameObject.Find("RoleCell" + RoleManager.Instance.RoleIndex).GetComponent<RoleCellInfo>().actionObject;
+		OpenShopItem(true, 3);
+		Assert.False(role.activeSelf);
+		GameObject.Find("ShopPerfab(Clone)").GetComponent<ShopPanel>().deleteBtnClick();
+		gift = GameObject.Find("SmallGiftPanelMM(Clone)").GetComponent<GiftScript>();	// the shop's gift offer, closed too
+		gift.CloseButton();
+		gift.PlayCloseEffectEnd();
+		Assert.True(role.activeSelf);									// the last dialog's close shows the role's action again
 		Assert.Empty(Player.Exceptions);
 	}
 }
