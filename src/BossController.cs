@@ -130,7 +130,8 @@ public class BossController : MonoBehaviour
 
         while (!bossEndSlide)
         {
-            originPosY += slideSpeed * Time.deltaTime;
+            perDis = slideSpeed * Time.deltaTime;
+            originPosY += perDis;
             correctBoss.transform.localPosition = new Vector3(originPos.x, originPosY, 0);
             if (originPosY > bossTargetPos.y)
             {

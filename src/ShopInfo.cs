@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class ShopItemInfo
 {
@@ -96,7 +97,7 @@ public class ExtraInfo
                 tutorSpeed = new float[tutorStr.Length];
                 for (int i = 0; i < tutorStr.Length; i++)
                 {
-                    tutorSpeed[i] = float.Parse(tutorStr[i], System.Globalization.CultureInfo.InvariantCulture);
+                    tutorSpeed[i] = float.Parse(tutorStr[i], CultureInfo.InvariantCulture);
                 }
             }
             groundIndex = int.Parse(strs[3]);
@@ -167,7 +168,7 @@ public class PushBubbleRuleInfo
             eachPercents = new float[perStr.Length];
             for (int i = 0; i < perStr.Length; i++)
             {
-                eachPercents[i] = float.Parse(perStr[i], System.Globalization.CultureInfo.InvariantCulture);
+                eachPercents[i] = float.Parse(perStr[i], CultureInfo.InvariantCulture);
             }
         }
         ruleType = int.Parse(items[3]);
@@ -259,7 +260,7 @@ public class RoleInfo
                 roleActions[i] = int.Parse(actions[i]);
             }
         }
-        roleActionTime = float.Parse(roSplit[2], System.Globalization.CultureInfo.InvariantCulture);
+        roleActionTime = float.Parse(roSplit[2], CultureInfo.InvariantCulture);
         roleName = roSplit[3];
         roleDesc = roSplit[4];
         roleSkillIcon = roSplit[5];
@@ -990,8 +991,8 @@ public class Configuration
             if (eachPosStr != string.Empty)
             {
                 string[] positStr = eachPosStr.Split(',');
-                float x = float.Parse(positStr[1], System.Globalization.CultureInfo.InvariantCulture);
-                float y = float.Parse(positStr[2], System.Globalization.CultureInfo.InvariantCulture);
+                float x = float.Parse(positStr[1], CultureInfo.InvariantCulture);
+                float y = float.Parse(positStr[2], CultureInfo.InvariantCulture);
                 return new Vector2(x, y);
             }
         }

@@ -140,7 +140,7 @@ public class PropTest : GameTest
 
 	[Theory]
 	[InlineData(0.02f)]
-	[InlineData(0.08f)]																			// a slow phone: the wave moves further than its reach in one frame
+	[InlineData(0.08f)]		// a slow phone: the wave moves further than its reach in one frame
 	public void ACrushWaveBoughtWithGoldAfterALossPushesTheBubblesBackAndIsSpent(float frame)
 	{
 		PlayerPrefs.SetInt("playerMoneyNum", 200);
