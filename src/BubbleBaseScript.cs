@@ -769,7 +769,7 @@ public class BubbleBaseScript : ResetableBubbleScript
             isMarkBurst = true;
             BubbleGenerate.Instance.AddBurstCount();
             BubbleBaseScript[] adBubbleBaseScript = adjacentPlayObjects;
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < adjacentObjectsNumber; i++)
             {
                 BubbleBaseScript script = adBubbleBaseScript[i];
                 if (null != script)
