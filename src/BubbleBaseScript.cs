@@ -740,10 +740,9 @@ public class BubbleBaseScript : ResetableBubbleScript
             isPlayingScaleAnimation = true;
             //被打中的泡泡数量加 1
             BubbleGenerate.Instance.AddBurstCount();
-            BubbleBaseScript[] adBubbleBaseScript = adjacentPlayObjects;
             for (int i = 0; i < adjacentObjectsNumber; i++)
             {
-                BubbleBaseScript script = adBubbleBaseScript[i];
+                BubbleBaseScript script = adjacentPlayObjects[i];
                 if (null != script)
                 {
                     if (script.baseBubbleType == BubbleGenerate.Instance.GetShootBubbleType())
@@ -768,10 +767,9 @@ public class BubbleBaseScript : ResetableBubbleScript
         {
             isMarkBurst = true;
             BubbleGenerate.Instance.AddBurstCount();
-            BubbleBaseScript[] adBubbleBaseScript = adjacentPlayObjects;
             for (int i = 0; i < adjacentObjectsNumber; i++)
             {
-                BubbleBaseScript script = adBubbleBaseScript[i];
+                BubbleBaseScript script = adjacentPlayObjects[i];
                 if (null != script)
                 {
                     if (script.baseBubbleType == colorType)
