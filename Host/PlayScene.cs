@@ -219,7 +219,7 @@ public class PlayScene
 			bubble.baseBubbleType = (PubbleColorType)type;
 			bubble.bubblePoolType = "bubble" + type;
 			bubble.pubbleLayerMask = 1 << root.layer;
-			root.AddComponent<SphereCollider>().radius = BubbleGenerate.bubble_radius / 2;
+			root.AddComponent<SphereCollider>().radius = BubbleGenerate.bubble_width / 2;
 			root.AddComponent<Rigidbody>();
 			Part<SpriteRenderer>(root, "Sprite");
 		});

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 public class BubbleGenerate : MonoBehaviour {
 
 
-	public const float bubble_radius = 0.73f;
+	public const float bubble_width = 0.73f;
 
 	[HideInInspector]
 	public static int rowPubbleNum = 10;//一行的泡泡数
@@ -173,12 +173,12 @@ public class BubbleGenerate : MonoBehaviour {
 		allBubbleScriptsArr = new ArrayList(); //所有泡泡脚本队列归零
 		markTopPubblePostion = new Vector3[rowPubbleNum];
 		
-		markMoveUnit = Mathf.Sqrt(3f)*bubble_radius/2f;
+		markMoveUnit = Mathf.Sqrt(3f)*bubble_width/2f;
 		markTopRowPubble = new BubbleBaseScript[rowPubbleNum];
 		if(rowPubbleNum % 2 == 0){//偶数 
-			leftStartMargin = -(rowPubbleNum+0.5f)/2*bubble_radius+0.365f;
+			leftStartMargin = -(rowPubbleNum+0.5f)/2*bubble_width+0.365f;
 		}else{//奇数
-			leftStartMargin = -(rowPubbleNum+0.5f)/2*bubble_radius;
+			leftStartMargin = -(rowPubbleNum+0.5f)/2*bubble_width;
 		}
 	}
 
@@ -311,7 +311,7 @@ public class BubbleGenerate : MonoBehaviour {
 			}
 			markTopPubblePostion[i] = position;
 			
-			markCurrentPointX+=bubble_radius;                               //更新下一个泡泡摆放的位置
+			markCurrentPointX+=bubble_width;                               //更新下一个泡泡摆放的位置
 		}
 		markCurrentPointY += markMoveUnit;                   //每一行加1个移动单元高度
 		markGenerateRowNum ++;                                       //计数+1
@@ -321,7 +321,7 @@ public class BubbleGenerate : MonoBehaviour {
 		float posX = 0;
 		float posY = 0;
 		if(index == 0){
-			posX = originalPos.x + bubble_radius;
+			posX = originalPos.x + bubble_width;
 			posY = originalPos.y;
 		}else if(index == 1){
 			posX = originalPos.x + 0.365f;
@@ -330,7 +330,7 @@ public class BubbleGenerate : MonoBehaviour {
 			posX = originalPos.x - 0.365f;
 			posY = originalPos.y + markMoveUnit;
 		}else if(index == 3){
-			posX = originalPos.x - bubble_radius;
+			posX = originalPos.x - bubble_width;
 			posY = originalPos.y;
 		}else if(index == 4){
 			posX = originalPos.x - 0.365f;
@@ -452,7 +452,7 @@ public class BubbleGenerate : MonoBehaviour {
 
 			}
 		}
-		Vector3 direction = new Vector3(-3.84f,bandPosition.y - bubble_radius*valheight,bandPosition.z);
+		Vector3 direction = new Vector3(-3.84f,bandPosition.y - bubble_width*valheight,bandPosition.z);
 		Vector3 originalDirection = new Vector3(1,0,0);
 		float length = 7.68f;
 		//投射光线
@@ -1125,7 +1125,7 @@ public class BubbleGenerate : MonoBehaviour {
 			GameObject ribandGameObject = ribandQueue.Peek();
 			if(ribandGameObject != null){
 				Vector3 ribandPostion = ribandGameObject.transform.position;
-				float bubbleAttachY = ribandPostion.y + bubble_radius;
+				float bubbleAttachY = ribandPostion.y + bubble_width;
 				if(bubbleAttachY > position.y && Mathf.Abs(bubbleAttachY-position.y)>0.2f){
 					
 					return true;

@@ -247,7 +247,7 @@ public class StrikeManager : MonoBehaviour {
 	private void MoveShootBubble(float moveDis){
 		Transform shootTransform = shootScript.transform;
 		//half a bubble further: the shot's edge meets the top margin first, and a board sliding onto the shot is not passed
-		float reachDis = BubbleGenerate.bubble_radius / 2;
+		float reachDis = BubbleGenerate.bubble_width / 2;
 		while(isShooting){
 			Vector3 pos = shootTransform.position;
 			RaycastHit[] raycast = Physics.RaycastAll(pos, shootDir, moveDis + reachDis);
@@ -304,10 +304,10 @@ public class StrikeManager : MonoBehaviour {
 		Vector3 toCenter = script.transform.position - pos;
 		float along = toCenter.x * shootDir.x + toCenter.y * shootDir.y;
 		float gap = Mathf.Abs(toCenter.x * shootDir.y - toCenter.y * shootDir.x);
-		if(along < 0 || gap >= BubbleGenerate.bubble_radius){
+		if(along < 0 || gap >= BubbleGenerate.bubble_width){
 			return float.MaxValue;
 		}
-		return Mathf.Max(0f, along - Mathf.Sqrt(BubbleGenerate.bubble_radius * BubbleGenerate.bubble_radius - gap * gap));
+		return Mathf.Max(0f, along - Mathf.Sqrt(BubbleGenerate.bubble_width * BubbleGenerate.bubble_width - gap * gap));
 	}
 
 	//the cross passes through the colour bubbles on its way: each bursts at once and counts as a combo

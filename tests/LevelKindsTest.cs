@@ -38,7 +38,7 @@ public class LevelKindsTest : GameTest
 		{
 			Vector3 p = o.transform.position;
 			float t = Math.Clamp(((p.x - a.x) * (b.x - a.x) + (p.y - a.y) * (b.y - a.y)) / ((b.x - a.x) * (b.x - a.x) + (b.y - a.y) * (b.y - a.y)), 0f, 1f);
-			return Vector3.Distance(a + (b - a) * t, p) > BubbleGenerate.bubble_radius - 0.01f;
+			return Vector3.Distance(a + (b - a) * t, p) > BubbleGenerate.bubble_width - 0.01f;
 		});
 	}
 

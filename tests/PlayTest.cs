@@ -54,7 +54,7 @@ public class PlayTest : GameTest
 		Vector3[] dots = GameObject.Find("AimLine").GetComponent<DrawLinePoint>().allLinePoints.Where(d => d.activeSelf).Select(d => d.transform.position).ToArray();
 		Vector3 end = dots[dots.Length - 1], leg = (end - dots[dots.Length - 2]) / Vector3.Distance(end, dots[dots.Length - 2]);
 		System.Func<BubbleBaseScript, float> along = b => (b.transform.position.x - end.x) * leg.x + (b.transform.position.y - end.y) * leg.y;
-		BubbleBaseScript met = PlayScene.Bubbles.Where(b => Vector3.Distance(end + leg * along(b), b.transform.position) < BubbleGenerate.bubble_radius).OrderBy(along).First();	// the first its last leg comes a bubble width near
+		BubbleBaseScript met = PlayScene.Bubbles.Where(b => Vector3.Distance(end + leg * along(b), b.transform.position) < BubbleGenerate.bubble_width).OrderBy(along).First();	// the first its last leg comes a bubble width near
 		BubbleBaseScript[] board = PlayScene.Bubbles.ToArray();
 
 		scene.Shoot(aim);
