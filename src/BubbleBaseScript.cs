@@ -201,7 +201,7 @@ public class BubbleBaseScript : ResetableBubbleScript
 
     void Start()
     {
-        bubble_width = 0.73f; 
+        bubble_width = BubbleGenerate.bubble_width; 
         bubble_unit = BubbleGenerate.Instance.markMoveUnit;
         left_margin = -3.6f;
         right_margin = 3.6f;
