@@ -663,7 +663,7 @@ public class BubbleGenerate : MonoBehaviour {
 	/// 检测爆炸与否和爆炸结束时需要进行的操作
 	/// </summary>
 	public void CheckAllBubbleFallOrBurst(){
-		if(markShootType == PubbleColorType.PUBBLE_FIRE_TYPE || markCollidedPubbleType == PubbleColorType.PUBBLE_THUNDER_TYPE || markBurstAccount >=3){
+		if(markShootType == PubbleColorType.PUBBLE_FIRE_TYPE || markCollidedPubbleType == PubbleColorType.PUBBLE_THUNDER_TYPE || markBurstAccount >=limitBurstCount){
 			Vector3 worldPos = Vector3.zero;
 			if(allBubbleScriptsArr.Count > 0){
 				BubbleBaseScript script = allBubbleScriptsArr[allBubbleScriptsArr.Count -1] as BubbleBaseScript;
