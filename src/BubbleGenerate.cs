@@ -235,7 +235,7 @@ public class BubbleGenerate : MonoBehaviour {
 		for (int i = 0; i < rowPubbleNum; i++) {
 			if(i < rowInfo.PubbleRowDic.Count){
 				PubbleInfo info = rowInfo.PubbleRowDic[i];
-				if((int)(info.ColorType)<=(int)PubbleColorType.PUBBLE_RED_TYPE && info.dyeColorIndex == 1){
+				if(info.ColorType<=PubbleColorType.PUBBLE_RED_TYPE && info.dyeColorIndex == 1){
 					isExitDyePubble = true;
 				}
 			}
@@ -253,19 +253,19 @@ public class BubbleGenerate : MonoBehaviour {
 				   ||bubbleInfo.ColorType == PubbleColorType.PUBBLE_DROP_FROZE_TYPE){
 					//如果数值在正确范围内
 					GameObject one = null;
-					if((int)bubbleInfo.ColorType < (int)PubbleColorType.PUBBLE_ROTATE_WHEEL_TYPE){
-						GameObject prefab = pubbleKindPrefabs[index] as GameObject;
+					if(bubbleInfo.ColorType < PubbleColorType.PUBBLE_ROTATE_WHEEL_TYPE){
+						GameObject prefab = pubbleKindPrefabs[index];
 						one = createBubbleWithPool(prefab);
 						
 					}else if(bubbleInfo.ColorType == PubbleColorType.PUBBLE_DROP_FROZE_TYPE){
 						//当然这里做颜色判断
 						int colorIndex = bubbleInfo.dyeColorIndex-1;
-						GameObject prefab = pubbleKindPrefabs[colorIndex] as GameObject;
+						GameObject prefab = pubbleKindPrefabs[colorIndex];
 						one = createBubbleWithPool(prefab);
 						BubbleNomalScript script = one.GetComponent<BubbleNomalScript>();
 						script.BecomeFrozenBubble();
 					}else{
-						GameObject prefab = specialKindPerfabs[0] as GameObject;
+						GameObject prefab = specialKindPerfabs[0];
 						one = createBubbleWithPool(prefab);
 						BubbleRollScript script = one.GetComponent<BubbleRollScript>();
 						exitWheelScripts.Add(script);
@@ -297,7 +297,7 @@ public class BubbleGenerate : MonoBehaviour {
 						Sprite newSp = Sprite.Create(two,new Rect(0,0,two.width,two.height), new Vector2(0.5f,0.5f));
 						one.GetComponentInChildren<SpriteRenderer>().sprite = newSp;
 					}
-					if((int)bubbleInfo.ColorType <= (int)PubbleColorType.PUBBLE_RED_TYPE && bubbleInfo.dyeColorIndex == 1){
+					if(bubbleInfo.ColorType <= PubbleColorType.PUBBLE_RED_TYPE && bubbleInfo.dyeColorIndex == 1){
 						GameObject ribandLayer = Instantiate(ribandSilkObject) as GameObject;
 						Transform trans = ribandLayer.transform;
 						trans.parent = myTransform;
@@ -456,7 +456,7 @@ public class BubbleGenerate : MonoBehaviour {
 		Vector3 originalDirection = new Vector3(1,0,0);
 		float length = 7.68f;
 		//投射光线
-		RaycastHit[] map = Physics.RaycastAll(direction,originalDirection,length,bubbleLayer) as RaycastHit[];
+		RaycastHit[] map = Physics.RaycastAll(direction,originalDirection,length,bubbleLayer);
 		for (int i = 0; i < map.Length; i++) {
 			GameObject bubbleObject = map[i].collider.gameObject;
 			if(bubbleObject.tag == "Play Object"){
@@ -476,7 +476,7 @@ public class BubbleGenerate : MonoBehaviour {
 		}
 		if(!isExitOneBubble){
 			direction = new Vector3(direction.x,direction.y + 0.365f,direction.z);
-			RaycastHit[] topMap = Physics.RaycastAll(direction,originalDirection,length,bubbleLayer) as RaycastHit[];
+			RaycastHit[] topMap = Physics.RaycastAll(direction,originalDirection,length,bubbleLayer);
 			for (int i = 0; i < topMap.Length; i++) {
 				GameObject bubbleObject = topMap[i].collider.gameObject;
 				if(bubbleObject.tag == "Play Object"){
@@ -703,7 +703,7 @@ public class BubbleGenerate : MonoBehaviour {
 		//3.(无，其实任意颜色皆为bonus目标)
 		//4.遍历
 		foreach(BubbleBaseScript script in allBubbleScriptsArr){
-			if(script!= null && ((int)script.baseBubbleType <= (int)PubbleColorType.PUBBLE_RED_TYPE) && !script.isMarkBurst){
+			if(script!= null && (script.baseBubbleType <= PubbleColorType.PUBBLE_RED_TYPE) && !script.isMarkBurst){
 				//如果此泡泡为可爆炸，且为爆炸标识为false的状况
 				//5.判断有爆炸泡泡且未标记返回false
 				return false;
@@ -813,7 +813,7 @@ public class BubbleGenerate : MonoBehaviour {
 			BubbleBaseScript script = allBubbleScriptsArr[totalNum - 1 - i] as BubbleBaseScript;
 			if(script!=null){
 				PubbleColorType colorType = script.baseBubbleType;
-				if((int)colorType <= (int)PubbleColorType.PUBBLE_RED_TYPE && (int)colorType>(int)PubbleColorType.PUBBLE_NULL_TYPE){
+				if(colorType <= PubbleColorType.PUBBLE_RED_TYPE && colorType>PubbleColorType.PUBBLE_NULL_TYPE){
 					bool isAlreadyExist = false;
 					foreach(PubbleColorType type in typeArr){
 						if (colorType == type) {
@@ -843,7 +843,7 @@ public class BubbleGenerate : MonoBehaviour {
 			limitNum = totalNum;
 		}
 		PubbleColorType allowShootType = StrikeManager.Instance.GetCurrentBubbleType();
-		if((int)allowShootType <= (int)PubbleColorType.PUBBLE_RED_TYPE){
+		if(allowShootType <= PubbleColorType.PUBBLE_RED_TYPE){
 			lastBubbleType = allowShootType;
 		}
 		for (; bottomRowCount < limitNum; bottomRowCount++) {
@@ -897,7 +897,7 @@ public class BubbleGenerate : MonoBehaviour {
 		for (; bottomRowCount < limitNum; bottomRowCount++) {
 			int index = totalNum - 1 - bottomRowCount;
 			BubbleBaseScript script = allBubbleScriptsArr[index] as BubbleBaseScript;
-			if(script != null && (int)script.baseBubbleType <= (int)PubbleColorType.PUBBLE_RED_TYPE){
+			if(script != null && script.baseBubbleType <= PubbleColorType.PUBBLE_RED_TYPE){
 				lastBubbleType = script.baseBubbleType;
 				return lastBubbleType;
 			}	
