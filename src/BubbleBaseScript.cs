@@ -288,7 +288,7 @@ public class BubbleBaseScript : ResetableBubbleScript
 
     public bool IsExitSameColor()
     {
-        if((int)baseBubbleType <= (int)PubbleColorType.PUBBLE_RED_TYPE )
+        if(baseBubbleType <= PubbleColorType.PUBBLE_RED_TYPE )
         {
             foreach (BubbleBaseScript script in adjacentPlayObjects)
             {
@@ -1276,7 +1276,7 @@ public class BubbleBaseScript : ResetableBubbleScript
         {
             ArrayList freePubbleKind = BubbleGenerate.Instance.GetRemainObjectPerfabs();
             int randIndex = Random.Range(0, freePubbleKind.Count);
-            burstType = (PubbleColorType)(((int)(freePubbleKind[randIndex])));
+            burstType = (PubbleColorType)freePubbleKind[randIndex];
         }
          
         Object obj = Resources.Load("Animal_Effects/bingposuiEffect/bingdongxiaoguo");
@@ -1328,7 +1328,7 @@ public class BubbleBaseScript : ResetableBubbleScript
         yield return null;
         if (otherObject != null)
         {
-            if (BubbleGenerate.Instance.IsNeedShowLight && ((int)baseBubbleType <= (int)PubbleColorType.PUBBLE_RED_TYPE))
+            if (BubbleGenerate.Instance.IsNeedShowLight && (baseBubbleType <= PubbleColorType.PUBBLE_RED_TYPE))
             {
                 BubbleBaseScript script = otherObject.GetComponent<BubbleBaseScript>();
                 if (script.baseBubbleType != PubbleColorType.PUBBLE_DROP_FIRE_TYPE && script.baseBubbleType != PubbleColorType.PUBBLE_THUNDER_TYPE)
