@@ -692,7 +692,7 @@ public class BubbleBaseScript : ResetableBubbleScript
                 BubbleBaseScript script = adjacentPlayObjects[index];
                 Vector3 dirInter = (script.GetPosition() - myTransform.position).normalized;
 
-                float angleDir = Vector3.Angle(dirInter, tmpMyDir) / 180 * 3.1415927f;
+                float angleDir = Vector3.Angle(dirInter, tmpMyDir) / 180 * Mathf.PI;
                 float powerAngleDir = Mathf.Cos(angleDir);
                 float mySpeed = tmpMySpeed * powerAngleDir;
 
