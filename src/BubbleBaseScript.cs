@@ -452,8 +452,8 @@ public class BubbleBaseScript : ResetableBubbleScript
                 }
             }
 
-            Vector3 playObjectLocalScaleObj = myTransform.parent.position;
-            Vector3 resultPos = new Vector3(xObtPos, yObtPos, playObjectLocalScaleObj.z);
+            Vector3 parentPos = myTransform.parent.position;
+            Vector3 resultPos = new Vector3(xObtPos, yObtPos, parentPos.z);
             myTransform.position = resultPos;
         }
     }
