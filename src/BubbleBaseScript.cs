@@ -646,47 +646,47 @@ public class BubbleBaseScript : ResetableBubbleScript
             angle = Vector3.Angle(Vector3.left, tmpMyDir) + 180;
         }
 
-        int[] arr = new int[3];
+        int[] adjacentIndexes = new int[3];
         if (angle <= 30 || angle > 330)
         {
-            arr[0] = 5;
-            arr[1] = 0;
-            arr[2] = 1;
+            adjacentIndexes[0] = 5;
+            adjacentIndexes[1] = 0;
+            adjacentIndexes[2] = 1;
         }
         else if (angle > 30 && angle <= 90)
         {
-            arr[0] = 0;
-            arr[1] = 1;
-            arr[2] = 2;
+            adjacentIndexes[0] = 0;
+            adjacentIndexes[1] = 1;
+            adjacentIndexes[2] = 2;
         }
         else if (angle > 90 && angle <= 150)
         {
-            arr[0] = 1;
-            arr[1] = 2;
-            arr[2] = 3;
+            adjacentIndexes[0] = 1;
+            adjacentIndexes[1] = 2;
+            adjacentIndexes[2] = 3;
         }
         else if (angle > 150 && angle <= 210)
         {
-            arr[0] = 2;
-            arr[1] = 3;
-            arr[2] = 4;
+            adjacentIndexes[0] = 2;
+            adjacentIndexes[1] = 3;
+            adjacentIndexes[2] = 4;
         }
         else if (angle > 210 && angle <= 270)
         {
-            arr[0] = 3;
-            arr[1] = 4;
-            arr[2] = 5;
+            adjacentIndexes[0] = 3;
+            adjacentIndexes[1] = 4;
+            adjacentIndexes[2] = 5;
         }
         else if (angle > 270 && angle <= 330)
         {
-            arr[0] = 4;
-            arr[1] = 5;
-            arr[2] = 0;
+            adjacentIndexes[0] = 4;
+            adjacentIndexes[1] = 5;
+            adjacentIndexes[2] = 0;
         }
 
-        for (int i = 0; i < arr.Length; i++)
+        for (int i = 0; i < adjacentIndexes.Length; i++)
         {
-            int index = arr[i];
+            int index = adjacentIndexes[i];
             if (adjacentPlayObjects[index] != null)
             {
                 BubbleBaseScript script = adjacentPlayObjects[index];
