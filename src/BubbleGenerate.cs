@@ -403,8 +403,7 @@ public class BubbleGenerate : MonoBehaviour {
 	public  void CheckAllNeedDropBubble(){
 		//1.重置所有泡泡脚本的状态
 		for (int i = 0; i < allBubbleScriptsArr.Count; i++) {
-			BubbleBaseScript middle = GetBaseScriptByIndex(i);
-			middle.ResetBubbleState();
+			GetBaseScriptByIndex(i).ResetBubbleState();
 		}
 		GetVaildTopArr();
 		for (int i = 0; i < rowPubbleNum; i++) {
@@ -654,8 +653,7 @@ public class BubbleGenerate : MonoBehaviour {
 	/// <param name="index">Index.</param>
 	private BubbleBaseScript GetBaseScriptByIndex(int index){
 		if(index<allBubbleScriptsArr.Count){
-			BubbleBaseScript script  = allBubbleScriptsArr[index] as BubbleBaseScript;
-			return script;
+			return allBubbleScriptsArr[index] as BubbleBaseScript;
 		}
 		return null;
 	}
@@ -686,8 +684,7 @@ public class BubbleGenerate : MonoBehaviour {
 	private  void ResetAllObjects(){
 		markBurstAccount = 0;
 		for (int i = 0 ; i < allBubbleScriptsArr.Count ; i++){
-			BubbleBaseScript tempBaseScript = GetBaseScriptByIndex(i);
-			tempBaseScript.ResetBubbleState();
+			GetBaseScriptByIndex(i).ResetBubbleState();
 		}
 	}
 	/// <summary>
@@ -767,8 +764,7 @@ public class BubbleGenerate : MonoBehaviour {
 		if(index < 0 ||index >= allBubbleScriptsArr.Count){
 			return null;
 		}
-		BubbleBaseScript script = allBubbleScriptsArr[index] as BubbleBaseScript;
-		return script;
+		return allBubbleScriptsArr[index] as BubbleBaseScript;
 	}
 	public IEnumerator CalculateBubbleAdjactObject(int[] indexArr,int length){
 		yield return new WaitForSeconds(0.2f);
