@@ -451,11 +451,11 @@ public class BubbleGenerate : MonoBehaviour {
 
 			}
 		}
-		Vector3 direction = new Vector3(-3.84f,bandPosition.y - bubble_width*valheight,bandPosition.z);
+		Vector3 originPosition = new Vector3(-3.84f,bandPosition.y - bubble_width*valheight,bandPosition.z);
 		Vector3 originalDirection = new Vector3(1,0,0);
 		float length = 7.68f;
 		//投射光线
-		RaycastHit[] map = Physics.RaycastAll(direction,originalDirection,length,bubbleLayer);
+		RaycastHit[] map = Physics.RaycastAll(originPosition,originalDirection,length,bubbleLayer);
 		for (int i = 0; i < map.Length; i++) {
 			GameObject bubbleObject = map[i].collider.gameObject;
 			if(bubbleObject.tag == "Play Object"){
@@ -474,8 +474,8 @@ public class BubbleGenerate : MonoBehaviour {
 			}
 		}
 		if(!isExitOneBubble){
-			direction = new Vector3(direction.x,direction.y + 0.365f,direction.z);
-			RaycastHit[] topMap = Physics.RaycastAll(direction,originalDirection,length,bubbleLayer);
+			originPosition = new Vector3(originPosition.x,originPosition.y + 0.365f,originPosition.z);
+			RaycastHit[] topMap = Physics.RaycastAll(originPosition,originalDirection,length,bubbleLayer);
 			for (int i = 0; i < topMap.Length; i++) {
 				GameObject bubbleObject = topMap[i].collider.gameObject;
 				if(bubbleObject.tag == "Play Object"){
