@@ -293,8 +293,8 @@ public class BubbleGenerate : MonoBehaviour {
 						}
 						
 						nomalScript.dyeColorIndex = colorIndex;
-						Texture2D two = Resources.Load("DyeColorImage/"+ConstantValue.DyeColorNames[colorIndex-1]) as Texture2D;
-						Sprite newSp = Sprite.Create(two,new Rect(0,0,two.width,two.height), new Vector2(0.5f,0.5f));
+						Texture2D dyeTexture = Resources.Load("DyeColorImage/"+ConstantValue.DyeColorNames[colorIndex-1]) as Texture2D;
+						Sprite newSp = Sprite.Create(dyeTexture,new Rect(0,0,dyeTexture.width,dyeTexture.height), new Vector2(0.5f,0.5f));
 						one.GetComponentInChildren<SpriteRenderer>().sprite = newSp;
 					}
 					if(bubbleInfo.ColorType <= PubbleColorType.PUBBLE_RED_TYPE && bubbleInfo.dyeColorIndex == 1){
