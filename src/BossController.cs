@@ -455,7 +455,7 @@ public class BossController : MonoBehaviour
 
         foreach (BubbleBaseScript script in allBubs)
         {
-            if ((int)script.baseBubbleType > 0 && (int)script.baseBubbleType <= 7)
+            if (script.baseBubbleType > PubbleColorType.PUBBLE_NULL_TYPE && script.baseBubbleType <= PubbleColorType.PUBBLE_RED_TYPE)
             {
                 Vector3 perPos = script.GetPosition();
                 if (perPos.y < 5.4f)
