@@ -153,15 +153,15 @@ public class BossController : MonoBehaviour
     public void CutBossBlood(int blood) {
         if (isBossLive)
         {
-            int temp = mBloodAmount - blood;
-            if (temp < 0)
-                temp = 0;
-            if (temp == 0)
+            int leftBlood = mBloodAmount - blood;
+            if (leftBlood < 0)
+                leftBlood = 0;
+            if (leftBlood == 0)
             {
                 isBossLive = false;
                 StartCoroutine(DisAppearBoss());
             }
-            float perLen = (float)temp / (float)mBloodAmount;
+            float perLen = (float)leftBlood / (float)mBloodAmount;
 
             PlayUIScript.Instance.ShowBossBloodChange(perLen);
         }
