@@ -451,7 +451,7 @@ public class BossController : MonoBehaviour
 
         ArrayList allBubs = BubbleGenerate.Instance.allBubbleScriptsArr;
 
-        ArrayList allPerPoses = new ArrayList();
+        ArrayList validBubbles = new ArrayList();
 
         foreach (BubbleBaseScript script in allBubs)
         {
@@ -460,12 +460,12 @@ public class BossController : MonoBehaviour
                 Vector3 perPos = script.GetPosition();
                 if (perPos.y < 5.4f)
                 {
-                    allPerPoses.Add(script);
+                    validBubbles.Add(script);
                 }
             }
         }
 
-        if (allPerPoses.Count < shootCount * 5) {
+        if (validBubbles.Count < shootCount * 5) {
             return null;
         }
 
@@ -477,11 +477,11 @@ public class BossController : MonoBehaviour
             bool loopState = false;
             while (!loopState)
             {
-                int randomIndex = UnityEngine.Random.Range(0, allPerPoses.Count);
+                int randomIndex = UnityEngine.Random.Range(0, validBubbles.Count);
 
                 //去重
                 bool isRepeat = false;
-                BubbleBaseScript perCorrect = allPerPoses[randomIndex] as BubbleBaseScript;
+                BubbleBaseScript perCorrect = validBubbles[randomIndex] as BubbleBaseScript;
 
                 foreach (BubbleBaseScript script in temp) {
                     if (script == perCorrect) {
