@@ -469,7 +469,7 @@ public class BossController : MonoBehaviour
             return null;
         }
 
-        BubbleBaseScript[] temp = new BubbleBaseScript[shootCount];
+        BubbleBaseScript[] targetBubbles = new BubbleBaseScript[shootCount];
 
 
         for (int i = 0; i < shootCount; i++)
@@ -483,7 +483,7 @@ public class BossController : MonoBehaviour
                 bool isRepeat = false;
                 BubbleBaseScript perCorrect = validBubbles[randomIndex] as BubbleBaseScript;
 
-                foreach (BubbleBaseScript script in temp) {
+                foreach (BubbleBaseScript script in targetBubbles) {
                     if (script == perCorrect) {
                         isRepeat = true;
                     }
@@ -491,13 +491,13 @@ public class BossController : MonoBehaviour
 
                 if (!isRepeat)
                 {
-                    temp[i] = perCorrect;
+                    targetBubbles[i] = perCorrect;
                     loopState = true;
                 }
             }
         }
 
-        return temp;
+        return targetBubbles;
     }
 
     //静态变量置空
