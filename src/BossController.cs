@@ -275,20 +275,20 @@ public class BossController : MonoBehaviour
             Vector3 startPos1 = Vector3.zero;
             Vector3 startPos2 = Vector3.zero;
 
-            GameObject o1 = GameObject.Find("07");
-            if (o1 != null)
+            GameObject startObj1 = GameObject.Find("07");
+            if (startObj1 != null)
             {
-                startPos1 = o1.transform.position;
+                startPos1 = startObj1.transform.position;
                 startPos1 = new Vector3(startPos1.x, startPos1.y, -1.2f);
             }
             else
                 startPos1 = new Vector3(0, -2f, -1.2f);
 
 
-            GameObject o2 = GameObject.Find("08");
-            if (o2 != null)
+            GameObject startObj2 = GameObject.Find("08");
+            if (startObj2 != null)
             {
-                startPos2 = o2.transform.position;
+                startPos2 = startObj2.transform.position;
                 startPos2 = new Vector3(startPos2.x, startPos2.y, -1.2f);
             }
             else
@@ -376,10 +376,10 @@ public class BossController : MonoBehaviour
 
 
             //获取左边位置
-            GameObject o1 = GameObject.Find("LeftPosition");
-            if (o1 != null)
+            GameObject leftObj = GameObject.Find("LeftPosition");
+            if (leftObj != null)
             {
-                leftPos = o1.transform.position;
+                leftPos = leftObj.transform.position;
                 leftPos = new Vector3(leftPos.x, leftPos.y, -1.2f);
             }
             else
@@ -387,10 +387,10 @@ public class BossController : MonoBehaviour
 
 
             //获取右边位置
-            GameObject o2 = GameObject.Find("RightPosition");
-            if (o2 != null)
+            GameObject rightObj = GameObject.Find("RightPosition");
+            if (rightObj != null)
             {
-                rightPos = o2.transform.position;
+                rightPos = rightObj.transform.position;
                 rightPos = new Vector3(rightPos.x, rightPos.y, -1.2f);
             }
             else
