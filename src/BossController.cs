@@ -349,8 +349,8 @@ public class BossController : MonoBehaviour
         GameObject cloneEffect = Instantiate(bossEffect) as GameObject;
 
         //  位置添加到此处
-        Vector3 posiTransform = GameObject.Find("Boss2EffectPosition").transform.position;
-        cloneEffect.transform.position = new Vector3(posiTransform.x, posiTransform.y, -3);
+        Vector3 effectPosition = GameObject.Find("Boss2EffectPosition").transform.position;
+        cloneEffect.transform.position = new Vector3(effectPosition.x, effectPosition.y, -3);
 
         yield return new WaitForSeconds(0.8f);
         Destroy(cloneEffect);
