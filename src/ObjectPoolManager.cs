@@ -17,7 +17,7 @@ public class ObjectPoolManager:MonoBehaviour{
 	  	UnityEngine.Debug.LogError("Attend to get pooled object by null-type");
 		return null;};
 	if( !freeObjects.ContainsKey(type) ) {return null;}
-	ArrayList objs = (ArrayList)freeObjects[type];
+	ArrayList objs = freeObjects[type];
 	if( objs.Count <= 0 ) { return null;};
 
 	UnityEngine.GameObject resultObj = (UnityEngine.GameObject)objs[0];
@@ -33,7 +33,7 @@ public class ObjectPoolManager:MonoBehaviour{
 		usingObjects.Add(type, tmpUsingObjs);
 	}
 	else {
-		tmpUsingObjs = (ArrayList)usingObjects[type];
+		tmpUsingObjs = usingObjects[type];
 	}
 	tmpUsingObjs.Add(resultObj);
 
@@ -75,14 +75,14 @@ public void freeGameObject(UnityEngine.GameObject poollableObj)
 		freeObjects[type] = objs;
 	}
 	else {
-		objs = (ArrayList)freeObjects[type];
+		objs = freeObjects[type];
 	}
 	objs.Add(poollableObj);
 	poollableObj.SetActive(false);
 
 	//update using objects
 	if( usingObjects.ContainsKey(type) ) {
-		ArrayList tmpObjs = (ArrayList)usingObjects[type];
+		ArrayList tmpObjs = usingObjects[type];
 		int index = tmpObjs.IndexOf(poollableObj);
 		if( index >= 0 ) {
 			tmpObjs.RemoveAt(index);}
@@ -115,7 +115,7 @@ public UnityEngine.GameObject load(string path, int count)
 		freeObjects[type] = objs;
 	}
 	else {
-		objs = (ArrayList)freeObjects[type];
+		objs = freeObjects[type];
 	}
 
 	for(int index = 0; index < count; ++index)
@@ -147,7 +147,7 @@ public UnityEngine.GameObject load(UnityEngine.GameObject prefab, int count)
 		freeObjects[type] = objs;
 	}
 	else {
-		objs = (ArrayList)freeObjects[type];
+		objs = freeObjects[type];
 	}
 
 	for(int index = 0; index < count; ++index)
