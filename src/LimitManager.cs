@@ -100,14 +100,14 @@ public class LimitManager {
     {
         isLimitModel = true;
         limitBarrIndex = 0;
-        GetCorrectBarrInfoPath();
+        SetCorrectBarrInfoPath();
     }
 
     /// <summary>
     /// Appends the index after barr0, so index 3 gives document/LimitBarr/barr03 and index 12 gives
     /// barr012.
     /// </summary>
-    private void GetCorrectBarrInfoPath()
+    private void SetCorrectBarrInfoPath()
     {
         filePath = "document/LimitBarr/barr0" + limitBarrIndex;
     }
@@ -161,7 +161,7 @@ public class LimitManager {
     public void HandleNextLimitBarr()
     {
         limitBarrIndex++;
-        GetCorrectBarrInfoPath();
+        SetCorrectBarrInfoPath();
 
         nextGoldLimit = LimitInfos[limitBarrIndex].LimitBarrGold;
         SlidePlayPanel.Instance.LimitGold = nextGoldLimit;
