@@ -127,12 +127,12 @@ public class DrawLinePoint : MonoBehaviour
 		Vector3 dir = (touchPos - shootOriginPos).normalized;
 		// Z is zeroed so the ray runs in the play plane.
 		dir = new Vector3 (dir.x, dir.y, 0);
-		int num = dir.x < 0 ? -1 : 1;
+		int xSign = dir.x < 0 ? -1 : 1;
 		float angle = Vector3.Angle (Vector3.up, dir);
 		// Aim past the limit is clamped to the maximum angle on the same side; with a limit of 80
 		// and a leftward touch, dir becomes (-sin 80, cos 80), about (-0.985, 0.174).
 		if (angle > touchManager.MaxCannonAngle) {
-			dir.x = num * Mathf.Sin (Mathf.Deg2Rad * touchManager.MaxCannonAngle);
+			dir.x = xSign * Mathf.Sin (Mathf.Deg2Rad * touchManager.MaxCannonAngle);
 			dir.y = Mathf.Cos (Mathf.Deg2Rad * touchManager.MaxCannonAngle);
 		}
 		RaycastHit[] raycast = Physics.RaycastAll (shootOriginPos, dir, 20f);
