@@ -179,14 +179,14 @@ public class DrawLinePoint : MonoBehaviour
 				return;
 			}
 
-			Vector3 bubbleRadius = firstColliderPos - shootOriginPos;
+			Vector3 firstSegment = firstColliderPos - shootOriginPos;
 			float distance = 0.3f;
-			float cosXValue = bubbleRadius.x;
-			float cosYValue = bubbleRadius.y;
+			float cosXValue = firstSegment.x;
+			float cosYValue = firstSegment.y;
 			// This reduces to distance*y/x of the first segment, the vertical drop for a 0.3
 			// horizontal step back along it; for x 2 and y 4 it is 0.6, so the start moves 0.3
 			// toward x = 0 and 0.6 down.
-			float tmpValue = bubbleRadius.y - (cosXValue - distance) * cosYValue / cosXValue;
+			float tmpValue = firstSegment.y - (cosXValue - distance) * cosYValue / cosXValue;
 
 			if (firstColliderPos.x > 0) {
 				firstColliderPos = new Vector3 (firstColliderPos.x - distance, firstColliderPos.y - Mathf.Abs (tmpValue), firstColliderPos.z);
