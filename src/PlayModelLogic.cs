@@ -401,14 +401,14 @@ public class PlayModelLogic : MonoBehaviour {
 				int oldSecond = Mathf.FloorToInt (time_SurplusTimeNum);
 				int new_Minuite = oldSecond / 60;
 				int new_Second = oldSecond % 60;
-				if (new_Minuite < step_WarningStepNum) {
+				if (new_Minuite < 10) {
 						time_string += "0";
 						time_string += new_Minuite.ToString ();
 				} else {
 						time_string += new_Minuite.ToString ();
 				}
 				time_string += ":";
-				if (new_Second < step_WarningStepNum) {
+				if (new_Second < 10) {
 						time_string += "0";
 						time_string += new_Second.ToString ();
 				} else {
