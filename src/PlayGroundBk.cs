@@ -43,18 +43,13 @@ public class PlayGroundBk : MonoBehaviour {
 		{
 			return null;
 		}
-		float textureW = theTex.width;
-		float textureH = theTex.height;
-		Sprite sprite = Sprite.Create(theTex, new Rect(0.0f, 0.0f, textureW, textureH), new Vector2(0.5f, 0.5f));
-
-		return sprite;
+		return Sprite.Create(theTex, new Rect(0.0f, 0.0f, theTex.width, theTex.height), new Vector2(0.5f, 0.5f));
 	}
 
 	Texture CreateCorrectTexture(string file)
 	{
 		string path = "Animal_PlayScene/Animal_PlaySceneImage/AnimalPlayUIKeepRes/xinUI/test/" + file;
-		Texture tex = Resources.Load(path, typeof(Texture))as Texture;
-		return tex;
+		return Resources.Load(path, typeof(Texture))as Texture;
 	}
 	private void CreateBkGround()
 	{
