@@ -14,8 +14,7 @@ public class FailTipDlg : UIDlgEffectScript
     // Use this for initialization
     void Start()
     {
-        PlayModelStyle playModelStyle = PlayModelLogic.Instance.playModeType;
-        switch (playModelStyle) {
+        switch (PlayModelLogic.Instance.playModeType) {
             case PlayModelStyle.PLAY_NORMAL_STYLE:
             case PlayModelStyle.PLAY_LIMIT_STYLE:
                 shopType = SHOP_PROP_TYPE.SHOP_CRUSH_TYPE;
