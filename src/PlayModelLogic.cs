@@ -102,10 +102,7 @@ public class PlayModelLogic : MonoBehaviour {
 			}
 			//帮助型关卡帮助球判断
 			if (playModeType == PlayModelStyle.PLAY_NEW_STEP_HELP_STYLE || playModeType == PlayModelStyle.PLAY_NEW_TIME_HELP_STYLE) {
-					int help_one_num = leveInfo.help_one_num;
-					int help_two_num = leveInfo.help_two_num;
-					int help_thr_num = leveInfo.help_thr_num;
-					HelpController.Instance.ControllerHelp (help_one_num, help_two_num, help_thr_num);
+					HelpController.Instance.ControllerHelp (leveInfo.help_one_num, leveInfo.help_two_num, leveInfo.help_thr_num);
 			}
 			
 			CreateBoss (leveInfo);
