@@ -85,8 +85,7 @@ public class DrawLinePoint : MonoBehaviour
 			shownColor = currentColor;
 			Texture2D currentTexture = colorTextures [currentColor];
 			foreach (SpriteRenderer renders in allPointsRenders) {
-				Sprite sp = Sprite.Create (currentTexture, new Rect (0, 0, currentTexture.width, currentTexture.height), new Vector2 (0.5f, 0.5f));
-				renders.sprite = sp;
+				renders.sprite = Sprite.Create (currentTexture, new Rect (0, 0, currentTexture.width, currentTexture.height), new Vector2 (0.5f, 0.5f));
 			}
 		}
 	}
