@@ -30,13 +30,9 @@ public class PassBarrDlg : UIDlgEffectScript
     private void ShowAllCellInfo ()
     {
 		
-		string barrPassStr = barrGiftInfo.barrBefIndex + "/" + barrGiftInfo.barrEndIndex;
+		barrIndexLabel.text = barrGiftInfo.barrBefIndex + "/" + barrGiftInfo.barrEndIndex;
 		
-		barrIndexLabel.text = barrPassStr;
-		
-		string starNumStr = barrGiftInfo.ownStarNum + "/" + barrGiftInfo.starAllNum;
-		
-		starNumLabel.text = starNumStr;
+		starNumLabel.text = barrGiftInfo.ownStarNum + "/" + barrGiftInfo.starAllNum;
 		
 		for (int i = 0; i < cellList.Length; i++) {
 			StarCellInfo tmpInfo = Configuration.GetCellGiftInfo (barrGiftInfo.awardIndexArr [i]);
