@@ -77,7 +77,6 @@ public class BubblePropScript : BubbleBaseScript {
 		crushEffect = Instantiate(effectPerfab) as GameObject;
 		if (crushEffect != null) {
 			crushEffect.transform.parent = this.transform.parent;
-			Vector3 myPos = this.transform.position;
 			crushEffect.transform.position = new Vector3(0,-6.4f,0);
 		}
 		HiddenMe();
