@@ -42,10 +42,6 @@ public class HelpController : MonoBehaviour {
 		help_2_Obj.SetActive(false);
 		help_3_Obj.SetActive(false);
 		
-		float worldWith= 0.59999996f;
-		float standardRatio =  (float)Screen.width/Screen.height;
-		float posCof = standardRatio/worldWith;
-		
 		tarGetPos = new Vector3[3];
 		tarGetPos[0] = new Vector3(2.6f,-4f,0);
 		tarGetPos[1] = new Vector3(2.6f,-4.45f,0);
