@@ -77,8 +77,6 @@ public class MoveRule : MonoBehaviour {
 		
 		float addRadian = Mathf.PI * CollideParam.Instance.cycleTimes / moveTime ; 
 		
-		float perCycleTime =  moveTime / CollideParam.Instance.cycleTimes; 
-		
 		float perCutAmp = amplitude / moveTime;
 		
 		float coutTime = 0;
