@@ -85,8 +85,7 @@ public class DrawLinePoint : MonoBehaviour
 			shownColor = currentColor;
 			Texture2D currentTexture = colorTextures [currentColor];
 			foreach (SpriteRenderer renders in allPointsRenders) {
-				Sprite sp = Sprite.Create (currentTexture, new Rect (0, 0, currentTexture.width, currentTexture.height), new Vector2 (0.5f, 0.5f));
-				renders.sprite = sp;
+				renders.sprite = Sprite.Create (currentTexture, new Rect (0, 0, currentTexture.width, currentTexture.height), new Vector2 (0.5f, 0.5f));
 			}
 		}
 	}
@@ -127,12 +126,12 @@ public class DrawLinePoint : MonoBehaviour
 		Vector3 dir = (touchPos - shootOriginPos).normalized;
 		// Z is zeroed so the ray runs in the play plane.
 		dir = new Vector3 (dir.x, dir.y, 0);
-		int num = dir.x < 0 ? -1 : 1;
+		int xSign = dir.x < 0 ? -1 : 1;
 		float angle = Vector3.Angle (Vector3.up, dir);
 		// Aim past the limit is clamped to the maximum angle on the same side; with a limit of 80
 		// and a leftward touch, dir becomes (-sin 80, cos 80), about (-0.985, 0.174).
 		if (angle > touchManager.MaxCannonAngle) {
-			dir.x = num * Mathf.Sin (Mathf.Deg2Rad * touchManager.MaxCannonAngle);
+			dir.x = xSign * Mathf.Sin (Mathf.Deg2Rad * touchManager.MaxCannonAngle);
 			dir.y = Mathf.Cos (Mathf.Deg2Rad * touchManager.MaxCannonAngle);
 		}
 		RaycastHit[] raycast = Physics.RaycastAll (shootOriginPos, dir, 20f);
@@ -179,14 +178,14 @@ public class DrawLinePoint : MonoBehaviour
 				return;
 			}
 
-			Vector3 bubbleRadius = firstColliderPos - shootOriginPos;
+			Vector3 firstSegment = firstColliderPos - shootOriginPos;
 			float distance = 0.3f;
-			float cosXValue = bubbleRadius.x;
-			float cosYValue = bubbleRadius.y;
+			float cosXValue = firstSegment.x;
+			float cosYValue = firstSegment.y;
 			// This reduces to distance*y/x of the first segment, the vertical drop for a 0.3
 			// horizontal step back along it; for x 2 and y 4 it is 0.6, so the start moves 0.3
 			// toward x = 0 and 0.6 down.
-			float tmpValue = bubbleRadius.y - (cosXValue - distance) * cosYValue / cosXValue;
+			float tmpValue = firstSegment.y - (cosXValue - distance) * cosYValue / cosXValue;
 
 			if (firstColliderPos.x > 0) {
 				firstColliderPos = new Vector3 (firstColliderPos.x - distance, firstColliderPos.y - Mathf.Abs (tmpValue), firstColliderPos.z);

@@ -102,10 +102,7 @@ public class PlayModelLogic : MonoBehaviour {
 			}
 			//帮助型关卡帮助球判断
 			if (playModeType == PlayModelStyle.PLAY_NEW_STEP_HELP_STYLE || playModeType == PlayModelStyle.PLAY_NEW_TIME_HELP_STYLE) {
-					int help_one_num = leveInfo.help_one_num;
-					int help_two_num = leveInfo.help_two_num;
-					int help_thr_num = leveInfo.help_thr_num;
-					HelpController.Instance.ControllerHelp (help_one_num, help_two_num, help_thr_num);
+					HelpController.Instance.ControllerHelp (leveInfo.help_one_num, leveInfo.help_two_num, leveInfo.help_thr_num);
 			}
 			
 			CreateBoss (leveInfo);
@@ -401,14 +398,14 @@ public class PlayModelLogic : MonoBehaviour {
 				int oldSecond = Mathf.FloorToInt (time_SurplusTimeNum);
 				int new_Minuite = oldSecond / 60;
 				int new_Second = oldSecond % 60;
-				if (new_Minuite < step_WarningStepNum) {
+				if (new_Minuite < 10) {
 						time_string += "0";
 						time_string += new_Minuite.ToString ();
 				} else {
 						time_string += new_Minuite.ToString ();
 				}
 				time_string += ":";
-				if (new_Second < step_WarningStepNum) {
+				if (new_Second < 10) {
 						time_string += "0";
 						time_string += new_Second.ToString ();
 				} else {
