@@ -27,9 +27,9 @@ public class CamreScale : MonoBehaviour {
 		float currentDesignWidth = currentDesignHeight * 2 * aspect ;
 		
 		//判断宽度与设计宽度的关系，如果当前宽度小于设计宽度，则调整摄像机拉远范围，以包含设计界面
-		if ( currentDesignWidth < 7.68f ){
+		if ( currentDesignWidth < DesignWidth ){
 			
-			currentDesignHeight = 7.68f / aspect / 2 ;
+			currentDesignHeight = DesignWidth / aspect / 2 ;
 			
 			GetComponent<Camera>().orthographicSize = currentDesignHeight ;
 
