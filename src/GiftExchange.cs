@@ -28,7 +28,7 @@ public class GiftExchange : UIDlgEffectScript
 	
 	public void DestoryUI ()
 	{
-		Destroy ((Object)gameObject);
+		Destroy (gameObject);
 	}
 	
 	public void ClickAction ()
@@ -86,7 +86,7 @@ public class GiftExchange : UIDlgEffectScript
 			DialogManager.PopTipWordDlg ("网络连接失败");
 		}
 		DialogManager.HiddenBlockDlg ();
-		Destroy ((Object)gameObject);
+		Destroy (gameObject);
 	}
 
 	private GiftExchangeResult DecodeResult (string str)
@@ -111,7 +111,7 @@ public class GiftExchange : UIDlgEffectScript
 		for (int i = 0; i < exArray.Count; i++) {
 			ExchangeGiftContent cont = (ExchangeGiftContent)exArray[i];
 			int n = cont.num;
-			SHOP_PROP_TYPE t = (SHOP_PROP_TYPE)cont.type;
+			SHOP_PROP_TYPE t = cont.type;
 			tip += Configuration.GetKindPropSpriteName(t);
 			tip += ",x";
 			tip += n;
