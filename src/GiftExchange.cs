@@ -110,15 +110,13 @@ public class GiftExchange : UIDlgEffectScript
 		string tip = string.Empty;
 		for (int i = 0; i < exArray.Count; i++) {
 			ExchangeGiftContent cont = (ExchangeGiftContent)exArray[i];
-			int n = cont.num;
-			SHOP_PROP_TYPE t = cont.type;
-			tip += Configuration.GetKindPropSpriteName(t);
+			tip += Configuration.GetKindPropSpriteName(cont.type);
 			tip += ",x";
-			tip += n;
+			tip += cont.num;
 			if (i < (exArray.Count -1)) {
 				tip += "|";
 			}
-			UserInstanse.GetInstance().AddKindPropNum(t, n);
+			UserInstanse.GetInstance().AddKindPropNum(cont.type, cont.num);
 		}
 		DialogManager.ShowGoodTips ("0!兑换成功|" + tip);
 	}
