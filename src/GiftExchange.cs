@@ -92,8 +92,7 @@ public class GiftExchange : UIDlgEffectScript
 	private GiftExchangeResult DecodeResult (string str)
 	{
 		try {
-			GiftExchangeResult result = JsonMapper.ToObject<GiftExchangeResult> (str);
-			return result;
+			return JsonMapper.ToObject<GiftExchangeResult> (str);
 		} catch (System.Exception) {
 			Debug.LogError ("兑换服务器返回异常：" + str);
 			return null;
