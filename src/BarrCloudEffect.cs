@@ -103,9 +103,7 @@ public class BarrCloudEffect : MonoBehaviour
             posTran.localPosition.y + openInfo.BarrPositionY,
             posTran.localPosition.z);
 		
-		Vector3 resultVec = posTran.localPosition;
-		
-		return resultVec;
+		return posTran.localPosition;
 	} 
 	
 	IEnumerator MoveCloud (Vector3 targetPos)
