@@ -4,7 +4,7 @@ using System.Collections;
 public class CellGiftDlg : MonoBehaviour
 {
 	
-	public const string constKeyStr = "wardkey";
+	public const string awardStateKey = "wardkey";
 	
 	public UISprite starSprite;
 	
@@ -53,7 +53,7 @@ public class CellGiftDlg : MonoBehaviour
 	
 	private void CheckAwardState ()
 	{
-		string cellKeyStr = constKeyStr + cellInfo.cellIndex;
+		string cellKeyStr = awardStateKey + cellInfo.cellIndex;
 		awardState = PlayerPrefs.GetInt (cellKeyStr, 0);
 		
 		if (awardState == 0 && ownStarNum >= cellInfo.limitStarNum) {
@@ -92,7 +92,7 @@ public class CellGiftDlg : MonoBehaviour
 			}
 		}
 		
-		string cellKeyStr = constKeyStr + cellInfo.cellIndex;
+		string cellKeyStr = awardStateKey + cellInfo.cellIndex;
 		PlayerPrefs.SetInt (cellKeyStr, 2);
 		PlayerPrefs.Save ();
 		

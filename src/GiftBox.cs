@@ -60,7 +60,7 @@ public class GiftBox : MonoBehaviour
 			for (int i = 0; i < giftInfo.awardIndexArr.Length; i++) {
 				StarCellInfo tmpInfo = Configuration.GetCellGiftInfo (giftInfo.awardIndexArr [i]);
 				if (tmpInfo.limitStarNum <= ownNumber) {
-					string cellKeyStr = CellGiftDlg.constKeyStr + tmpInfo.cellIndex;
+					string cellKeyStr = CellGiftDlg.awardStateKey + tmpInfo.cellIndex;
 					int awardState = PlayerPrefs.GetInt (cellKeyStr, 0);  
 					if (awardState != 2) {
 						giftBoxState = 2;
