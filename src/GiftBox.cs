@@ -58,9 +58,9 @@ public class GiftBox : MonoBehaviour
 			
 			giftBoxState = 0;
 			for (int i = 0; i < giftInfo.awardIndexArr.Length; i++) {
-				StarCellInfo tmpInfo = Configuration.GetCellGiftInfo (giftInfo.awardIndexArr [i]);
-				if (tmpInfo.limitStarNum <= ownNumber) {
-					string cellKeyStr = CellGiftDlg.awardStateKey + tmpInfo.cellIndex;
+				StarCellInfo cellInfo = Configuration.GetCellGiftInfo (giftInfo.awardIndexArr [i]);
+				if (cellInfo.limitStarNum <= ownNumber) {
+					string cellKeyStr = CellGiftDlg.awardStateKey + cellInfo.cellIndex;
 					int awardState = PlayerPrefs.GetInt (cellKeyStr, 0);  
 					if (awardState != 2) {
 						giftBoxState = 2;
