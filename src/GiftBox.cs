@@ -92,8 +92,7 @@ public class GiftBox : MonoBehaviour
 		} else if (giftBoxState == 1) {
 			giftBoxOpen.SetActive (true);
 			
-			string showStr = giftInfo.ownStarNum + "/" + giftInfo.starAllNum;
-			showStarLabel.text = showStr;
+			showStarLabel.text = giftInfo.ownStarNum + "/" + giftInfo.starAllNum;
 			
 		} else {
 			giftBoxTouch.SetActive (true);
