@@ -40,8 +40,7 @@ public class CellGiftDlg : MonoBehaviour
 		for (int i = 0; i < cellInfo.iconStrs.Length; i++) {
 			awardSprites [i].transform.parent.gameObject.SetActive (true);
 			awardSprites [i].spriteName = cellInfo.iconStrs [i];
-			string numberStr = "x" + cellInfo.awardNums [i];
-			awardLabels [i].text = numberStr;
+			awardLabels [i].text = "x" + cellInfo.awardNums [i];
 		}
 		
 		starNumLabel.text = "x" + cellInfo.starNumber;
