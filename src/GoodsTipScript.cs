@@ -48,8 +48,7 @@ public class GoodsTipScript : MonoBehaviour
 		{
 			countTime++;
 			Vector3 tempv3 = transform.localPosition;
-			Vector3 offset = new Vector3(tempv3.x, tempv3.y + speed * Time.deltaTime, tempv3.z);
-			transform.localPosition = offset;
+			transform.localPosition = new Vector3(tempv3.x, tempv3.y + speed * Time.deltaTime, tempv3.z);
 		}
 		else
 		{
