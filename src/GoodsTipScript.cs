@@ -47,8 +47,8 @@ public class GoodsTipScript : MonoBehaviour
 		if (countTime < delayTime)
 		{
 			countTime++;
-			Vector3 tempv3 = transform.localPosition;
-			transform.localPosition = new Vector3(tempv3.x, tempv3.y + speed * Time.deltaTime, tempv3.z);
+			Vector3 localPos = transform.localPosition;
+			transform.localPosition = new Vector3(localPos.x, localPos.y + speed * Time.deltaTime, localPos.z);
 		}
 		else
 		{
