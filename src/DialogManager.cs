@@ -334,11 +334,9 @@ public class DialogManager : MonoBehaviour {
     /// </summary>
     public static GameObject GetUpGradeEffect()
     {
-        GameObject prefab = null;
         GameObject medalObject = Resources.Load("Animal_Effects/shengji_guangEffect/shengli_guang", typeof(GameObject)) as GameObject;
 
-        prefab = GameObject.Instantiate(medalObject) as GameObject;
-        return prefab;
+        return GameObject.Instantiate(medalObject) as GameObject;
     }
 
     /// <summary>
