@@ -66,8 +66,8 @@ public class DialogManager : MonoBehaviour {
         {
             return;
         }
-        GameObject medalObject = Resources.Load(path) as GameObject;
-        GameObject buyGold = (GameObject)GameObject.Instantiate(medalObject);
+        GameObject prefab = Resources.Load(path) as GameObject;
+        GameObject buyGold = (GameObject)GameObject.Instantiate(prefab);
         //here we need to set buystar script
         BuyUnlockStarsScript buyUnlockStarsScript = buyGold.GetComponent<BuyUnlockStarsScript>();
         buyUnlockStarsScript.SetLockKey(lockKey);
@@ -101,9 +101,9 @@ public class DialogManager : MonoBehaviour {
     /// </summary>
     public static void ShowAwardGood(string content)
     {
-        GameObject medalObject = Resources.Load("Prefabs/Tip/GoodsTipPrefab") as GameObject;
+        GameObject prefab = Resources.Load("Prefabs/Tip/GoodsTipPrefab") as GameObject;
         GameObject uiRoot = GameObject.FindGameObjectWithTag("UIRoot");
-        GameObject goodsTip = (GameObject)GameObject.Instantiate(medalObject);
+        GameObject goodsTip = (GameObject)GameObject.Instantiate(prefab);
         goodsTip.transform.parent = uiRoot.transform;
         goodsTip.transform.localPosition = Vector3.zero;
         goodsTip.transform.localScale = Vector3.one;
@@ -202,8 +202,8 @@ public class DialogManager : MonoBehaviour {
     /// </summary>
     public static void PopBuyMoneyDialog(bool popProp,NothingReturnParam func = null,bool noGift = false)
     {
-        GameObject medalObject = Resources.Load("Animal_FunctionDialogue/new_shangdian/keepResourece/ShopPerfab", typeof(GameObject)) as GameObject;
-        GameObject shopDialog = (GameObject)GameObject.Instantiate(medalObject);
+        GameObject prefab = Resources.Load("Animal_FunctionDialogue/new_shangdian/keepResourece/ShopPerfab", typeof(GameObject)) as GameObject;
+        GameObject shopDialog = (GameObject)GameObject.Instantiate(prefab);
 
         if (IsCurrentPlayScene())
         {
@@ -241,21 +241,21 @@ public class DialogManager : MonoBehaviour {
     /// </summary>
     public static void PopStartPanelDialog()
     {
-        GameObject medalObject;
+        GameObject prefab;
         if (RechargeInstanse.IsShowSameRole)
         {
-            medalObject = Resources.Load("Animal_FunctionDialogue/new_guankaxuanze/keepResourece/StartPanel_MM", typeof(GameObject)) as GameObject;
+            prefab = Resources.Load("Animal_FunctionDialogue/new_guankaxuanze/keepResourece/StartPanel_MM", typeof(GameObject)) as GameObject;
         }
         else if (RechargeInstanse.IsShowXiaoWoStartPanel)
         {
-            medalObject = Resources.Load("Animal_FunctionDialogue/new_guankaxuanze/keepResourece/StartPanel_xiaowo", typeof(GameObject)) as GameObject;
+            prefab = Resources.Load("Animal_FunctionDialogue/new_guankaxuanze/keepResourece/StartPanel_xiaowo", typeof(GameObject)) as GameObject;
         }
         else
         {
-            medalObject = Resources.Load("Animal_FunctionDialogue/new_guankaxuanze/keepResourece/StartPanel", typeof(GameObject)) as GameObject;
+            prefab = Resources.Load("Animal_FunctionDialogue/new_guankaxuanze/keepResourece/StartPanel", typeof(GameObject)) as GameObject;
         }
         
-        GameObject.Instantiate(medalObject);
+        GameObject.Instantiate(prefab);
     }
 
     /// <summary>
@@ -266,32 +266,32 @@ public class DialogManager : MonoBehaviour {
     public static void PopLimitStartPanelDialog()
     {
         LimitManager.Instance.StartControllLimitModel();
-        GameObject medalObject;
+        GameObject prefab;
         if (RechargeInstanse.IsShowSameRole)
         {
-            medalObject = Resources.Load("Animal_FunctionDialogue/new_guankaxuanze/keepResourece/StartPanel_Limit_MM", typeof(GameObject)) as GameObject;
+            prefab = Resources.Load("Animal_FunctionDialogue/new_guankaxuanze/keepResourece/StartPanel_Limit_MM", typeof(GameObject)) as GameObject;
         }
         else if (RechargeInstanse.IsShowXiaoWoStartPanel)
         {
-            medalObject = Resources.Load("Animal_FunctionDialogue/new_guankaxuanze/keepResourece/StartPanel_Limit_xiaowo", typeof(GameObject)) as GameObject;
+            prefab = Resources.Load("Animal_FunctionDialogue/new_guankaxuanze/keepResourece/StartPanel_Limit_xiaowo", typeof(GameObject)) as GameObject;
         }
         else
         {
-            medalObject = Resources.Load("Animal_FunctionDialogue/new_guankaxuanze/keepResourece/StartPanel_Limit", typeof(GameObject)) as GameObject;
+            prefab = Resources.Load("Animal_FunctionDialogue/new_guankaxuanze/keepResourece/StartPanel_Limit", typeof(GameObject)) as GameObject;
         }
-        GameObject.Instantiate(medalObject);
+        GameObject.Instantiate(prefab);
     }
 
     public static void PopLoginAwardDialog()
     {
-        GameObject medalObject = Resources.Load("Animal_FunctionDialogue/LoginAwardDialog/keepResource/LoginAwardDialog", typeof(GameObject)) as GameObject;
-        GameObject loginAwardDialog = (GameObject)GameObject.Instantiate(medalObject);
+        GameObject prefab = Resources.Load("Animal_FunctionDialogue/LoginAwardDialog/keepResource/LoginAwardDialog", typeof(GameObject)) as GameObject;
+        GameObject loginAwardDialog = (GameObject)GameObject.Instantiate(prefab);
     }
 
     public static void PopExplainDialog()
     {
-        GameObject medalObject = Resources.Load("Animal_FunctionDialogue/new_shuoming/keepResource/shuoming", typeof(GameObject)) as GameObject;
-        GameObject explainDialog = (GameObject)GameObject.Instantiate(medalObject);
+        GameObject prefab = Resources.Load("Animal_FunctionDialogue/new_shuoming/keepResource/shuoming", typeof(GameObject)) as GameObject;
+        GameObject explainDialog = (GameObject)GameObject.Instantiate(prefab);
     }
 
     /// <summary>
@@ -334,9 +334,9 @@ public class DialogManager : MonoBehaviour {
     /// </summary>
     public static GameObject GetUpGradeEffect()
     {
-        GameObject medalObject = Resources.Load("Animal_Effects/shengji_guangEffect/shengli_guang", typeof(GameObject)) as GameObject;
+        GameObject prefab = Resources.Load("Animal_Effects/shengji_guangEffect/shengli_guang", typeof(GameObject)) as GameObject;
 
-        return GameObject.Instantiate(medalObject) as GameObject;
+        return GameObject.Instantiate(prefab) as GameObject;
     }
 
     /// <summary>
@@ -360,8 +360,8 @@ public class DialogManager : MonoBehaviour {
     public static void PopBuyPowerDlg(NothingReturnParam func = null)
     {
         NotificationManager.HiddenRoleAction();
-        GameObject medalObject = Resources.Load("Animal_FunctionDialogue/new_tankuang/keepResourece/tishikuang_tili", typeof(GameObject)) as GameObject;
-        GameObject buyPower = (GameObject)GameObject.Instantiate(medalObject);
+        GameObject prefab = Resources.Load("Animal_FunctionDialogue/new_tankuang/keepResourece/tishikuang_tili", typeof(GameObject)) as GameObject;
+        GameObject buyPower = (GameObject)GameObject.Instantiate(prefab);
         if(func != null)
         {
             BuyPowerTipScript buyPowerTipScript = buyPower.GetComponent<BuyPowerTipScript>();
@@ -376,8 +376,8 @@ public class DialogManager : MonoBehaviour {
         GameObject oldOne = GameObject.Find("WordTipDlg(Clone)");
         GameObject.Destroy(oldOne);
 
-        GameObject medalObject = Resources.Load("Animal_FunctionDialogue/new_tankuang/keepResourece/WordTipDlg", typeof(GameObject)) as GameObject;
-        oldOne = (GameObject)GameObject.Instantiate(medalObject);
+        GameObject prefab = Resources.Load("Animal_FunctionDialogue/new_tankuang/keepResourece/WordTipDlg", typeof(GameObject)) as GameObject;
+        oldOne = (GameObject)GameObject.Instantiate(prefab);
         WordTipDlg wordTipDlg = oldOne.GetComponent<WordTipDlg>();
         wordTipDlg.ShowTipWord(title);
         return oldOne;
@@ -408,8 +408,8 @@ public class DialogManager : MonoBehaviour {
         {
             prefabPath = "Animal_FunctionDialogue/new_failTip/keepResourece/FailTipPerfab_jixian"; 
         }
-        GameObject medalObject = Resources.Load(prefabPath, typeof(GameObject)) as GameObject;
-        GameObject failDialog = (GameObject)GameObject.Instantiate(medalObject);
+        GameObject prefab = Resources.Load(prefabPath, typeof(GameObject)) as GameObject;
+        GameObject failDialog = (GameObject)GameObject.Instantiate(prefab);
         Vector3 tempPos = failDialog.gameObject.transform.position;
         failDialog.gameObject.transform.position = new Vector3(-10.0f, tempPos.y, tempPos.z);
     }
@@ -422,16 +422,16 @@ public class DialogManager : MonoBehaviour {
         if (SlidePlayPanel.Instance.IsCanShootBubbleState())
         {
             SlidePlayPanel.Instance.StopSlide();
-            GameObject medalObject = null;
+            GameObject prefab = null;
             if (RechargeInstanse.IsShowMMPause)
             {
-                medalObject = Resources.Load("Animal_FunctionDialogue/new_pause/keepResource/GamePausePerfab_MM", typeof(GameObject)) as GameObject;
+                prefab = Resources.Load("Animal_FunctionDialogue/new_pause/keepResource/GamePausePerfab_MM", typeof(GameObject)) as GameObject;
             }
             else
             {
-                medalObject = Resources.Load("Animal_FunctionDialogue/new_pause/keepResource/GamePausePerfab", typeof(GameObject)) as GameObject;
+                prefab = Resources.Load("Animal_FunctionDialogue/new_pause/keepResource/GamePausePerfab", typeof(GameObject)) as GameObject;
             }
-            GameObject pauseDialog = (GameObject)GameObject.Instantiate(medalObject);
+            GameObject pauseDialog = (GameObject)GameObject.Instantiate(prefab);
             Vector3 tempPos = pauseDialog.gameObject.transform.position;
             pauseDialog.gameObject.transform.position = new Vector3(-10.0f, tempPos.y, tempPos.z);
         }
@@ -451,8 +451,8 @@ public class DialogManager : MonoBehaviour {
         }
         else
         {
-            GameObject medalObject = Resources.Load("Animal_FunctionDialogue/FailDlg/FailKeep/FailDlg", typeof(GameObject)) as GameObject;
-            GameObject failDialog = (GameObject)GameObject.Instantiate(medalObject);
+            GameObject prefab = Resources.Load("Animal_FunctionDialogue/FailDlg/FailKeep/FailDlg", typeof(GameObject)) as GameObject;
+            GameObject failDialog = (GameObject)GameObject.Instantiate(prefab);
             Vector3 tempPos = failDialog.gameObject.transform.position;
             failDialog.gameObject.transform.position = new Vector3(-10.0f, tempPos.y, tempPos.z);
         }
@@ -465,8 +465,8 @@ public class DialogManager : MonoBehaviour {
     /// </summary>
     public static void PopLimitSummaryDlg()
     {
-        GameObject medalObject = Resources.Load("Animal_FunctionDialogue/FailDlg/FailKeep/FailDlg", typeof(GameObject)) as GameObject;
-        GameObject failDialog = (GameObject)GameObject.Instantiate(medalObject);
+        GameObject prefab = Resources.Load("Animal_FunctionDialogue/FailDlg/FailKeep/FailDlg", typeof(GameObject)) as GameObject;
+        GameObject failDialog = (GameObject)GameObject.Instantiate(prefab);
         Vector3 tempPos = failDialog.gameObject.transform.position;
         failDialog.gameObject.transform.position = new Vector3(-10.0f, tempPos.y, tempPos.z);
 
@@ -482,8 +482,8 @@ public class DialogManager : MonoBehaviour {
     {
         if (!LimitManager.Instance.IsLimitModel)
         {
-            GameObject medalObject = Resources.Load("Animal_FunctionDialogue/WinDlg/WinDlg", typeof(GameObject)) as GameObject;
-            GameObject winDialog = (GameObject)GameObject.Instantiate(medalObject);
+            GameObject prefab = Resources.Load("Animal_FunctionDialogue/WinDlg/WinDlg", typeof(GameObject)) as GameObject;
+            GameObject winDialog = (GameObject)GameObject.Instantiate(prefab);
             Vector3 tempPos = winDialog.gameObject.transform.position;
             winDialog.gameObject.transform.position = new Vector3(-10.0f, tempPos.y, tempPos.z);
         }
@@ -499,8 +499,8 @@ public class DialogManager : MonoBehaviour {
     /// </summary>
     public static void PopSettingDialog()
     {
-        GameObject medalObject = Resources.Load("Animal_FunctionDialogue/new_shezhi/keepResourece/SettingDialog", typeof(GameObject)) as GameObject;
-        GameObject helpDialog = (GameObject)GameObject.Instantiate(medalObject);
+        GameObject prefab = Resources.Load("Animal_FunctionDialogue/new_shezhi/keepResourece/SettingDialog", typeof(GameObject)) as GameObject;
+        GameObject helpDialog = (GameObject)GameObject.Instantiate(prefab);
 
         if (IsCurrentPlayScene())
         {
@@ -511,14 +511,14 @@ public class DialogManager : MonoBehaviour {
 
     public static void PopHelpDialog()
     {
-        GameObject medalObject = Resources.Load("Animal_FunctionDialogue/new_bangzhuguanyu/bangzhu", typeof(GameObject)) as GameObject;
-        GameObject helpDialog = (GameObject)GameObject.Instantiate(medalObject);
+        GameObject prefab = Resources.Load("Animal_FunctionDialogue/new_bangzhuguanyu/bangzhu", typeof(GameObject)) as GameObject;
+        GameObject helpDialog = (GameObject)GameObject.Instantiate(prefab);
     }
 
     public static void PopAboutDialog()
     {
-        GameObject medalObject = Resources.Load("Animal_FunctionDialogue/new_bangzhuguanyu/guanyu", typeof(GameObject)) as GameObject;
-        GameObject aboutDialog = (GameObject)GameObject.Instantiate(medalObject);
+        GameObject prefab = Resources.Load("Animal_FunctionDialogue/new_bangzhuguanyu/guanyu", typeof(GameObject)) as GameObject;
+        GameObject aboutDialog = (GameObject)GameObject.Instantiate(prefab);
     }
 
 
@@ -539,8 +539,8 @@ public class DialogManager : MonoBehaviour {
         {
             bigGiftStr = "Animal_FunctionDialogue/new_libao/keepResourece/BigGiftPaneldianxin";
         }
-        GameObject medalObject = Resources.Load(bigGiftStr, typeof(GameObject)) as GameObject;
-        GameObject bigGiftDialog = (GameObject)GameObject.Instantiate(medalObject);
+        GameObject prefab = Resources.Load(bigGiftStr, typeof(GameObject)) as GameObject;
+        GameObject bigGiftDialog = (GameObject)GameObject.Instantiate(prefab);
         if (IsCurrentPlayScene())
             bigGiftDialog.transform.position = new Vector3(-10.0f, 0.0f, 0.0f);
 
@@ -563,8 +563,8 @@ public class DialogManager : MonoBehaviour {
         {
             bigGiftStr = "Animal_FunctionDialogue/new_libao/keepResourece/SmallGiftPaneldianxin";
         }
-        GameObject medalObject = Resources.Load(bigGiftStr, typeof(GameObject)) as GameObject;
-        GameObject bigGiftDialog = (GameObject)GameObject.Instantiate(medalObject);
+        GameObject prefab = Resources.Load(bigGiftStr, typeof(GameObject)) as GameObject;
+        GameObject bigGiftDialog = (GameObject)GameObject.Instantiate(prefab);
 
         bigGiftDialog.transform.localPosition = new Vector3(localX, 0.0f, 0.0f);
         
@@ -576,15 +576,15 @@ public class DialogManager : MonoBehaviour {
         NotificationManager.HiddenRoleAction();
 
         string bigGiftStr = "Animal_FunctionDialogue/new_libao/keepResourece/OneGiftPanelMM";
-        GameObject medalObject = Resources.Load(bigGiftStr, typeof(GameObject)) as GameObject;
-        GameObject bigGiftDialog = (GameObject)GameObject.Instantiate(medalObject);
+        GameObject prefab = Resources.Load(bigGiftStr, typeof(GameObject)) as GameObject;
+        GameObject bigGiftDialog = (GameObject)GameObject.Instantiate(prefab);
         
     }
 
     public static void PopTaskDialog()
     {
-        GameObject medalObject = Resources.Load("Animal_FunctionDialogue/new_meirirenwu/meirirenwu", typeof(GameObject)) as GameObject;
-        GameObject taskDialog = (GameObject)GameObject.Instantiate(medalObject);
+        GameObject prefab = Resources.Load("Animal_FunctionDialogue/new_meirirenwu/meirirenwu", typeof(GameObject)) as GameObject;
+        GameObject taskDialog = (GameObject)GameObject.Instantiate(prefab);
     }
 
     /// <summary>
@@ -597,8 +597,8 @@ public class DialogManager : MonoBehaviour {
         GameObject uiRoot = GameObject.Find("LevelSceneUI");
         if (uiRoot != null)
         {
-            GameObject medalObject = Resources.Load("Animal_FunctionDialogue/new_baoxiangUI/baoxiang_UI", typeof(GameObject)) as GameObject;
-            GameObject goodsTip = (GameObject)GameObject.Instantiate(medalObject);
+            GameObject prefab = Resources.Load("Animal_FunctionDialogue/new_baoxiangUI/baoxiang_UI", typeof(GameObject)) as GameObject;
+            GameObject goodsTip = (GameObject)GameObject.Instantiate(prefab);
             goodsTip.transform.parent = uiRoot.transform;
             goodsTip.transform.localPosition = Vector3.zero;
             goodsTip.transform.localScale = Vector3.one;
@@ -617,8 +617,8 @@ public class DialogManager : MonoBehaviour {
         GameObject uiRoot = GameObject.FindGameObjectWithTag("UIRoot");
         if (uiRoot != null)
         {
-            GameObject medalObject = Resources.Load("Animal_FunctionDialogue/shengyutishi/bushushengyu", typeof(GameObject)) as GameObject;
-            GameObject goodsTip = (GameObject)GameObject.Instantiate(medalObject);
+            GameObject prefab = Resources.Load("Animal_FunctionDialogue/shengyutishi/bushushengyu", typeof(GameObject)) as GameObject;
+            GameObject goodsTip = (GameObject)GameObject.Instantiate(prefab);
             goodsTip.transform.parent = uiRoot.transform;
             goodsTip.transform.localPosition = Vector3.zero;
             goodsTip.transform.localScale = Vector3.one;
@@ -630,8 +630,8 @@ public class DialogManager : MonoBehaviour {
         GameObject uiRoot = GameObject.FindGameObjectWithTag("UIRoot");
         if (uiRoot != null)
         {
-            GameObject medalObject = Resources.Load("Animal_FunctionDialogue/shengyutishi/shijianshengyu", typeof(GameObject)) as GameObject;
-            GameObject goodsTip = (GameObject)GameObject.Instantiate(medalObject);
+            GameObject prefab = Resources.Load("Animal_FunctionDialogue/shengyutishi/shijianshengyu", typeof(GameObject)) as GameObject;
+            GameObject goodsTip = (GameObject)GameObject.Instantiate(prefab);
             goodsTip.transform.parent = uiRoot.transform;
             goodsTip.transform.localPosition = Vector3.zero;
             goodsTip.transform.localScale = Vector3.one;
@@ -643,8 +643,8 @@ public class DialogManager : MonoBehaviour {
         GameObject uiRoot = GameObject.FindGameObjectWithTag("UIRoot");
         if (uiRoot != null)
         {
-            GameObject medalObject = Resources.Load("Animal_Effects/jinggaohongbian/jingjiehongbian") as GameObject;
-            GameObject goodsTip = (GameObject)GameObject.Instantiate(medalObject);
+            GameObject prefab = Resources.Load("Animal_Effects/jinggaohongbian/jingjiehongbian") as GameObject;
+            GameObject goodsTip = (GameObject)GameObject.Instantiate(prefab);
             goodsTip.transform.parent = uiRoot.transform;
             goodsTip.transform.localPosition = Vector3.zero;
             goodsTip.transform.localScale = Vector3.one;
@@ -655,8 +655,8 @@ public class DialogManager : MonoBehaviour {
     /// </summary>
     public static void PopRegisterUserDlg()
     {
-        GameObject medalObject = Resources.Load("Animal_FunctionDialogue/New_paihang/RegisterUserDlg") as GameObject;
-        GameObject registerDlg = (GameObject)GameObject.Instantiate(medalObject);
+        GameObject prefab = Resources.Load("Animal_FunctionDialogue/New_paihang/RegisterUserDlg") as GameObject;
+        GameObject registerDlg = (GameObject)GameObject.Instantiate(prefab);
         registerDlg.transform.localPosition = Vector3.zero;
     }
 
@@ -665,8 +665,8 @@ public class DialogManager : MonoBehaviour {
     /// </summary>
     public static void PopRankListDlg(ShowRankList.PlayerRankCellList list)
     {
-        GameObject medalObject = Resources.Load("Animal_FunctionDialogue/New_paihang/paihang")as GameObject;
-        GameObject paihangDlg = (GameObject)GameObject.Instantiate(medalObject);
+        GameObject prefab = Resources.Load("Animal_FunctionDialogue/New_paihang/paihang")as GameObject;
+        GameObject paihangDlg = (GameObject)GameObject.Instantiate(prefab);
         paihangDlg.transform.localPosition = Vector3.zero;
 
         ShowRankList showRankList = paihangDlg.GetComponent<ShowRankList>();
@@ -684,8 +684,8 @@ public class DialogManager : MonoBehaviour {
     /// </summary>
     public static void ShowBuyItemConfirm(SHOP_PROP_TYPE itemType, BuyItemSuccessFunc succesFunc = null, BuyItemEndFunc endFunc = null, ReShowBuyItemFunc reshowFunc = null)
     {
-        GameObject medalObject = Resources.Load("Animal_FunctionDialogue/new_shangdian/keepResourece/ShopTipPerfab") as GameObject;
-        GameObject shopTip = (GameObject)GameObject.Instantiate(medalObject);
+        GameObject prefab = Resources.Load("Animal_FunctionDialogue/new_shangdian/keepResourece/ShopTipPerfab") as GameObject;
+        GameObject shopTip = (GameObject)GameObject.Instantiate(prefab);
 
         ShopTipScript shopTipScript = shopTip.GetComponent<ShopTipScript>();
         shopTipScript.InitByItemType(itemType,succesFunc,endFunc,reshowFunc);
@@ -697,8 +697,8 @@ public class DialogManager : MonoBehaviour {
     /// </summary>
     public static void PopGiftExchangePanel()
     {
-        string medalPath = "Animal_FunctionDialogue/new_libao/keepResourece/duihuan";
-        GameObject medalObject = Resources.Load(medalPath) as GameObject;
-        GameObject shopPanel = (GameObject)GameObject.Instantiate(medalObject);
+        string prefabPath = "Animal_FunctionDialogue/new_libao/keepResourece/duihuan";
+        GameObject prefab = Resources.Load(prefabPath) as GameObject;
+        GameObject shopPanel = (GameObject)GameObject.Instantiate(prefab);
     }
 }
