@@ -558,15 +558,15 @@ public class DialogManager : MonoBehaviour {
     /// </summary>
     public static void PopSmallGiftDialog(float localX = 0)
     {
-        string bigGiftStr = "Animal_FunctionDialogue/new_libao/keepResourece/SmallGiftPanelMM";
+        string smallGiftStr = "Animal_FunctionDialogue/new_libao/keepResourece/SmallGiftPanelMM";
         if (RechargeInstanse.IsShowEGameGoods)
         {
-            bigGiftStr = "Animal_FunctionDialogue/new_libao/keepResourece/SmallGiftPaneldianxin";
+            smallGiftStr = "Animal_FunctionDialogue/new_libao/keepResourece/SmallGiftPaneldianxin";
         }
-        GameObject prefab = Resources.Load(bigGiftStr, typeof(GameObject)) as GameObject;
-        GameObject bigGiftDialog = (GameObject)GameObject.Instantiate(prefab);
+        GameObject prefab = Resources.Load(smallGiftStr, typeof(GameObject)) as GameObject;
+        GameObject smallGiftDialog = (GameObject)GameObject.Instantiate(prefab);
 
-        bigGiftDialog.transform.localPosition = new Vector3(localX, 0.0f, 0.0f);
+        smallGiftDialog.transform.localPosition = new Vector3(localX, 0.0f, 0.0f);
         
     }
 
@@ -575,9 +575,9 @@ public class DialogManager : MonoBehaviour {
     {
         NotificationManager.HiddenRoleAction();
 
-        string bigGiftStr = "Animal_FunctionDialogue/new_libao/keepResourece/OneGiftPanelMM";
-        GameObject prefab = Resources.Load(bigGiftStr, typeof(GameObject)) as GameObject;
-        GameObject bigGiftDialog = (GameObject)GameObject.Instantiate(prefab);
+        string oneGiftStr = "Animal_FunctionDialogue/new_libao/keepResourece/OneGiftPanelMM";
+        GameObject prefab = Resources.Load(oneGiftStr, typeof(GameObject)) as GameObject;
+        GameObject oneGiftDialog = (GameObject)GameObject.Instantiate(prefab);
         
     }
 
