@@ -598,11 +598,11 @@ public class DialogManager : MonoBehaviour {
         if (uiRoot != null)
         {
             GameObject prefab = Resources.Load("Animal_FunctionDialogue/new_baoxiangUI/baoxiang_UI", typeof(GameObject)) as GameObject;
-            GameObject goodsTip = (GameObject)GameObject.Instantiate(prefab);
-            goodsTip.transform.parent = uiRoot.transform;
-            goodsTip.transform.localPosition = Vector3.zero;
-            goodsTip.transform.localScale = Vector3.one;
-            PassBarrDlg passBarrDlg = goodsTip.GetComponent<PassBarrDlg>();
+            GameObject baoxiangDlg = (GameObject)GameObject.Instantiate(prefab);
+            baoxiangDlg.transform.parent = uiRoot.transform;
+            baoxiangDlg.transform.localPosition = Vector3.zero;
+            baoxiangDlg.transform.localScale = Vector3.one;
+            PassBarrDlg passBarrDlg = baoxiangDlg.GetComponent<PassBarrDlg>();
             passBarrDlg.ShowCorrectInfo(info, touchObject);
         }
     }
@@ -618,10 +618,10 @@ public class DialogManager : MonoBehaviour {
         if (uiRoot != null)
         {
             GameObject prefab = Resources.Load("Animal_FunctionDialogue/shengyutishi/bushushengyu", typeof(GameObject)) as GameObject;
-            GameObject goodsTip = (GameObject)GameObject.Instantiate(prefab);
-            goodsTip.transform.parent = uiRoot.transform;
-            goodsTip.transform.localPosition = Vector3.zero;
-            goodsTip.transform.localScale = Vector3.one;
+            GameObject stepWarning = (GameObject)GameObject.Instantiate(prefab);
+            stepWarning.transform.parent = uiRoot.transform;
+            stepWarning.transform.localPosition = Vector3.zero;
+            stepWarning.transform.localScale = Vector3.one;
         }
     }
 
@@ -631,10 +631,10 @@ public class DialogManager : MonoBehaviour {
         if (uiRoot != null)
         {
             GameObject prefab = Resources.Load("Animal_FunctionDialogue/shengyutishi/shijianshengyu", typeof(GameObject)) as GameObject;
-            GameObject goodsTip = (GameObject)GameObject.Instantiate(prefab);
-            goodsTip.transform.parent = uiRoot.transform;
-            goodsTip.transform.localPosition = Vector3.zero;
-            goodsTip.transform.localScale = Vector3.one;
+            GameObject timeWarning = (GameObject)GameObject.Instantiate(prefab);
+            timeWarning.transform.parent = uiRoot.transform;
+            timeWarning.transform.localPosition = Vector3.zero;
+            timeWarning.transform.localScale = Vector3.one;
         }
     }
 
@@ -644,10 +644,10 @@ public class DialogManager : MonoBehaviour {
         if (uiRoot != null)
         {
             GameObject prefab = Resources.Load("Animal_Effects/jinggaohongbian/jingjiehongbian") as GameObject;
-            GameObject goodsTip = (GameObject)GameObject.Instantiate(prefab);
-            goodsTip.transform.parent = uiRoot.transform;
-            goodsTip.transform.localPosition = Vector3.zero;
-            goodsTip.transform.localScale = Vector3.one;
+            GameObject warningRed = (GameObject)GameObject.Instantiate(prefab);
+            warningRed.transform.parent = uiRoot.transform;
+            warningRed.transform.localPosition = Vector3.zero;
+            warningRed.transform.localScale = Vector3.one;
         }
     }
     /// <summary>
