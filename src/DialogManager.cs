@@ -67,9 +67,9 @@ public class DialogManager : MonoBehaviour {
             return;
         }
         GameObject prefab = Resources.Load(path) as GameObject;
-        GameObject buyGold = (GameObject)GameObject.Instantiate(prefab);
+        GameObject unlockDialog = (GameObject)GameObject.Instantiate(prefab);
         //here we need to set buystar script
-        BuyUnlockStarsScript buyUnlockStarsScript = buyGold.GetComponent<BuyUnlockStarsScript>();
+        BuyUnlockStarsScript buyUnlockStarsScript = unlockDialog.GetComponent<BuyUnlockStarsScript>();
         buyUnlockStarsScript.SetLockKey(lockKey);
 
         buyUnlockStarsScript.SetBarrAreaScript(barrAreaScript);
@@ -500,12 +500,12 @@ public class DialogManager : MonoBehaviour {
     public static void PopSettingDialog()
     {
         GameObject prefab = Resources.Load("Animal_FunctionDialogue/new_shezhi/keepResourece/SettingDialog", typeof(GameObject)) as GameObject;
-        GameObject helpDialog = (GameObject)GameObject.Instantiate(prefab);
+        GameObject settingDialog = (GameObject)GameObject.Instantiate(prefab);
 
         if (IsCurrentPlayScene())
         {
-            Vector3 tempPos = helpDialog.gameObject.transform.position;
-            helpDialog.gameObject.transform.position = new Vector3(-10.0f, tempPos.y, tempPos.z);
+            Vector3 tempPos = settingDialog.gameObject.transform.position;
+            settingDialog.gameObject.transform.position = new Vector3(-10.0f, tempPos.y, tempPos.z);
         }
     }
 
@@ -699,6 +699,6 @@ public class DialogManager : MonoBehaviour {
     {
         string prefabPath = "Animal_FunctionDialogue/new_libao/keepResourece/duihuan";
         GameObject prefab = Resources.Load(prefabPath) as GameObject;
-        GameObject shopPanel = (GameObject)GameObject.Instantiate(prefab);
+        GameObject exchangePanel = (GameObject)GameObject.Instantiate(prefab);
     }
 }
