@@ -654,15 +654,15 @@ public class LevelUI : MonoBehaviour {
 			}
 			else if(startMove)
 			{
-				Vector3 p = scrollview.transform.localPosition;
-				p.y = p.y + (dy<0 ? 1 : -1) * ySpeed * (Mathf.Abs(dy) / 30);
-				if(p.y >= 0)
+				Vector3 scrollViewPos = scrollview.transform.localPosition;
+				scrollViewPos.y = scrollViewPos.y + (dy<0 ? 1 : -1) * ySpeed * (Mathf.Abs(dy) / 30);
+				if(scrollViewPos.y >= 0)
 				{
 					needCheckAutoMoveCameraToCatHead = false;
 					break;
 				}
-				scrollview.transform.localPosition = p;
-				scrollPanel.clipOffset = new Vector2(0, -p.y);
+				scrollview.transform.localPosition = scrollViewPos;
+				scrollPanel.clipOffset = new Vector2(0, -scrollViewPos.y);
 				
 				if(System.Math.Abs(headTran.position.y / scaleY + 60f) <= Mathf.Max(MaxHeadCenterOffset, ySpeed))
 				{
