@@ -29,9 +29,9 @@ public class BarrCloudEffect : MonoBehaviour
 		
 		countIndex = 0;
 		for (int i = 0; i < allInfoLength; i++) {
-			int tmpOpenState = PlayerPrefs.GetInt (BarrAreaScript.BarrOpenKey + i, 0);
+			int openState = PlayerPrefs.GetInt (BarrAreaScript.BarrOpenKey + i, 0);
 			
-			if (tmpOpenState == 0) {
+			if (openState == 0) {
 				break;
 			} else {
 				countIndex++;
