@@ -4,7 +4,7 @@ using System.Collections;
 public class CellGiftDlg : MonoBehaviour
 {
 	
-	public const string constKeyStr = "wardkey";
+	public const string awardStateKey = "wardkey";
 	
 	public UISprite starSprite;
 	
@@ -40,8 +40,7 @@ public class CellGiftDlg : MonoBehaviour
 		for (int i = 0; i < cellInfo.iconStrs.Length; i++) {
 			awardSprites [i].transform.parent.gameObject.SetActive (true);
 			awardSprites [i].spriteName = cellInfo.iconStrs [i];
-			string numberStr = "x" + cellInfo.awardNums [i];
-			awardLabels [i].text = numberStr;
+			awardLabels [i].text = "x" + cellInfo.awardNums [i];
 		}
 		
 		starNumLabel.text = "x" + cellInfo.starNumber;
@@ -53,7 +52,7 @@ public class CellGiftDlg : MonoBehaviour
 	
 	private void CheckAwardState ()
 	{
-		string cellKeyStr = constKeyStr + cellInfo.cellIndex;
+		string cellKeyStr = awardStateKey + cellInfo.cellIndex;
 		awardState = PlayerPrefs.GetInt (cellKeyStr, 0);
 		
 		if (awardState == 0 && ownStarNum >= cellInfo.limitStarNum) {
@@ -92,7 +91,7 @@ public class CellGiftDlg : MonoBehaviour
 			}
 		}
 		
-		string cellKeyStr = constKeyStr + cellInfo.cellIndex;
+		string cellKeyStr = awardStateKey + cellInfo.cellIndex;
 		PlayerPrefs.SetInt (cellKeyStr, 2);
 		PlayerPrefs.Save ();
 		

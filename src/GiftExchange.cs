@@ -28,7 +28,7 @@ public class GiftExchange : UIDlgEffectScript
 	
 	public void DestoryUI ()
 	{
-		Destroy ((Object)gameObject);
+		Destroy (gameObject);
 	}
 	
 	public void ClickAction ()
@@ -86,14 +86,13 @@ public class GiftExchange : UIDlgEffectScript
 			DialogManager.PopTipWordDlg ("网络连接失败");
 		}
 		DialogManager.HiddenBlockDlg ();
-		Destroy ((Object)gameObject);
+		Destroy (gameObject);
 	}
 
 	private GiftExchangeResult DecodeResult (string str)
 	{
 		try {
-			GiftExchangeResult result = JsonMapper.ToObject<GiftExchangeResult> (str);
-			return result;
+			return JsonMapper.ToObject<GiftExchangeResult> (str);
 		} catch (System.Exception) {
 			Debug.LogError ("兑换服务器返回异常：" + str);
 			return null;
@@ -110,15 +109,13 @@ public class GiftExchange : UIDlgEffectScript
 		string tip = string.Empty;
 		for (int i = 0; i < exArray.Count; i++) {
 			ExchangeGiftContent cont = (ExchangeGiftContent)exArray[i];
-			int n = cont.num;
-			SHOP_PROP_TYPE t = (SHOP_PROP_TYPE)cont.type;
-			tip += Configuration.GetKindPropSpriteName(t);
+			tip += Configuration.GetKindPropSpriteName(cont.type);
 			tip += ",x";
-			tip += n;
+			tip += cont.num;
 			if (i < (exArray.Count -1)) {
 				tip += "|";
 			}
-			UserInstanse.GetInstance().AddKindPropNum(t, n);
+			UserInstanse.GetInstance().AddKindPropNum(cont.type, cont.num);
 		}
 		DialogManager.ShowGoodTips ("0!兑换成功|" + tip);
 	}
