@@ -53,9 +53,9 @@ public class Manager : MonoBehaviour {
 				showTip = int.Parse(arr[0]) > 0;
 				descStr = arr[1];
 				string[] itemsNew = new string[items.Length-1];
-				for(int train = 1 ; train< items.Length ; ++train)
+				for(int i = 1 ; i< items.Length ; ++i)
 				{
-					itemsNew[train-1] = items[train];
+					itemsNew[i-1] = items[i];
 				}
 				items = itemsNew ;
 			}
