@@ -72,11 +72,11 @@ public class RegisterUser : UIDlgEffectScript {
 	//注册请求
 	IEnumerator RegisterUserQuest(){
 		string userName = nameLabel.text;
-		WWWForm wWWForm = new WWWForm();
-		wWWForm.AddField("usrname",userName);
+		WWWForm wwwForm = new WWWForm();
+		wwwForm.AddField("usrname",userName);
 
 		string registerURL = "http://203.0.113.10/paopaolong/global/user_register.php";
-		WWW register = new WWW(registerURL,wWWForm);
+		WWW register = new WWW(registerURL,wwwForm);
 		Debug.Log("发送的消息 :" + registerURL);
 		yield return register;
 
