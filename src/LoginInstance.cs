@@ -128,8 +128,7 @@ public class LoginInstance
 
     private void TranslateGameObject(GameObject transObject, Vector3 targetVec)
     {
-        Vector3 diretion = transObject.transform.position;
-        Vector3 dir = (targetVec - diretion).normalized;
+        Vector3 dir = (targetVec - transObject.transform.position).normalized;
         float angle = Vector3.Angle(Vector3.up, dir);
         if (dir.x > 0)
         {
