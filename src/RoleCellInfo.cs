@@ -74,9 +74,8 @@ public class RoleCellInfo : MonoBehaviour
 	public const string HiddenActionKey = "HiddenRoleAction" ;
 	
 	void Awake () {
-		string tempName = gameObject.name;
 		//GameObject PlayerCell5
-		int rIndex = int.Parse (tempName.Substring (8));
+		int rIndex = int.Parse (gameObject.name.Substring (8));
 		roleInfo = Configuration.GetCorrectRoleInfo (rIndex);
 		
 		openRoleInfo = Configuration.GetCorrectOpenInfo (rIndex);
@@ -196,8 +195,7 @@ public class RoleCellInfo : MonoBehaviour
 	
 	public bool GetRoleUnLockState () {
 		
-		bool temp = PlayerPrefs.GetInt ( roleOpenKey , 0 ) > 0 ;
-		return temp ;
+		return PlayerPrefs.GetInt ( roleOpenKey , 0 ) > 0 ;
 	}
 	
 	public void OpenRole () {
