@@ -312,7 +312,7 @@ public class RoleCellInfo : MonoBehaviour
 	private void ScrollviewDragFinish () {
 	}
 	
-	public void ShowRoleSprite ( object[] tmp = null ) {
+	public void ShowRoleSprite ( object[] param = null ) {
 		
 		spriteObject.SetActive ( true ) ;
 		
@@ -320,7 +320,7 @@ public class RoleCellInfo : MonoBehaviour
 		RoleUseingGameObject.SetActive (false);
 	}
 	
-	public void ShowActionSprite ( object[] tmp = null ) {
+	public void ShowActionSprite ( object[] param = null ) {
 		float x = gameObject.transform.position.x;
 		Debug.Log ( "Cell[" + this.name.Substring ( 8 ) + "] : position = " + x );
 		if ( x > -0.5f && x < 0.5f ) {
