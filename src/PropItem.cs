@@ -111,8 +111,7 @@ public class PropItem : MonoBehaviour {
         }
 
         string tempStr = iconSp.spriteName;
-        string tempStrInt = tempStr.Substring(tempStr.Length - 1);
-        int tempNum = int.Parse(tempStrInt);
+        int tempNum = int.Parse(tempStr.Substring(tempStr.Length - 1));
 
         if (tempNum == 2) {
             //道具不可点
