@@ -620,8 +620,7 @@ public class Configuration
         string[] extraStrs = ResourceManager.LoadTxtFile("document/extraconfigue");
         if (extraStrs.Length > index)
         {
-            ExtraInfo extraInfo = new ExtraInfo(extraStrs[index]);
-            return extraInfo;
+            return new ExtraInfo(extraStrs[index]);
         }
         return null;
     }
@@ -646,8 +645,7 @@ public class Configuration
 		   for(int i = 0; i < typeArray.Length; i++){
 				int propType = int.Parse(typeArray[i]);
 				int num = int.Parse(numArray[i]);
-				ExchangeGiftContent content = new ExchangeGiftContent((SHOP_PROP_TYPE)propType, num);
-				contents.Add(content);
+				contents.Add(new ExchangeGiftContent((SHOP_PROP_TYPE)propType, num));
 		   }
 		   exchangeGifts.Add(type, contents);
 		}
@@ -688,8 +686,7 @@ public class Configuration
             loginAwardInfos = new LoginItemInfo[loginStrs.Length];
             for (int i = 0; i < loginStrs.Length; i++)
             {
-                LoginItemInfo eachInfo = new LoginItemInfo(loginStrs[i]);
-                loginAwardInfos[i] = eachInfo;
+                loginAwardInfos[i] = new LoginItemInfo(loginStrs[i]);
             }
         }
         return loginAwardInfos[index];
@@ -703,8 +700,7 @@ public class Configuration
             explainInfos = new ExplainItemInfo[explainStrs.Length];
             for (int i = 0; i < explainStrs.Length; i++)
             {
-                ExplainItemInfo eachInfo = new ExplainItemInfo(explainStrs[i]);
-                explainInfos[i] = eachInfo;
+                explainInfos[i] = new ExplainItemInfo(explainStrs[i]);
             }
         }
         return explainInfos[index];
@@ -719,8 +715,7 @@ public class Configuration
             ruleInfos = new PushBubbleRuleInfo[pbStrs.Length];
             for (int i = 0; i < pbStrs.Length; i++)
             {
-                PushBubbleRuleInfo pushBubleInfo = new PushBubbleRuleInfo(pbStrs[i]);
-                ruleInfos[i] = pushBubleInfo;
+                ruleInfos[i] = new PushBubbleRuleInfo(pbStrs[i]);
             }
         }
     }
@@ -743,8 +738,7 @@ public class Configuration
     public static StarGiftInfo GetCorrectGiftInfo(int index)
     {
         string[] giftStrs = ResourceManager.LoadTxtFile("document/passbarrinfo");
-        StarGiftInfo starInfo = new StarGiftInfo(giftStrs[index]);
-        return starInfo;
+        return new StarGiftInfo(giftStrs[index]);
     }
     #endregion
     #region 获取格子信息
@@ -757,8 +751,7 @@ public class Configuration
             cellGiftInfoList = new StarCellInfo[giftStrs.Length];
             for (int i = 0; i < giftStrs.Length; i++)
             {
-                StarCellInfo starInfo = new StarCellInfo(giftStrs[i]);
-                cellGiftInfoList[i] = starInfo;
+                cellGiftInfoList[i] = new StarCellInfo(giftStrs[i]);
             }
         }
         return cellGiftInfoList[index];
@@ -1013,8 +1006,7 @@ public class Configuration
                 for (int i = 1; i < positStr.Length; i++)
                 {
                     string[] eachp = positStr[i].Split('|');
-                    Vector3 epp = new Vector3(int.Parse(eachp[0]), int.Parse(eachp[1]), 0);
-                    pos_arr[i-1] = epp;                
+                    pos_arr[i-1] = new Vector3(int.Parse(eachp[0]), int.Parse(eachp[1]), 0);
                 }
                 return pos_arr;
             }
@@ -1025,8 +1017,7 @@ public class Configuration
     public static string GetValidString(string text)
     {
         int index = text.IndexOf('#') ;
-        string result=text.Substring(index+1);
-        return result;
+        return text.Substring(index+1);
     }
     #endregion
 }
