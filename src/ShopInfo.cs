@@ -626,12 +626,12 @@ public class Configuration
     }
 
     public static void LoadExchangeGiftCfg() {
-        TextAsset tObj = (TextAsset)Resources.Load("document/playerInfo/duihuan_JL", typeof(TextAsset));
-        if (tObj == null) {
+        TextAsset textAsset = (TextAsset)Resources.Load("document/playerInfo/duihuan_JL", typeof(TextAsset));
+        if (textAsset == null) {
             Debug.LogWarning("Read error Exchange Gift config file!");
         }
-        string textContent = tObj.text;
-        Resources.UnloadAsset(tObj);
+        string textContent = textAsset.text;
+        Resources.UnloadAsset(textAsset);
         string[] lineArray = textContent.Split(new char[] { '\n', '\r' }, StringSplitOptions.RemoveEmptyEntries);           
         foreach (string line in lineArray) { 
            string []segments = line.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
