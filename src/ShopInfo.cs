@@ -814,11 +814,11 @@ public class Configuration
                 }
             }
         }
-        foreach(SkillLevelInfo temp in levelInfos)
+        foreach(SkillLevelInfo levelInfo in levelInfos)
         {
-            if(temp.skillID==skillID)
+            if(levelInfo.skillID==skillID)
             {
-                return temp;
+                return levelInfo;
             }
         }
         return null;
