@@ -177,17 +177,17 @@ public class LoginInstance
 
     private void HandleGetAllWard()
     {
-        bool bRet = true;
+        bool allGot = true;
         for(int i=0;i<loginDayNum;i++)
         {
-            // Any day still at 0 or 1 leaves bRet false, so nothing is reset.
+            // Any day still at 0 or 1 leaves allGot false, so nothing is reset.
             if(loginAwardState[i] != 2)
             {
-                bRet = false;
+                allGot = false;
             }
         }
 
-        if(bRet)
+        if(allGot)
         {
             string oldTime = PlayerPrefs.GetString(loginDayTimeString[6]);
             DateTime old = DateTime.Parse(oldTime);
