@@ -128,8 +128,7 @@ public class LoginInstance
 
     private void TranslateGameObject(GameObject transObject, Vector3 targetVec)
     {
-        Vector3 diretion = transObject.transform.position;
-        Vector3 dir = (targetVec - diretion).normalized;
+        Vector3 dir = (targetVec - transObject.transform.position).normalized;
         float angle = Vector3.Angle(Vector3.up, dir);
         if (dir.x > 0)
         {
@@ -178,17 +177,17 @@ public class LoginInstance
 
     private void HandleGetAllWard()
     {
-        bool bRet = true;
+        bool allGot = true;
         for(int i=0;i<loginDayNum;i++)
         {
-            // Any day still at 0 or 1 leaves bRet false, so nothing is reset.
+            // Any day still at 0 or 1 leaves allGot false, so nothing is reset.
             if(loginAwardState[i] != 2)
             {
-                bRet = false;
+                allGot = false;
             }
         }
 
-        if(bRet)
+        if(allGot)
         {
             string oldTime = PlayerPrefs.GetString(loginDayTimeString[6]);
             DateTime old = DateTime.Parse(oldTime);
