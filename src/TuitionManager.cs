@@ -216,7 +216,7 @@ public class TuitionManager
 	//获取发送教学提示道具
 	public TuitionInfo GetCurrentTuitionInfo()
 	{
-		GetCorrectTuitionIndex();
+		LoadCurrentTuitionInfo();
 		
 		return tuitionInfo;
 	}
@@ -230,7 +230,7 @@ public class TuitionManager
 	private bool CheckShowTuition()
 	{
 		tuitionIndex = PlayerPrefs.GetInt("tuitionIndex", 0);
-		GetCorrectTuitionIndex();
+		LoadCurrentTuitionInfo();
 		if (tuitionInfo == null)
 		{
 			return false;
@@ -271,7 +271,7 @@ public class TuitionManager
 		return (TuitionInfo)tutInfoList[index];
 	}
 	
-	private void GetCorrectTuitionIndex()
+	private void LoadCurrentTuitionInfo()
 	{
 		tuitionBubbleIndex = 0;
 		string[] tutInfoArray = ResourceManager.LoadTxtFile("document/tuitiontxt");
