@@ -93,7 +93,7 @@ public class UserInstanse
 			ResourceManager.ReSaveAllBarrInfo();
 			userInstance.ReadLevelInfo();
 			
-			userInstance.GetUserInfomation ();
+			userInstance.ReadUserInfomation ();
 
 			LoginInstance.Instance();
 		}
@@ -217,14 +217,14 @@ public class UserInstanse
 	}
 
 	/// <summary>
-	/// Gets the user infomation.
+	/// Reads the user infomation.
 	/// </summary>
-	public void GetUserInfomation ()
+	public void ReadUserInfomation ()
 	{
 		ReadBeforePropInfo ();
 		ReadBottomPropInfo ();
-		GetMusicInfo ();
-		GetPlayerInfo ();
+		ReadMusicInfo ();
+		ReadPlayerInfo ();
 	}
 
 	/// <summary>
@@ -560,9 +560,9 @@ public class UserInstanse
 
 	#region music volume control function
 	/// <summary>
-	/// Gets the music info.
+	/// Reads the music info.
 	/// </summary>
-	private void GetMusicInfo ()
+	private void ReadMusicInfo ()
 	{
 		musicVolume = PlayerPrefs.GetFloat ("musicVolume", 1.0f);
 		audioVolume = PlayerPrefs.GetFloat ("audioVolume", 1.0f);
@@ -676,7 +676,7 @@ public class UserInstanse
 		}
 	}
 
-	private void GetPlayerInfo ()
+	private void ReadPlayerInfo ()
 	{
 		playerMoneyNum = PlayerPrefs.GetInt ("playerMoneyNum", 0);
 		playerPowerNum = PlayerPrefs.GetInt ("playerPowerNum", 0);
