@@ -41,7 +41,7 @@ public class SoundManager : MonoBehaviour
 		PlayCurrentSceneGroundMusic();
 		
 		
-		GetVolume();
+		ReadVolume();
 		if(!musicIsCanPlay)
 		{
 			audioVolume = 0;
@@ -128,7 +128,7 @@ public class SoundManager : MonoBehaviour
 
 
 
-	private void GetVolume()
+	private void ReadVolume()
 	{
 		this.musicVolume = UserInstanse.GetInstance().GetMusicVolume();
 		this.audioVolume = UserInstanse.GetInstance().GetAudioVolume();
