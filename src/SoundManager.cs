@@ -107,7 +107,7 @@ public class SoundManager : MonoBehaviour
 		int typeNum = (int)type ;
         if (typeNum < audioClips.Length)
         {
-            AudioSource.PlayClipAtPoint(audioClips[(int)type], Vector3.zero, audioVolume);
+            AudioSource.PlayClipAtPoint(audioClips[typeNum], Vector3.zero, audioVolume);
         }
 
 		if(type == AUDIO_TYPE.WIN_TYPE || type == AUDIO_TYPE.LOSE_TYPE)
