@@ -719,7 +719,7 @@ public class LevelUI : MonoBehaviour {
 	private IEnumerator RequestRankList()
 	{
 		//提交当前拥有金币数量
-		WWW submitGoalReq = ShowRankList.GetSubmitGoldReq();
+		WWW submitGoalReq = ShowRankList.GetSubmitGoalReq();
 		yield return submitGoalReq;
 		
 		//请求排行榜

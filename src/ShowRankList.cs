@@ -111,7 +111,7 @@ public class ShowRankList : UIDlgEffectScript {
 	}
 	
 	//---------------[发送自己积分请求]
-	public static WWW GetSubmitGoldReq(){
+	public static WWW GetSubmitGoalReq(){
 
 		int goal = GetAllGoal();
 		int myUid = PlayerPrefs.GetInt("uid",0);
@@ -141,7 +141,7 @@ public class ShowRankList : UIDlgEffectScript {
 		if(allgoal > lastAllGoal){
 			//发送数据请求
 			PlayerPrefs.SetInt("allGoal",allgoal);
-			WWW submitWWW = GetSubmitGoldReq();
+			WWW submitWWW = GetSubmitGoalReq();
 			yield return submitWWW;
 
 			Debug.Log (submitWWW.text);
