@@ -115,13 +115,13 @@ public class ShowRankList : UIDlgEffectScript {
 
 		int goal = GetAllGoal();
 		int myUid = PlayerPrefs.GetInt("uid",0);
-		WWWForm wWWForm = new WWWForm();
-		wWWForm.AddField("cate","total_score_rank");
-		wWWForm.AddField("goal",goal);
-		wWWForm.AddField("valid",myUid);
+		WWWForm wwwForm = new WWWForm();
+		wwwForm.AddField("cate","total_score_rank");
+		wwwForm.AddField("goal",goal);
+		wwwForm.AddField("valid",myUid);
 		
 		string submitURL = "http://203.0.113.10/paopaolong/global/rank_update.php";
-		WWW submitWWW = new WWW(submitURL,wWWForm);
+		WWW submitWWW = new WWW(submitURL,wwwForm);
 		return submitWWW;
 	}
 
@@ -165,12 +165,12 @@ public class ShowRankList : UIDlgEffectScript {
 			//发送数据请求
 			int uid  = PlayerPrefs.GetInt("uid",0);
 			Debug.Log("uid os :" + uid);
-			WWWForm wWWForm = new WWWForm();
-			wWWForm.AddField("cate","total_score_rank");
-			wWWForm.AddField("valid",uid);
+			WWWForm wwwForm = new WWWForm();
+			wwwForm.AddField("cate","total_score_rank");
+			wwwForm.AddField("valid",uid);
 
 			string URL = "http://203.0.113.10/paopaolong/global/rank_query.php";
-			WWW myRankWWW = new WWW(URL,wWWForm);
+			WWW myRankWWW = new WWW(URL,wwwForm);
 			
 			yield return myRankWWW;
 
