@@ -718,8 +718,8 @@ public class UserInstanse
 			AddPlayerPower(getPower);
 
 			if (playerPowerNum != powerConstant) {
-				double surplusPower = tempMinutes - perPowerTime * getPower;
-				int surplusSeconds = (int)(surplusPower * 60);
+				double surplusTime = tempMinutes - perPowerTime * getPower;
+				int surplusSeconds = (int)(surplusTime * 60);
 				int surplusHour = surplusSeconds / 3600;
 				int surplusMinute = (surplusSeconds % 3600) / 60;
 				int surplusSecnd = surplusSeconds % 60;
