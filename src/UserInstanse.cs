@@ -345,12 +345,12 @@ public class UserInstanse
 		Dictionary<int, PubbleRowInfo> pubbleAllRowInfo = new Dictionary<int, PubbleRowInfo> ();
 		string[] rowText = ResourceManager.LoadTxtFile("document/barr901");
 		int allLength = rowText.Length;
-		int tempIndex1 =  UnityEngine.Random.Range (0, allLength);
-		int tempIndex2 =  UnityEngine.Random.Range (0, allLength);
-		int[] tempArr = {tempIndex1, tempIndex2};
-		for(int i = 0; i < tempArr.Length; i ++ )
+		int rowIndex1 =  UnityEngine.Random.Range (0, allLength);
+		int rowIndex2 =  UnityEngine.Random.Range (0, allLength);
+		int[] rowIndexes = {rowIndex1, rowIndex2};
+		for(int i = 0; i < rowIndexes.Length; i ++ )
 		{
-			string[] rowinfo = rowText[tempArr[i]].Split(new char[]{';'});
+			string[] rowinfo = rowText[rowIndexes[i]].Split(new char[]{';'});
 			PubbleRowInfo ri = new PubbleRowInfo(rowinfo);
 			pubbleAllRowInfo.Add(i,ri);
 		}
@@ -362,8 +362,8 @@ public class UserInstanse
 	{
 		string[] rowText = ResourceManager.LoadTxtFile("document/barr901");
 		int allLength = rowText.Length;
-		int tempIndex =  UnityEngine.Random.Range (0, allLength);
-		string[] rowinfo = rowText[tempIndex].Split(new char[]{';'});
+		int rowIndex =  UnityEngine.Random.Range (0, allLength);
+		string[] rowinfo = rowText[rowIndex].Split(new char[]{';'});
 		PubbleRowInfo ri = new PubbleRowInfo(rowinfo);
 
 		return ri;
