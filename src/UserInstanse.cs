@@ -709,16 +709,16 @@ public class UserInstanse
 
 			TimeSpan span = timeNow - lastTime;
 
-			double tempMinutes = span.TotalMinutes;
+			double spanMinutes = span.TotalMinutes;
 
 			//memory how many power got
-			int getPower = (int)(tempMinutes / perPowerTime);
+			int getPower = (int)(spanMinutes / perPowerTime);
 
 
 			AddPlayerPower(getPower);
 
 			if (playerPowerNum != powerConstant) {
-				double surplusTime = tempMinutes - perPowerTime * getPower;
+				double surplusTime = spanMinutes - perPowerTime * getPower;
 				int surplusSeconds = (int)(surplusTime * 60);
 				int surplusHour = surplusSeconds / 3600;
 				int surplusMinute = (surplusSeconds % 3600) / 60;
