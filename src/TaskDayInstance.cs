@@ -199,65 +199,65 @@ public class TaskDayInstance
 	public int GetTaskFinishNum (TASK_TYPE taskType)
 	{
 		// An unlisted type returns 0.
-		int restNum = 0;
+		int finishNum = 0;
 		switch (taskType) {
 		case TASK_TYPE.TASK_ROLE_BUY_GRADE_TYPE:
-			restNum = PlayerPrefs.GetInt (TaskRoleOpenOrGradeKey, 0);
+			finishNum = PlayerPrefs.GetInt (TaskRoleOpenOrGradeKey, 0);
 				break;
 		case TASK_TYPE.TASK_USE_PROP_GOODS_TYPE:
-			restNum = PlayerPrefs.GetInt (TaskUsePropKey, 0);
+			finishNum = PlayerPrefs.GetInt (TaskUsePropKey, 0);
 				break;
 		case TASK_TYPE.TASK_BUY_PROP_GOODS_TYPE:
-			restNum = PlayerPrefs.GetInt (TaskBuyPropKey, 0);
+			finishNum = PlayerPrefs.GetInt (TaskBuyPropKey, 0);
 				break;
 		case TASK_TYPE.TASK_OPEN_BARR_NUM_TYPE:
-			restNum = PlayerPrefs.GetInt (TaskOpenBarrKey, 0);
+			finishNum = PlayerPrefs.GetInt (TaskOpenBarrKey, 0);
 				break;
 		case TASK_TYPE.TASK_RULE_BUY_GOODS_TYPE:
-			restNum = PlayerPrefs.GetInt (TaskBuySpecialPropKey, 0);
+			finishNum = PlayerPrefs.GetInt (TaskBuySpecialPropKey, 0);
 				break;
 		case TASK_TYPE.TASK_FINISH_OPENED_BARR_NUM_TYPE:
-			restNum = PlayerPrefs.GetInt (TaskFinishBarrKey, 0);
+			finishNum = PlayerPrefs.GetInt (TaskFinishBarrKey, 0);
 				break;
 		case TASK_TYPE.TASK_PLAY_LIMIT_BARR_TYPE:
-			restNum = PlayerPrefs.GetInt (TaskPlayLimitKey, 0);
+			finishNum = PlayerPrefs.GetInt (TaskPlayLimitKey, 0);
 				break;
 		default:			
 				break;
 		}
-		return restNum;		
+		return finishNum;		
 	}
 	
 	public int GetGotAwardState (TASK_TYPE taskType)
 	{
 		// 1 means claimed, as written by SaveGotState. A missing key or an unlisted type gives 0.
-		int restNum = 0;
+		int gotState = 0;
 		switch (taskType) {
 		case TASK_TYPE.TASK_ROLE_BUY_GRADE_TYPE:
-			restNum = PlayerPrefs.GetInt (AwardRoleOpenOrGradeKey, 0);
+			gotState = PlayerPrefs.GetInt (AwardRoleOpenOrGradeKey, 0);
 				break;
 		case TASK_TYPE.TASK_USE_PROP_GOODS_TYPE:
-			restNum = PlayerPrefs.GetInt (AwardUsePropKey, 0);
+			gotState = PlayerPrefs.GetInt (AwardUsePropKey, 0);
 				break;
 		case TASK_TYPE.TASK_BUY_PROP_GOODS_TYPE:
-			restNum = PlayerPrefs.GetInt (AwardBuyPropKey, 0);
+			gotState = PlayerPrefs.GetInt (AwardBuyPropKey, 0);
 				break;
 		case TASK_TYPE.TASK_OPEN_BARR_NUM_TYPE:
-			restNum = PlayerPrefs.GetInt (AwardOpenBarrKey, 0);
+			gotState = PlayerPrefs.GetInt (AwardOpenBarrKey, 0);
 				break;
 		case TASK_TYPE.TASK_RULE_BUY_GOODS_TYPE:
-			restNum = PlayerPrefs.GetInt (AwardBuySpecialPropKey, 0);
+			gotState = PlayerPrefs.GetInt (AwardBuySpecialPropKey, 0);
 				break;
 		case TASK_TYPE.TASK_FINISH_OPENED_BARR_NUM_TYPE:
-			restNum = PlayerPrefs.GetInt (AwardFinishBarrKey, 0);
+			gotState = PlayerPrefs.GetInt (AwardFinishBarrKey, 0);
 				break;
 		case TASK_TYPE.TASK_PLAY_LIMIT_BARR_TYPE:
-			restNum = PlayerPrefs.GetInt (AwardPlayLimitKey, 0);
+			gotState = PlayerPrefs.GetInt (AwardPlayLimitKey, 0);
 				break;
 		default:			
 				break;
 		}
-		return restNum;		
+		return gotState;		
 	}
 	
 	public void SaveGotState (TASK_TYPE taskType)
