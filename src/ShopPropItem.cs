@@ -17,14 +17,14 @@ public class ShopPropItem : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		
-		string itemTypeStr = gameObject.name.Substring ( 4 ) ;
+		string itemIndexStr = gameObject.name.Substring ( 4 ) ;
 		
-		int itemTypeNum = int.Parse ( itemTypeStr ) ;
+		int itemIndex = int.Parse ( itemIndexStr ) ;
 		
 		if ( isPropList ) {
-			itemInfo = Configuration.Instance.GetShopPropInfoByIndex ( itemTypeNum ) ;
+			itemInfo = Configuration.Instance.GetShopPropInfoByIndex ( itemIndex ) ;
 		}else {
-			itemInfo = Configuration.Instance.GetShopMoneyInfoByIndex ( itemTypeNum ) ;
+			itemInfo = Configuration.Instance.GetShopMoneyInfoByIndex ( itemIndex ) ;
 		}
 		
 
