@@ -9,16 +9,16 @@ public class ToolsManager
 		for(int i=0; i<=count; ++i)
 		{
 			float t= i*1.0f/count;
-			Vector3 tmp= Vector3.zero;
-			tmp.x= (1-t)*(1-t)*startPos.x+2*t*(1-t)*midPos.x+t*t*endPos.x;
-			tmp.y= (1-t)*(1-t)*startPos.y+2*t*(1-t)*midPos.y+t*t*endPos.y;
+			Vector3 pos= Vector3.zero;
+			pos.x= (1-t)*(1-t)*startPos.x+2*t*(1-t)*midPos.x+t*t*endPos.x;
+			pos.y= (1-t)*(1-t)*startPos.y+2*t*(1-t)*midPos.y+t*t*endPos.y;
 			
 			if(z!= 0)
 			{
-				tmp.z= (1-t)*(1-t)*startPos.z+2*t*(1-t)*midPos.z+t*t*endPos.z;
+				pos.z= (1-t)*(1-t)*startPos.z+2*t*(1-t)*midPos.z+t*t*endPos.z;
 			}
 			
-			posList.Add(tmp);
+			posList.Add(pos);
 		}
 		
 		return posList;
