@@ -81,9 +81,9 @@ public class StartPanel : MonoBehaviour
         yield return www;
 
         if (www.error == null) {
-            Texture2D getText = www.texture;
+            Texture2D texture = www.texture;
 
-            byte[] bytes = getText.EncodeToJPG();
+            byte[] bytes = texture.EncodeToJPG();
             System.IO.File.WriteAllBytes(Application.dataPath + "/test.jpg", bytes);
             Debug.Log("path:" + Application.dataPath + "/test.jpg");
 
@@ -98,8 +98,8 @@ public class StartPanel : MonoBehaviour
         byte[] bytes = System.IO.File.ReadAllBytes(Application.dataPath + "/assimbubble.png");
         Texture2D tex = new Texture2D(80, 80);
         tex.LoadImage(bytes);
-        Sprite mySprite1 = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0, 0));
-        myTest.sprite = mySprite1;
+        Sprite mySprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0, 0));
+        myTest.sprite = mySprite;
     }
 
     public void SetButtonAction()
@@ -130,10 +130,10 @@ public class StartPanel : MonoBehaviour
     void OnGUI()
     {
         if (RechargeInstanse.IsDebug) {
-            GUIStyle tx = new GUIStyle();
-            tx.alignment = TextAnchor.MiddleCenter;
-            tx.fontSize = 30;
-            tx.fontStyle = FontStyle.BoldAndItalic;
+            GUIStyle style = new GUIStyle();
+            style.alignment = TextAnchor.MiddleCenter;
+            style.fontSize = 30;
+            style.fontStyle = FontStyle.BoldAndItalic;
         }
 
         if (!isShowDebugButton) {
