@@ -116,9 +116,9 @@ public class StartPanelBtn : UIDlgEffectScript {
 		LimitManager.Instance.RestoreLimitBarr();
 		SoundManager.Instance.PlayKindAudio(AUDIO_TYPE.TOUCH_TYPE);
 
-		GameObject re = GameObject.Find ("tili_xin(Clone)");
-		if (re != null) {
-			Destroy(re);		
+		GameObject tiliObj = GameObject.Find ("tili_xin(Clone)");
+		if (tiliObj != null) {
+			Destroy(tiliObj);		
 		}
 		/*back to level scene*/
 		if (isTouchStartButton) {
