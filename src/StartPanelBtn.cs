@@ -191,8 +191,8 @@ public class StartPanelBtn : UIDlgEffectScript {
 	{
 		levelSceneUIObj = GameObject.Find("LevelSceneUI");
 		LevelUI levelUIScrip = levelSceneUIObj.GetComponent<LevelUI>();		
-		GameObject orinHeartObject = GameObject.Find("PowerSp");
-		Vector3 originPos = orinHeartObject.transform.position;				
+		GameObject originHeartObject = GameObject.Find("PowerSp");
+		Vector3 originPos = originHeartObject.transform.position;				
 		Vector3 tarPos = hearTargetObj.transform.position;
 		GameObject heartObj = Resources.Load("Animal_Effects/SlideEffect/PowerPanel") as GameObject;
 		GameObject cloneObj = GameObject.Instantiate(heartObj) as GameObject;
