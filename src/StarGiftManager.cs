@@ -80,10 +80,10 @@ public class StarGiftManager
 			//复制副本
 			GameObject copyObject = GameObject.Instantiate(sourObject) as GameObject ;
 			//设置位置 
-			Transform conTran = copyObject.transform ;
-			conTran.parent = sourObject.transform ;
-			conTran.localScale = Vector3.one;
-			conTran.position = sourObject.transform.position;
+			Transform copyTran = copyObject.transform ;
+			copyTran.parent = sourObject.transform ;
+			copyTran.localScale = Vector3.one;
+			copyTran.position = sourObject.transform.position;
 
 			//修改深度 为了排序合理
 			UISprite sprite = copyObject.GetComponent<UISprite>() ;
