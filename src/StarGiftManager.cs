@@ -75,15 +75,15 @@ public class StarGiftManager
 			string path = "UI Root/Scroll View/guanka/"+(barrIndex+1)
 				+"/hui"+i+"/xing"+i ;
 			//获得现场对象
-			GameObject sourObject = GameObject.Find(path);
+			GameObject sourceObject = GameObject.Find(path);
 			
 			//复制副本
-			GameObject copyObject = GameObject.Instantiate(sourObject) as GameObject ;
+			GameObject copyObject = GameObject.Instantiate(sourceObject) as GameObject ;
 			//设置位置 
 			Transform copyTran = copyObject.transform ;
-			copyTran.parent = sourObject.transform ;
+			copyTran.parent = sourceObject.transform ;
 			copyTran.localScale = Vector3.one;
-			copyTran.position = sourObject.transform.position;
+			copyTran.position = sourceObject.transform.position;
 
 			//修改深度 为了排序合理
 			UISprite sprite = copyObject.GetComponent<UISprite>() ;
@@ -135,9 +135,9 @@ public class StarGiftManager
 		}
 
 		//获得现场对象
-		GameObject sourObject = GameObject.Find(objectName);
+		GameObject boxObject = GameObject.Find(objectName);
 
-		return sourObject ;
+		return boxObject ;
 	}
 
 	private void RecordGiftBoxInfo()
