@@ -41,7 +41,7 @@ public class SoundManager : MonoBehaviour
 		PlayCurrentSceneGroundMusic();
 		
 		
-		GetVolume();
+		ReadVolume();
 		if(!musicIsCanPlay)
 		{
 			audioVolume = 0;
@@ -107,7 +107,7 @@ public class SoundManager : MonoBehaviour
 		int typeNum = (int)type ;
         if (typeNum < audioClips.Length)
         {
-            AudioSource.PlayClipAtPoint(audioClips[(int)type], Vector3.zero, audioVolume);
+            AudioSource.PlayClipAtPoint(audioClips[typeNum], Vector3.zero, audioVolume);
         }
 
 		if(type == AUDIO_TYPE.WIN_TYPE || type == AUDIO_TYPE.LOSE_TYPE)
@@ -128,7 +128,7 @@ public class SoundManager : MonoBehaviour
 
 
 
-	private void GetVolume()
+	private void ReadVolume()
 	{
 		this.musicVolume = UserInstanse.GetInstance().GetMusicVolume();
 		this.audioVolume = UserInstanse.GetInstance().GetAudioVolume();

@@ -116,9 +116,9 @@ public class StartPanelBtn : UIDlgEffectScript {
 		LimitManager.Instance.RestoreLimitBarr();
 		SoundManager.Instance.PlayKindAudio(AUDIO_TYPE.TOUCH_TYPE);
 
-		GameObject re = GameObject.Find ("tili_xin(Clone)");
-		if (re != null) {
-			Destroy(re);		
+		GameObject tiliObj = GameObject.Find ("tili_xin(Clone)");
+		if (tiliObj != null) {
+			Destroy(tiliObj);		
 		}
 		/*back to level scene*/
 		if (isTouchStartButton) {
@@ -191,8 +191,8 @@ public class StartPanelBtn : UIDlgEffectScript {
 	{
 		levelSceneUIObj = GameObject.Find("LevelSceneUI");
 		LevelUI levelUIScrip = levelSceneUIObj.GetComponent<LevelUI>();		
-		GameObject orinHeartObject = GameObject.Find("PowerSp");
-		Vector3 originPos = orinHeartObject.transform.position;				
+		GameObject originHeartObject = GameObject.Find("PowerSp");
+		Vector3 originPos = originHeartObject.transform.position;				
 		Vector3 tarPos = hearTargetObj.transform.position;
 		GameObject heartObj = Resources.Load("Animal_Effects/SlideEffect/PowerPanel") as GameObject;
 		GameObject cloneObj = GameObject.Instantiate(heartObj) as GameObject;

@@ -93,7 +93,7 @@ public class UserInstanse
 			ResourceManager.ReSaveAllBarrInfo();
 			userInstance.ReadLevelInfo();
 			
-			userInstance.GetUserInfomation ();
+			userInstance.ReadUserInfomation ();
 
 			LoginInstance.Instance();
 		}
@@ -217,14 +217,14 @@ public class UserInstanse
 	}
 
 	/// <summary>
-	/// Gets the user infomation.
+	/// Reads the user infomation.
 	/// </summary>
-	public void GetUserInfomation ()
+	public void ReadUserInfomation ()
 	{
 		ReadBeforePropInfo ();
 		ReadBottomPropInfo ();
-		GetMusicInfo ();
-		GetPlayerInfo ();
+		ReadMusicInfo ();
+		ReadPlayerInfo ();
 	}
 
 	/// <summary>
@@ -345,12 +345,12 @@ public class UserInstanse
 		Dictionary<int, PubbleRowInfo> pubbleAllRowInfo = new Dictionary<int, PubbleRowInfo> ();
 		string[] rowText = ResourceManager.LoadTxtFile("document/barr901");
 		int allLength = rowText.Length;
-		int tempIndex1 =  UnityEngine.Random.Range (0, allLength);
-		int tempIndex2 =  UnityEngine.Random.Range (0, allLength);
-		int[] tempArr = {tempIndex1, tempIndex2};
-		for(int i = 0; i < tempArr.Length; i ++ )
+		int rowIndex1 =  UnityEngine.Random.Range (0, allLength);
+		int rowIndex2 =  UnityEngine.Random.Range (0, allLength);
+		int[] rowIndexes = {rowIndex1, rowIndex2};
+		for(int i = 0; i < rowIndexes.Length; i ++ )
 		{
-			string[] rowinfo = rowText[tempArr[i]].Split(new char[]{';'});
+			string[] rowinfo = rowText[rowIndexes[i]].Split(new char[]{';'});
 			PubbleRowInfo ri = new PubbleRowInfo(rowinfo);
 			pubbleAllRowInfo.Add(i,ri);
 		}
@@ -362,8 +362,8 @@ public class UserInstanse
 	{
 		string[] rowText = ResourceManager.LoadTxtFile("document/barr901");
 		int allLength = rowText.Length;
-		int tempIndex =  UnityEngine.Random.Range (0, allLength);
-		string[] rowinfo = rowText[tempIndex].Split(new char[]{';'});
+		int rowIndex =  UnityEngine.Random.Range (0, allLength);
+		string[] rowinfo = rowText[rowIndex].Split(new char[]{';'});
 		PubbleRowInfo ri = new PubbleRowInfo(rowinfo);
 
 		return ri;
@@ -560,9 +560,9 @@ public class UserInstanse
 
 	#region music volume control function
 	/// <summary>
-	/// Gets the music info.
+	/// Reads the music info.
 	/// </summary>
-	private void GetMusicInfo ()
+	private void ReadMusicInfo ()
 	{
 		musicVolume = PlayerPrefs.GetFloat ("musicVolume", 1.0f);
 		audioVolume = PlayerPrefs.GetFloat ("audioVolume", 1.0f);
@@ -676,7 +676,7 @@ public class UserInstanse
 		}
 	}
 
-	private void GetPlayerInfo ()
+	private void ReadPlayerInfo ()
 	{
 		playerMoneyNum = PlayerPrefs.GetInt ("playerMoneyNum", 0);
 		playerPowerNum = PlayerPrefs.GetInt ("playerPowerNum", 0);
@@ -709,17 +709,17 @@ public class UserInstanse
 
 			TimeSpan span = timeNow - lastTime;
 
-			double tempMinutes = span.TotalMinutes;
+			double spanMinutes = span.TotalMinutes;
 
 			//memory how many power got
-			int getPower = (int)(tempMinutes / perPowerTime);
+			int getPower = (int)(spanMinutes / perPowerTime);
 
 
 			AddPlayerPower(getPower);
 
 			if (playerPowerNum != powerConstant) {
-				double surplusPower = tempMinutes - perPowerTime * getPower;
-				int surplusSeconds = (int)(surplusPower * 60);
+				double surplusTime = spanMinutes - perPowerTime * getPower;
+				int surplusSeconds = (int)(surplusTime * 60);
 				int surplusHour = surplusSeconds / 3600;
 				int surplusMinute = (surplusSeconds % 3600) / 60;
 				int surplusSecnd = surplusSeconds % 60;
