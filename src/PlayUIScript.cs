@@ -80,14 +80,14 @@ public class PlayUIScript : MonoBehaviour {
         this.star1Score = originInfo.star1;
         this.star2Score = originInfo.star2;
         this.star3Score = originInfo.star3;
-        ShowCorrectStart();
+        ShowCorrectStar();
     }
 
     public void ShowCorrectMoney() {
         this.moneyLabel.text = string.Empty + UserInstanse.GetInstance().GetPlayerMoney();
     }
 
-    private void ShowCorrectStart() {
+    private void ShowCorrectStar() {
         if (!LimitManager.Instance.IsLimitModel) {
             float disPercent = (float)this.playerScore / (float)this.star3Score;
             this.scoreSp.fillAmount = disPercent;
@@ -265,7 +265,7 @@ public class PlayUIScript : MonoBehaviour {
     public void AddBubbleSelfScoreWhenBust(int oneBubbleScore, Vector3 worldPos) {
         AddScore(oneBubbleScore);
         SlidePlayPanel.Instance.CurrentGold = playerScore;
-        ShowCorrectStart();
+        ShowCorrectStar();
         if (PlayModelLogic.Instance.IsBossType()) {
             BossController.Instance.CutBossBlood(playerScore);
         }
