@@ -234,26 +234,26 @@ public class PlayUIScript : MonoBehaviour {
 
     #region EveryOne Oneself Money
     private GameObject GetSelfScoreLabelFromePool(GameObject prefab) {
-        GameObject bubbleObject = ObjectPoolManager.getInstance().getGameObject(prefab);
-        if (bubbleObject == null) {
-            bubbleObject = ObjectPoolManager.getInstance().load(prefab, 10);
+        GameObject labelObject = ObjectPoolManager.getInstance().getGameObject(prefab);
+        if (labelObject == null) {
+            labelObject = ObjectPoolManager.getInstance().load(prefab, 10);
         }
-        return bubbleObject;
+        return labelObject;
     }
 
     public void ShowBubbleSelfScoreLabel(Vector3 worldPos, int score, int currentComboPerformIndex) {
         Vector3 actualPos = new Vector3(worldPos.x * 100f, worldPos.y * 100f + 40f, 0f);
         GameObject bubbleScorePanel = BubbleGenerate.Instance.GetBubbleSelfScorePrefab(currentComboPerformIndex);
-        GameObject objPre = GetSelfScoreLabelFromePool(bubbleScorePanel);
-        if (objPre == null) {
+        GameObject scoreLabelObject = GetSelfScoreLabelFromePool(bubbleScorePanel);
+        if (scoreLabelObject == null) {
             Debug.LogError("sb策划，控件都弄不明白。");
             return;
         }
-        objPre.transform.parent = this.transform;
-        objPre.transform.localPosition = actualPos;
-        objPre.transform.localScale = Vector3.one;
+        scoreLabelObject.transform.parent = this.transform;
+        scoreLabelObject.transform.localPosition = actualPos;
+        scoreLabelObject.transform.localScale = Vector3.one;
 
-        UILabel contentLabel = objPre.GetComponentInChildren<UILabel>();
+        UILabel contentLabel = scoreLabelObject.GetComponentInChildren<UILabel>();
         contentLabel.text = score.ToString();
     }
 
