@@ -30,10 +30,10 @@ public class PlayerRole : MonoBehaviour
 				;
 		
 		/// <summary>
-		/// defaultType is the state Update last applied and nextType is the pending request. Both
+		/// currentType is the state Update last applied and nextType is the pending request. Both
 		/// start at idle, so nothing is written until a different state is requested.
 		/// </summary>
-		private ROLE_ACTION_TYPE defaultType = ROLE_ACTION_TYPE.ROLE_IDL_ACTION_TYPE;
+		private ROLE_ACTION_TYPE currentType = ROLE_ACTION_TYPE.ROLE_IDL_ACTION_TYPE;
 		private ROLE_ACTION_TYPE nextType = ROLE_ACTION_TYPE.ROLE_IDL_ACTION_TYPE;
 		/// <summary>
 		/// Set only by RememberWarningState and never cleared in this class.
@@ -57,9 +57,9 @@ public class PlayerRole : MonoBehaviour
 		{
 				// Only the latest request survives a frame. If a shoot and then an idle request
 				// arrive before Update runs, only idle is applied.
-				if (defaultType != nextType) {
-						defaultType = nextType;
-						switch (defaultType) {
+				if (currentType != nextType) {
+						currentType = nextType;
+						switch (currentType) {
 						case ROLE_ACTION_TYPE.ROLE_IDL_ACTION_TYPE:
 								// Reading first skips redundant writes. After ChangeRole has
 								// written 0, applying idle leaves the parameter alone.
@@ -107,7 +107,7 @@ public class PlayerRole : MonoBehaviour
 		{
 				// Checks the applied state, so once win or lose has reached the Animator, a
 				// finishing shot does not pull the role back to idle.
-				if (defaultType != ROLE_ACTION_TYPE.ROLE_WIN_ACTION_TYPE && defaultType != ROLE_ACTION_TYPE.ROLE_LOSE_ACTION_TYPE) {
+				if (currentType != ROLE_ACTION_TYPE.ROLE_WIN_ACTION_TYPE && currentType != ROLE_ACTION_TYPE.ROLE_LOSE_ACTION_TYPE) {
 						if (isWarningState) {
 								nextType = ROLE_ACTION_TYPE.ROLE_CONFUSE_IDL_TYPE;
 						} else {
@@ -168,7 +168,7 @@ public class PlayerRole : MonoBehaviour
 		
 		public void PlayShootAnimation ()
 		{
-				if (defaultType != ROLE_ACTION_TYPE.ROLE_NO_ACTION_TYPE) {
+				if (currentType != ROLE_ACTION_TYPE.ROLE_NO_ACTION_TYPE) {
 						
 						if (isWarningState) {
 								ChangeEmitterState (ROLE_ACTION_TYPE.ROLE_CONFUSE_EX_ACTION_TYPE);
@@ -200,8 +200,8 @@ public class PlayerRole : MonoBehaviour
 		}
 
 		/// <summary>
-		/// This and the three methods below write the parameter directly and leave defaultType
-		/// unchanged. For example, after ShowWinLoopRole writes 9 while defaultType is WIN, a new
+		/// This and the three methods below write the parameter directly and leave currentType
+		/// unchanged. For example, after ShowWinLoopRole writes 9 while currentType is WIN, a new
 		/// WIN request is ignored by Update.
 		/// </summary>
 		public void ChangeRole ()
