@@ -7,10 +7,10 @@ public class PubbleRowInfo
     {
         for (int i = 0; i < rowString.Length; i++)
         {
-            string index = rowString[i];
-            if (index != string.Empty)
+            string itemString = rowString[i];
+            if (itemString != string.Empty)
             {
-                PubbleInfo infoPubble = new PubbleInfo(index);
+                PubbleInfo infoPubble = new PubbleInfo(itemString);
                 m_PubbleRowDic.Add(i, infoPubble);
             }
         }
