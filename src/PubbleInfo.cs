@@ -5,8 +5,7 @@ public class PubbleInfo {
     public PubbleInfo(string itemString)
     {
         string[] strArray = itemString.Split(',');
-        int intStr = int.Parse(strArray[0]);
-        ColorType = (PubbleColorType)intStr;
+        ColorType = (PubbleColorType)int.Parse(strArray[0]);
         if (strArray.Length > 1) {
             dyeColorIndex = int.Parse(strArray[1]);
         }

@@ -10,8 +10,7 @@ public class PubbleRowInfo
             string itemString = rowString[i];
             if (itemString != string.Empty)
             {
-                PubbleInfo infoPubble = new PubbleInfo(itemString);
-                m_PubbleRowDic.Add(i, infoPubble);
+                m_PubbleRowDic.Add(i, new PubbleInfo(itemString));
             }
         }
     }
