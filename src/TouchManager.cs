@@ -42,9 +42,7 @@ public class TouchManager : MonoBehaviour {
 
     //得到鼠标点击的世界坐标系下的位置
     private Vector3 GetTouchInputWorldPosition() {
-        Vector3 posVec = Input.mousePosition;
-        Vector3 worldVec = Camera.main.ScreenToWorldPoint(posVec);
-        return worldVec;
+        return Camera.main.ScreenToWorldPoint(Input.mousePosition);
     }
 
     //点击屏幕播放动画
