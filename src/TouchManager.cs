@@ -437,19 +437,19 @@ public class TouchManager : MonoBehaviour {
 
         Vector3 endVec = (worldVec - currentWorldVec).normalized;
         endVec = new Vector3(endVec.x, endVec.y, 0);
-        float tempValue = Vector3.Angle(Vector3.up, endVec);
-        if (tempValue < 90) {
+        float angle = Vector3.Angle(Vector3.up, endVec);
+        if (angle < 90) {
             if (endVec.x > 0) {
-                tempValue = -tempValue;
+                angle = -angle;
             }
-            if (tempValue < -MaxCannonAngle) {
-                tempValue = -MaxCannonAngle;
+            if (angle < -MaxCannonAngle) {
+                angle = -MaxCannonAngle;
             }
-            else if (tempValue > MaxCannonAngle) {
-                tempValue = MaxCannonAngle;
+            else if (angle > MaxCannonAngle) {
+                angle = MaxCannonAngle;
             }
 
-            cannonTransform.eulerAngles = new Vector3(0, 0, tempValue);
+            cannonTransform.eulerAngles = new Vector3(0, 0, angle);
         }
     }
 
