@@ -387,20 +387,20 @@ public class TouchManager : MonoBehaviour {
     private void RestoreKindTouchProp() {
         Vector3 worldVec = GetTouchInputWorldPosition();
 
-        Vector3 tempVec = new Vector3(worldVec.x * 100, worldVec.y * 100);
+        Vector3 uiPos = new Vector3(worldVec.x * 100, worldVec.y * 100);
 
         if (UserInstanse.GetInstance().IsUsedKindProp(SHOP_PROP_TYPE.SHOP_PROP_HAMMAR_TYPE)) {
             UserInstanse.GetInstance().UseOrCancleBeforePropNum(SHOP_PROP_TYPE.SHOP_PROP_HAMMAR_TYPE, false);
-            PlayUIScript.Instance.TipPropRestore(SHOP_PROP_TYPE.SHOP_PROP_HAMMAR_TYPE, tempVec);
+            PlayUIScript.Instance.TipPropRestore(SHOP_PROP_TYPE.SHOP_PROP_HAMMAR_TYPE, uiPos);
         }
 
         if (UserInstanse.GetInstance().IsUsedKindProp(SHOP_PROP_TYPE.SHOP_PROP_BRUSH_TYPE)) {
             UserInstanse.GetInstance().UseOrCancleBeforePropNum(SHOP_PROP_TYPE.SHOP_PROP_BRUSH_TYPE, false);
-            PlayUIScript.Instance.TipPropRestore(SHOP_PROP_TYPE.SHOP_PROP_BRUSH_TYPE, tempVec);
+            PlayUIScript.Instance.TipPropRestore(SHOP_PROP_TYPE.SHOP_PROP_BRUSH_TYPE, uiPos);
         }
         if (UserInstanse.GetInstance().IsUsedKindProp(SHOP_PROP_TYPE.SHOP_PROP_LOCKLINE_TYPE)) {
             UserInstanse.GetInstance().UseOrCancleBeforePropNum(SHOP_PROP_TYPE.SHOP_PROP_LOCKLINE_TYPE, false);
-            PlayUIScript.Instance.TipPropRestore(SHOP_PROP_TYPE.SHOP_PROP_LOCKLINE_TYPE, tempVec);
+            PlayUIScript.Instance.TipPropRestore(SHOP_PROP_TYPE.SHOP_PROP_LOCKLINE_TYPE, uiPos);
         }
 
 
@@ -416,8 +416,8 @@ public class TouchManager : MonoBehaviour {
         //避免实例化  gameObject.active 报错
         grayObject.SetActive(true);
         //显示道具ui
-        Vector3 tempVec = new Vector3(bubblePos.x * 100, bubblePos.y * 100, 0);
-        PlayUIScript.Instance.ShowPropIconUI(tempVec, propIndex);
+        Vector3 uiPos = new Vector3(bubblePos.x * 100, bubblePos.y * 100, 0);
+        PlayUIScript.Instance.ShowPropIconUI(uiPos, propIndex);
     }
 
 
