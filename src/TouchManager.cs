@@ -201,21 +201,21 @@ public class TouchManager : MonoBehaviour {
     }
 
     //得到释放道具的具体射线球球后后的处理
-    private IEnumerator PlayHammerTutorFunction(GameObject tempObject) {
-        PlayHammerEffect(tempObject);
+    private IEnumerator PlayHammerTutorFunction(GameObject hitObject) {
+        PlayHammerEffect(hitObject);
         yield return new WaitForSeconds(0.2f);
 
         //教学动物的方法
         SoundManager.Instance.PlayKindAudio(AUDIO_TYPE.KILL_TYPE);
-        TutorAnimScript tutorScript = tempObject.GetComponentInParent<TutorAnimScript>();
+        TutorAnimScript tutorScript = hitObject.GetComponentInParent<TutorAnimScript>();
         tutorScript.KillTutor();
         tutorScript.ContinueMoveTutor();
     }
 
 
     //得到正常的球球时 的使用道具方法
-    private IEnumerator PlayHammerNormalBubbleFunction(GameObject tempObject) {
-        PlayHammerEffect(tempObject);
+    private IEnumerator PlayHammerNormalBubbleFunction(GameObject hitObject) {
+        PlayHammerEffect(hitObject);
 
         ShowGrayGround();
 
@@ -223,7 +223,7 @@ public class TouchManager : MonoBehaviour {
         HiddeGrayGround();
 
         SoundManager.Instance.PlayKindAudio(AUDIO_TYPE.KILL_TYPE);
-        PlayHammerEffectBubble(tempObject);
+        PlayHammerEffectBubble(hitObject);
     }
 
     private void PlayHammerEffect(GameObject bubbleObject) {
