@@ -228,12 +228,12 @@ public class TouchManager : MonoBehaviour {
 
     private void PlayHammerEffect(GameObject bubbleObject) {
         //播放一个快速的道具动画
-        GameObject tempPerfab = Resources.Load("Animal_Effects/chuiziEffect/ChuiziEffectPerfab") as GameObject;
+        GameObject hammerPerfab = Resources.Load("Animal_Effects/chuiziEffect/ChuiziEffectPerfab") as GameObject;
         //对象克隆 eggperfab 无法改变属性
-        GameObject scriptObject = Object.Instantiate(tempPerfab) as GameObject;
+        GameObject cloneObject = Object.Instantiate(hammerPerfab) as GameObject;
         //添加父子节点关系 相对于父节点的
-        scriptObject.transform.parent = bubbleObject.transform.parent;
-        scriptObject.transform.position = new Vector3(bubbleObject.transform.position.x, bubbleObject.transform.position.y, -5);
+        cloneObject.transform.parent = bubbleObject.transform.parent;
+        cloneObject.transform.position = new Vector3(bubbleObject.transform.position.x, bubbleObject.transform.position.y, -5);
     }
 
 
@@ -410,8 +410,8 @@ public class TouchManager : MonoBehaviour {
     //propIndex: 默认0为锤子道具，1：刷子道具，2：金钥匙；
     private void ShowGrayGround(int propIndex = 0, Vector3 bubblePos = default(Vector3)) {
         if (null == grayObject) {
-            GameObject tempObject = Resources.Load("Animal_Effects/liansuoEffect/PlayGrayPerfab") as GameObject;
-            grayObject = Instantiate(tempObject) as GameObject;
+            GameObject grayPerfab = Resources.Load("Animal_Effects/liansuoEffect/PlayGrayPerfab") as GameObject;
+            grayObject = Instantiate(grayPerfab) as GameObject;
         }
         //避免实例化  gameObject.active 报错
         grayObject.SetActive(true);
