@@ -286,15 +286,15 @@ public class TouchManager : MonoBehaviour {
         cloneObject.transform.position = new Vector3(oririnPos.x, oririnPos.y, -2);
 
         //发射左右发射射线2个方向
-        Vector3 backDirection = new Vector3(-1, 0, 0);
-        Vector3 backForwordDic = new Vector3(1, 0, 0);
+        Vector3 leftDirection = new Vector3(-1, 0, 0);
+        Vector3 rightDirection = new Vector3(1, 0, 0);
 
         //射线长度
         float rayDis = 10f;
         //得到序列变化物体种类
-        RaycastHit[] leftOldResults = Physics.RaycastAll(oririnPos, backDirection, rayDis, 1 << LayerMask.NameToLayer("PlayObject"));
+        RaycastHit[] leftOldResults = Physics.RaycastAll(oririnPos, leftDirection, rayDis, 1 << LayerMask.NameToLayer("PlayObject"));
 
-        RaycastHit[] RightResults = Physics.RaycastAll(oririnPos, backForwordDic, rayDis, 1 << LayerMask.NameToLayer("PlayObject"));
+        RaycastHit[] RightResults = Physics.RaycastAll(oririnPos, rightDirection, rayDis, 1 << LayerMask.NameToLayer("PlayObject"));
 
         //前面要后面
         RaycastHit[] leftNewRes = null;
