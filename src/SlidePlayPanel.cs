@@ -185,14 +185,14 @@ public class SlidePlayPanel : MonoBehaviour {
     {
         //开启呼吸效果，开启碰撞，执行管理气泡滑落动作方法，计时模式下，那么倒计时的管理方法
         StartCoroutine(BubbleGenerate.Instance.CheckBreathe());
-        SlideType tmfSlideType = SlideType.SLIDE_NEW_MID_STOP_TYPE;
+        SlideType startSlideType = SlideType.SLIDE_NEW_MID_STOP_TYPE;
         if(PlayModelLogic.Instance.CurrentModelIsOld()){
-            tmfSlideType = SlideType.SLIDE_OLD_CONSTANT_TYPE;
+            startSlideType = SlideType.SLIDE_OLD_CONSTANT_TYPE;
         }
         if(LimitManager.Instance.IsLimitModel){
-            tmfSlideType = SlideType.SLIDE_LIMIT_MIDDLE_DOWN_TYPE;
+            startSlideType = SlideType.SLIDE_LIMIT_MIDDLE_DOWN_TYPE;
         }
-        type_CurrentSlideType = tmfSlideType;
+        type_CurrentSlideType = startSlideType;
         StrikeManager.Instance.OpenCollide();
         StartCoroutine(ManageSlideAction());
         if(PlayModelLogic.Instance.IsTimeType()){
