@@ -278,29 +278,29 @@ public class SlidePlayPanel : MonoBehaviour {
 
     private void SlideFastestType()
     {
-        Vector3 tmfPostion = myTransform.position;
-        Vector3 newPosition = new Vector3(tmfPostion.x, tmfPostion.y - old_FastestSpeed * Time.deltaTime, tmfPostion.z);
+        Vector3 myPosition = myTransform.position;
+        Vector3 newPosition = new Vector3(myPosition.x, myPosition.y - old_FastestSpeed * Time.deltaTime, myPosition.z);
         myTransform.position = newPosition;
     }
 
     private void SlideQuickType()
     {
-        Vector3 tmfPostion = myTransform.position;
-        Vector3 newPosition = new Vector3(tmfPostion.x, tmfPostion.y - old_QuickSpeed * Time.deltaTime, tmfPostion.z);
+        Vector3 myPosition = myTransform.position;
+        Vector3 newPosition = new Vector3(myPosition.x, myPosition.y - old_QuickSpeed * Time.deltaTime, myPosition.z);
         myTransform.position = newPosition;
     }
 
     private void SlideConstantType()
     {
-        Vector3 tmfPostion = myTransform.position;
-        Vector3 newPosition = new Vector3(tmfPostion.x, tmfPostion.y - old_ConstantSpeed * Time.deltaTime, tmfPostion.z);
+        Vector3 myPosition = myTransform.position;
+        Vector3 newPosition = new Vector3(myPosition.x, myPosition.y - old_ConstantSpeed * Time.deltaTime, myPosition.z);
         myTransform.position = newPosition;
     }
 
     private void SlideSlowlySpeedType()
     {
-        Vector3 tmfPostion = myTransform.position;
-        Vector3 newPosition = new Vector3(tmfPostion.x, tmfPostion.y - old_SlowlySpeed * Time.deltaTime, tmfPostion.z);
+        Vector3 myPosition = myTransform.position;
+        Vector3 newPosition = new Vector3(myPosition.x, myPosition.y - old_SlowlySpeed * Time.deltaTime, myPosition.z);
         myTransform.position = newPosition;
     }
 
@@ -327,8 +327,8 @@ public class SlidePlayPanel : MonoBehaviour {
 
     private void SlideNewQuickUpType(float bottmY)
     {
-        Vector3 tmfPostion = myTransform.position;
-        Vector3 newPosition = new Vector3(tmfPostion.x, tmfPostion.y + new_QuickUpSpeed * Time.deltaTime, tmfPostion.z);
+        Vector3 myPosition = myTransform.position;
+        Vector3 newPosition = new Vector3(myPosition.x, myPosition.y + new_QuickUpSpeed * Time.deltaTime, myPosition.z);
         myTransform.position = newPosition;
         if (bottmY > new_LowPositon.y)
         {
@@ -338,8 +338,8 @@ public class SlidePlayPanel : MonoBehaviour {
 
     private void SlideNewQuickDownType(float bottomY)
     {
-        Vector3 tmfPostion = myTransform.position;
-        Vector3 newPosition = new Vector3(tmfPostion.x, tmfPostion.y - new_QuickDownSpeed * Time.deltaTime, tmfPostion.z);
+        Vector3 myPosition = myTransform.position;
+        Vector3 newPosition = new Vector3(myPosition.x, myPosition.y - new_QuickDownSpeed * Time.deltaTime, myPosition.z);
         myTransform.position = newPosition;
         if (bottomY < new_LowPositon.y)            
         {
@@ -350,9 +350,9 @@ public class SlidePlayPanel : MonoBehaviour {
     private void SlidePropCrushType()
     {
         //猛砸返回
-        Vector3 tmfPosition = myTransform.position;
+        Vector3 myPosition = myTransform.position;
         float backDis = prop_CrushBackSpeed*Time.deltaTime;
-        Vector3 nextPosition = new Vector3(tmfPosition.x,tmfPosition.y+backDis,tmfPosition.z);
+        Vector3 nextPosition = new Vector3(myPosition.x,myPosition.y+backDis,myPosition.z);
         myTransform.position = nextPosition;
         prop_CrushCountDis += backDis;
         if(prop_CrushCountDis > prop_CrushBackDis){
@@ -413,10 +413,10 @@ public class SlidePlayPanel : MonoBehaviour {
 
     private void SlideEffectDisappearType()
     {
-        Vector3 tmfPosition = myTransform.position;
+        Vector3 myPosition = myTransform.position;
         float actionDeltaDis = effect_DisappearSpeed*Time.deltaTime;
         effect_CountDisappearDis += actionDeltaDis;
-        Vector3 deltaPosition = new Vector3(tmfPosition.x, tmfPosition.y  + actionDeltaDis, tmfPosition.z);
+        Vector3 deltaPosition = new Vector3(myPosition.x, myPosition.y  + actionDeltaDis, myPosition.z);
         myTransform.position = deltaPosition;
         if (effect_CountDisappearDis > effect_DisappearDis)
         {
