@@ -304,20 +304,20 @@ public class SlidePlayPanel : MonoBehaviour {
         myTransform.position = newPosition;
     }
 
-    private void SlideNewStopType(float tmfPosY)
+    private void SlideNewStopType(float bottomY)
     {
         //新模式要求到达底部时不去上升，直到气泡下落（碰撞事件会去改变状态）
-        if (tmfPosY < new_LowPositon.y)
+        if (bottomY < new_LowPositon.y)
         {
-            float countDistance = Mathf.Abs(tmfPosY - new_LowPositon.y);
+            float countDistance = Mathf.Abs(bottomY - new_LowPositon.y);
             if (countDistance > 0.2f)
             {
                 type_CurrentSlideType = SlideType.SLIDE_NEW_QUICK_UP_TYPE;
             }
         }
-        else if (tmfPosY > new_HeightPositon.y)
+        else if (bottomY > new_HeightPositon.y)
         {
-            float countDistance = Mathf.Abs(tmfPosY - new_HeightPositon.y);
+            float countDistance = Mathf.Abs(bottomY - new_HeightPositon.y);
             if (countDistance > 0.2f)
             {
                 type_CurrentSlideType = SlideType.SLIDE_NEW_QUICK_DOWN_TYPE;
