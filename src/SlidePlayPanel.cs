@@ -862,8 +862,8 @@ public class SlidePlayPanel : MonoBehaviour {
         GameObject tuitor = GameObject.Find("TutoriPerfab(Clone)");
         if (tuitor != null)
         {
-            TutorAnimScript s = tuitor.GetComponent<TutorAnimScript>();
-            s.StopTutorAction();
+            TutorAnimScript tutorScript = tuitor.GetComponent<TutorAnimScript>();
+            tutorScript.StopTutorAction();
         }
 
     }
@@ -874,8 +874,8 @@ public class SlidePlayPanel : MonoBehaviour {
         GameObject tuitor = GameObject.Find("TutoriPerfab(Clone)");
         if (tuitor != null)
         {
-            TutorAnimScript s = tuitor.GetComponent<TutorAnimScript>();
-            s.ContinueMoveTutor();
+            TutorAnimScript tutorScript = tuitor.GetComponent<TutorAnimScript>();
+            tutorScript.ContinueMoveTutor();
         }
     }
 
