@@ -68,8 +68,8 @@ public class WinPanel : UIDlgEffectScript
 		int score = PlayUIScript.Instance.GetPlayerScore();
 		//记录本次关卡最高分
 		string goalKey = "barrgoal" + UserInstanse.GetInstance().GetChooseBarrIndex();
-		int goalIndex = PlayerPrefs.GetInt(goalKey, 0);
-		if(score > goalIndex)
+		int bestScore = PlayerPrefs.GetInt(goalKey, 0);
+		if(score > bestScore)
 		{
 			PlayerPrefs.SetInt(goalKey, score);
 		}
