@@ -103,8 +103,7 @@ public class WinPanel : UIDlgEffectScript
 			GameObject starObj = Resources.Load(thrStarPaths[index]) as GameObject;
 			GameObject cloneObj = Instantiate(starObj) as GameObject;
 			cloneObj.transform.parent = parentTransform;
-			Vector3 locPos = thrStarPos[index];
-			cloneObj.transform.localPosition = locPos;
+			cloneObj.transform.localPosition = thrStarPos[index];
 			yield return new WaitForSeconds(0.2f);
 			index++;
 		}
