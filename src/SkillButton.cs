@@ -50,7 +50,7 @@ public class SkillButton : MonoBehaviour {
 
         string levelkey = "playrole" + roleInfo.roleIndex + "level" + skillLevelInfo.skillID;
         int playerSkillLevel = PlayerPrefs.GetInt(levelkey, 0);
-        playerSkillLevel = 5 < playerSkillLevel ? 5 : playerSkillLevel;
+        playerSkillLevel = RoleCellInfo.LevelLimit < playerSkillLevel ? RoleCellInfo.LevelLimit : playerSkillLevel;
         accumulateBubble = skillLevelInfo.skillDelays[playerSkillLevel];
 
         StartCoroutine(ShowCorrectSkillIcon());
