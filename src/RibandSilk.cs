@@ -16,13 +16,13 @@ public class RibandSilk : MonoBehaviour {
 	
 	void LoadTwoTexture()
     {
-        float tempXpos = this.transform.position.x;
+        float silkPosX = this.transform.position.x;
         Texture2D srcTexture = Resources.Load("Animal_Perfabs/Animal_PlayScene/RibandUI/RibandSilk") as Texture2D;
 
         float textureWidth = srcTexture.width;
         float textureHeight = srcTexture.height;
 
-        float leftWidth = Mathf.Abs(-screenWidth / 2 - tempXpos) * 100;
+        float leftWidth = Mathf.Abs(-screenWidth / 2 - silkPosX) * 100;
         Sprite leftSprite = Sprite.Create(srcTexture, 
                                           new Rect(0, 0, leftWidth , textureHeight),
                                           new Vector2(1, 0.5f));
@@ -31,7 +31,7 @@ public class RibandSilk : MonoBehaviour {
         leftRenderer.sprite = leftSprite;
 
 
-        float rightWidth = Mathf.Abs(screenWidth / 2 - tempXpos) * 100;
+        float rightWidth = Mathf.Abs(screenWidth / 2 - silkPosX) * 100;
         Sprite rightSprite = Sprite.Create(srcTexture, 
                                            new Rect(0, 0, rightWidth , textureHeight),
                                            new Vector2(0f, 0.5f));
