@@ -257,9 +257,9 @@ public class StrikeManager : MonoBehaviour {
 			for (int i = 0; i < raycast.Length; i++) {
 				GameObject obj = raycast[i].collider.gameObject;
 				if(obj.tag == "Play Object" || obj.tag == "TutoriPerfabTag" || obj.name == "LeftBorder" || obj.name == "RightBorder" || obj.name == "TopPanelSprite"){
-					float tempDis = Vector3.Distance(pos, raycast[i].point);
-					if(tempDis <= minDistance){
-						minDistance = tempDis;
+					float hitDis = Vector3.Distance(pos, raycast[i].point);
+					if(hitDis <= minDistance){
+						minDistance = hitDis;
 						hitObject = obj;
 						hitPoint = raycast[i].point;
 						hitNormal = raycast[i].normal;
