@@ -80,14 +80,14 @@ public class PlayUIScript : MonoBehaviour {
         this.star1Score = originInfo.star1;
         this.star2Score = originInfo.star2;
         this.star3Score = originInfo.star3;
-        ShowCorrectStart();
+        ShowCorrectStar();
     }
 
     public void ShowCorrectMoney() {
         this.moneyLabel.text = string.Empty + UserInstanse.GetInstance().GetPlayerMoney();
     }
 
-    private void ShowCorrectStart() {
+    private void ShowCorrectStar() {
         if (!LimitManager.Instance.IsLimitModel) {
             float disPercent = (float)this.playerScore / (float)this.star3Score;
             this.scoreSp.fillAmount = disPercent;
@@ -234,26 +234,26 @@ public class PlayUIScript : MonoBehaviour {
 
     #region EveryOne Oneself Money
     private GameObject GetSelfScoreLabelFromePool(GameObject prefab) {
-        GameObject bubbleObject = ObjectPoolManager.getInstance().getGameObject(prefab);
-        if (bubbleObject == null) {
-            bubbleObject = ObjectPoolManager.getInstance().load(prefab, 10);
+        GameObject labelObject = ObjectPoolManager.getInstance().getGameObject(prefab);
+        if (labelObject == null) {
+            labelObject = ObjectPoolManager.getInstance().load(prefab, 10);
         }
-        return bubbleObject;
+        return labelObject;
     }
 
     public void ShowBubbleSelfScoreLabel(Vector3 worldPos, int score, int currentComboPerformIndex) {
         Vector3 actualPos = new Vector3(worldPos.x * 100f, worldPos.y * 100f + 40f, 0f);
         GameObject bubbleScorePanel = BubbleGenerate.Instance.GetBubbleSelfScorePrefab(currentComboPerformIndex);
-        GameObject objPre = GetSelfScoreLabelFromePool(bubbleScorePanel);
-        if (objPre == null) {
+        GameObject scoreLabelObject = GetSelfScoreLabelFromePool(bubbleScorePanel);
+        if (scoreLabelObject == null) {
             Debug.LogError("sb策划，控件都弄不明白。");
             return;
         }
-        objPre.transform.parent = this.transform;
-        objPre.transform.localPosition = actualPos;
-        objPre.transform.localScale = Vector3.one;
+        scoreLabelObject.transform.parent = this.transform;
+        scoreLabelObject.transform.localPosition = actualPos;
+        scoreLabelObject.transform.localScale = Vector3.one;
 
-        UILabel contentLabel = objPre.GetComponentInChildren<UILabel>();
+        UILabel contentLabel = scoreLabelObject.GetComponentInChildren<UILabel>();
         contentLabel.text = score.ToString();
     }
 
@@ -265,7 +265,7 @@ public class PlayUIScript : MonoBehaviour {
     public void AddBubbleSelfScoreWhenBust(int oneBubbleScore, Vector3 worldPos) {
         AddScore(oneBubbleScore);
         SlidePlayPanel.Instance.CurrentGold = playerScore;
-        ShowCorrectStart();
+        ShowCorrectStar();
         if (PlayModelLogic.Instance.IsBossType()) {
             BossController.Instance.CutBossBlood(playerScore);
         }

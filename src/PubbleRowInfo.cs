@@ -7,11 +7,10 @@ public class PubbleRowInfo
     {
         for (int i = 0; i < rowString.Length; i++)
         {
-            string index = rowString[i];
-            if (index != string.Empty)
+            string itemString = rowString[i];
+            if (itemString != string.Empty)
             {
-                PubbleInfo infoPubble = new PubbleInfo(index);
-                m_PubbleRowDic.Add(i, infoPubble);
+                m_PubbleRowDic.Add(i, new PubbleInfo(itemString));
             }
         }
     }

@@ -185,14 +185,14 @@ public class SlidePlayPanel : MonoBehaviour {
     {
         //开启呼吸效果，开启碰撞，执行管理气泡滑落动作方法，计时模式下，那么倒计时的管理方法
         StartCoroutine(BubbleGenerate.Instance.CheckBreathe());
-        SlideType tmfSlideType = SlideType.SLIDE_NEW_MID_STOP_TYPE;
+        SlideType startSlideType = SlideType.SLIDE_NEW_MID_STOP_TYPE;
         if(PlayModelLogic.Instance.CurrentModelIsOld()){
-            tmfSlideType = SlideType.SLIDE_OLD_CONSTANT_TYPE;
+            startSlideType = SlideType.SLIDE_OLD_CONSTANT_TYPE;
         }
         if(LimitManager.Instance.IsLimitModel){
-            tmfSlideType = SlideType.SLIDE_LIMIT_MIDDLE_DOWN_TYPE;
+            startSlideType = SlideType.SLIDE_LIMIT_MIDDLE_DOWN_TYPE;
         }
-        type_CurrentSlideType = tmfSlideType;
+        type_CurrentSlideType = startSlideType;
         StrikeManager.Instance.OpenCollide();
         StartCoroutine(ManageSlideAction());
         if(PlayModelLogic.Instance.IsTimeType()){
@@ -278,46 +278,46 @@ public class SlidePlayPanel : MonoBehaviour {
 
     private void SlideFastestType()
     {
-        Vector3 tmfPostion = myTransform.position;
-        Vector3 newPosition = new Vector3(tmfPostion.x, tmfPostion.y - old_FastestSpeed * Time.deltaTime, tmfPostion.z);
+        Vector3 myPosition = myTransform.position;
+        Vector3 newPosition = new Vector3(myPosition.x, myPosition.y - old_FastestSpeed * Time.deltaTime, myPosition.z);
         myTransform.position = newPosition;
     }
 
     private void SlideQuickType()
     {
-        Vector3 tmfPostion = myTransform.position;
-        Vector3 newPosition = new Vector3(tmfPostion.x, tmfPostion.y - old_QuickSpeed * Time.deltaTime, tmfPostion.z);
+        Vector3 myPosition = myTransform.position;
+        Vector3 newPosition = new Vector3(myPosition.x, myPosition.y - old_QuickSpeed * Time.deltaTime, myPosition.z);
         myTransform.position = newPosition;
     }
 
     private void SlideConstantType()
     {
-        Vector3 tmfPostion = myTransform.position;
-        Vector3 newPosition = new Vector3(tmfPostion.x, tmfPostion.y - old_ConstantSpeed * Time.deltaTime, tmfPostion.z);
+        Vector3 myPosition = myTransform.position;
+        Vector3 newPosition = new Vector3(myPosition.x, myPosition.y - old_ConstantSpeed * Time.deltaTime, myPosition.z);
         myTransform.position = newPosition;
     }
 
     private void SlideSlowlySpeedType()
     {
-        Vector3 tmfPostion = myTransform.position;
-        Vector3 newPosition = new Vector3(tmfPostion.x, tmfPostion.y - old_SlowlySpeed * Time.deltaTime, tmfPostion.z);
+        Vector3 myPosition = myTransform.position;
+        Vector3 newPosition = new Vector3(myPosition.x, myPosition.y - old_SlowlySpeed * Time.deltaTime, myPosition.z);
         myTransform.position = newPosition;
     }
 
-    private void SlideNewStopType(float tmfPosY)
+    private void SlideNewStopType(float bottomY)
     {
         //新模式要求到达底部时不去上升，直到气泡下落（碰撞事件会去改变状态）
-        if (tmfPosY < new_LowPositon.y)
+        if (bottomY < new_LowPositon.y)
         {
-            float countDistance = Mathf.Abs(tmfPosY - new_LowPositon.y);
+            float countDistance = Mathf.Abs(bottomY - new_LowPositon.y);
             if (countDistance > 0.2f)
             {
                 type_CurrentSlideType = SlideType.SLIDE_NEW_QUICK_UP_TYPE;
             }
         }
-        else if (tmfPosY > new_HeightPositon.y)
+        else if (bottomY > new_HeightPositon.y)
         {
-            float countDistance = Mathf.Abs(tmfPosY - new_HeightPositon.y);
+            float countDistance = Mathf.Abs(bottomY - new_HeightPositon.y);
             if (countDistance > 0.2f)
             {
                 type_CurrentSlideType = SlideType.SLIDE_NEW_QUICK_DOWN_TYPE;
@@ -327,8 +327,8 @@ public class SlidePlayPanel : MonoBehaviour {
 
     private void SlideNewQuickUpType(float bottmY)
     {
-        Vector3 tmfPostion = myTransform.position;
-        Vector3 newPosition = new Vector3(tmfPostion.x, tmfPostion.y + new_QuickUpSpeed * Time.deltaTime, tmfPostion.z);
+        Vector3 myPosition = myTransform.position;
+        Vector3 newPosition = new Vector3(myPosition.x, myPosition.y + new_QuickUpSpeed * Time.deltaTime, myPosition.z);
         myTransform.position = newPosition;
         if (bottmY > new_LowPositon.y)
         {
@@ -338,8 +338,8 @@ public class SlidePlayPanel : MonoBehaviour {
 
     private void SlideNewQuickDownType(float bottomY)
     {
-        Vector3 tmfPostion = myTransform.position;
-        Vector3 newPosition = new Vector3(tmfPostion.x, tmfPostion.y - new_QuickDownSpeed * Time.deltaTime, tmfPostion.z);
+        Vector3 myPosition = myTransform.position;
+        Vector3 newPosition = new Vector3(myPosition.x, myPosition.y - new_QuickDownSpeed * Time.deltaTime, myPosition.z);
         myTransform.position = newPosition;
         if (bottomY < new_LowPositon.y)            
         {
@@ -350,9 +350,9 @@ public class SlidePlayPanel : MonoBehaviour {
     private void SlidePropCrushType()
     {
         //猛砸返回
-        Vector3 tmfPosition = myTransform.position;
+        Vector3 myPosition = myTransform.position;
         float backDis = prop_CrushBackSpeed*Time.deltaTime;
-        Vector3 nextPosition = new Vector3(tmfPosition.x,tmfPosition.y+backDis,tmfPosition.z);
+        Vector3 nextPosition = new Vector3(myPosition.x,myPosition.y+backDis,myPosition.z);
         myTransform.position = nextPosition;
         prop_CrushCountDis += backDis;
         if(prop_CrushCountDis > prop_CrushBackDis){
@@ -413,10 +413,10 @@ public class SlidePlayPanel : MonoBehaviour {
 
     private void SlideEffectDisappearType()
     {
-        Vector3 tmfPosition = myTransform.position;
+        Vector3 myPosition = myTransform.position;
         float actionDeltaDis = effect_DisappearSpeed*Time.deltaTime;
         effect_CountDisappearDis += actionDeltaDis;
-        Vector3 deltaPosition = new Vector3(tmfPosition.x, tmfPosition.y  + actionDeltaDis, tmfPosition.z);
+        Vector3 deltaPosition = new Vector3(myPosition.x, myPosition.y  + actionDeltaDis, myPosition.z);
         myTransform.position = deltaPosition;
         if (effect_CountDisappearDis > effect_DisappearDis)
         {
@@ -862,8 +862,8 @@ public class SlidePlayPanel : MonoBehaviour {
         GameObject tuitor = GameObject.Find("TutoriPerfab(Clone)");
         if (tuitor != null)
         {
-            TutorAnimScript s = tuitor.GetComponent<TutorAnimScript>();
-            s.StopTutorAction();
+            TutorAnimScript tutorScript = tuitor.GetComponent<TutorAnimScript>();
+            tutorScript.StopTutorAction();
         }
 
     }
@@ -874,8 +874,8 @@ public class SlidePlayPanel : MonoBehaviour {
         GameObject tuitor = GameObject.Find("TutoriPerfab(Clone)");
         if (tuitor != null)
         {
-            TutorAnimScript s = tuitor.GetComponent<TutorAnimScript>();
-            s.ContinueMoveTutor();
+            TutorAnimScript tutorScript = tuitor.GetComponent<TutorAnimScript>();
+            tutorScript.ContinueMoveTutor();
         }
     }
 

@@ -42,9 +42,7 @@ public class TouchManager : MonoBehaviour {
 
     //得到鼠标点击的世界坐标系下的位置
     private Vector3 GetTouchInputWorldPosition() {
-        Vector3 posVec = Input.mousePosition;
-        Vector3 worldVec = Camera.main.ScreenToWorldPoint(posVec);
-        return worldVec;
+        return Camera.main.ScreenToWorldPoint(Input.mousePosition);
     }
 
     //点击屏幕播放动画
@@ -203,21 +201,21 @@ public class TouchManager : MonoBehaviour {
     }
 
     //得到释放道具的具体射线球球后后的处理
-    private IEnumerator PlayHammerTutorFunction(GameObject tempObject) {
-        PlayHammerEffect(tempObject);
+    private IEnumerator PlayHammerTutorFunction(GameObject hitObject) {
+        PlayHammerEffect(hitObject);
         yield return new WaitForSeconds(0.2f);
 
         //教学动物的方法
         SoundManager.Instance.PlayKindAudio(AUDIO_TYPE.KILL_TYPE);
-        TutorAnimScript tutorScript = tempObject.GetComponentInParent<TutorAnimScript>();
+        TutorAnimScript tutorScript = hitObject.GetComponentInParent<TutorAnimScript>();
         tutorScript.KillTutor();
         tutorScript.ContinueMoveTutor();
     }
 
 
     //得到正常的球球时 的使用道具方法
-    private IEnumerator PlayHammerNormalBubbleFunction(GameObject tempObject) {
-        PlayHammerEffect(tempObject);
+    private IEnumerator PlayHammerNormalBubbleFunction(GameObject hitObject) {
+        PlayHammerEffect(hitObject);
 
         ShowGrayGround();
 
@@ -225,17 +223,17 @@ public class TouchManager : MonoBehaviour {
         HiddeGrayGround();
 
         SoundManager.Instance.PlayKindAudio(AUDIO_TYPE.KILL_TYPE);
-        PlayHammerEffectBubble(tempObject);
+        PlayHammerEffectBubble(hitObject);
     }
 
     private void PlayHammerEffect(GameObject bubbleObject) {
         //播放一个快速的道具动画
-        GameObject tempPerfab = Resources.Load("Animal_Effects/chuiziEffect/ChuiziEffectPerfab") as GameObject;
+        GameObject hammerPerfab = Resources.Load("Animal_Effects/chuiziEffect/ChuiziEffectPerfab") as GameObject;
         //对象克隆 eggperfab 无法改变属性
-        GameObject scriptObject = Object.Instantiate(tempPerfab) as GameObject;
+        GameObject cloneObject = Object.Instantiate(hammerPerfab) as GameObject;
         //添加父子节点关系 相对于父节点的
-        scriptObject.transform.parent = bubbleObject.transform.parent;
-        scriptObject.transform.position = new Vector3(bubbleObject.transform.position.x, bubbleObject.transform.position.y, -5);
+        cloneObject.transform.parent = bubbleObject.transform.parent;
+        cloneObject.transform.position = new Vector3(bubbleObject.transform.position.x, bubbleObject.transform.position.y, -5);
     }
 
 
@@ -288,15 +286,15 @@ public class TouchManager : MonoBehaviour {
         cloneObject.transform.position = new Vector3(oririnPos.x, oririnPos.y, -2);
 
         //发射左右发射射线2个方向
-        Vector3 backDirection = new Vector3(-1, 0, 0);
-        Vector3 backForwordDic = new Vector3(1, 0, 0);
+        Vector3 leftDirection = new Vector3(-1, 0, 0);
+        Vector3 rightDirection = new Vector3(1, 0, 0);
 
         //射线长度
         float rayDis = 10f;
         //得到序列变化物体种类
-        RaycastHit[] leftOldResults = Physics.RaycastAll(oririnPos, backDirection, rayDis, 1 << LayerMask.NameToLayer("PlayObject"));
+        RaycastHit[] leftOldResults = Physics.RaycastAll(oririnPos, leftDirection, rayDis, 1 << LayerMask.NameToLayer("PlayObject"));
 
-        RaycastHit[] RightResults = Physics.RaycastAll(oririnPos, backForwordDic, rayDis, 1 << LayerMask.NameToLayer("PlayObject"));
+        RaycastHit[] RightResults = Physics.RaycastAll(oririnPos, rightDirection, rayDis, 1 << LayerMask.NameToLayer("PlayObject"));
 
         //前面要后面
         RaycastHit[] leftNewRes = null;
@@ -389,20 +387,20 @@ public class TouchManager : MonoBehaviour {
     private void RestoreKindTouchProp() {
         Vector3 worldVec = GetTouchInputWorldPosition();
 
-        Vector3 tempVec = new Vector3(worldVec.x * 100, worldVec.y * 100);
+        Vector3 uiPos = new Vector3(worldVec.x * 100, worldVec.y * 100);
 
         if (UserInstanse.GetInstance().IsUsedKindProp(SHOP_PROP_TYPE.SHOP_PROP_HAMMAR_TYPE)) {
             UserInstanse.GetInstance().UseOrCancleBeforePropNum(SHOP_PROP_TYPE.SHOP_PROP_HAMMAR_TYPE, false);
-            PlayUIScript.Instance.TipPropRestore(SHOP_PROP_TYPE.SHOP_PROP_HAMMAR_TYPE, tempVec);
+            PlayUIScript.Instance.TipPropRestore(SHOP_PROP_TYPE.SHOP_PROP_HAMMAR_TYPE, uiPos);
         }
 
         if (UserInstanse.GetInstance().IsUsedKindProp(SHOP_PROP_TYPE.SHOP_PROP_BRUSH_TYPE)) {
             UserInstanse.GetInstance().UseOrCancleBeforePropNum(SHOP_PROP_TYPE.SHOP_PROP_BRUSH_TYPE, false);
-            PlayUIScript.Instance.TipPropRestore(SHOP_PROP_TYPE.SHOP_PROP_BRUSH_TYPE, tempVec);
+            PlayUIScript.Instance.TipPropRestore(SHOP_PROP_TYPE.SHOP_PROP_BRUSH_TYPE, uiPos);
         }
         if (UserInstanse.GetInstance().IsUsedKindProp(SHOP_PROP_TYPE.SHOP_PROP_LOCKLINE_TYPE)) {
             UserInstanse.GetInstance().UseOrCancleBeforePropNum(SHOP_PROP_TYPE.SHOP_PROP_LOCKLINE_TYPE, false);
-            PlayUIScript.Instance.TipPropRestore(SHOP_PROP_TYPE.SHOP_PROP_LOCKLINE_TYPE, tempVec);
+            PlayUIScript.Instance.TipPropRestore(SHOP_PROP_TYPE.SHOP_PROP_LOCKLINE_TYPE, uiPos);
         }
 
 
@@ -412,14 +410,14 @@ public class TouchManager : MonoBehaviour {
     //propIndex: 默认0为锤子道具，1：刷子道具，2：金钥匙；
     private void ShowGrayGround(int propIndex = 0, Vector3 bubblePos = default(Vector3)) {
         if (null == grayObject) {
-            GameObject tempObject = Resources.Load("Animal_Effects/liansuoEffect/PlayGrayPerfab") as GameObject;
-            grayObject = Instantiate(tempObject) as GameObject;
+            GameObject grayPerfab = Resources.Load("Animal_Effects/liansuoEffect/PlayGrayPerfab") as GameObject;
+            grayObject = Instantiate(grayPerfab) as GameObject;
         }
         //避免实例化  gameObject.active 报错
         grayObject.SetActive(true);
         //显示道具ui
-        Vector3 tempVec = new Vector3(bubblePos.x * 100, bubblePos.y * 100, 0);
-        PlayUIScript.Instance.ShowPropIconUI(tempVec, propIndex);
+        Vector3 uiPos = new Vector3(bubblePos.x * 100, bubblePos.y * 100, 0);
+        PlayUIScript.Instance.ShowPropIconUI(uiPos, propIndex);
     }
 
 
@@ -439,19 +437,19 @@ public class TouchManager : MonoBehaviour {
 
         Vector3 endVec = (worldVec - currentWorldVec).normalized;
         endVec = new Vector3(endVec.x, endVec.y, 0);
-        float tempValue = Vector3.Angle(Vector3.up, endVec);
-        if (tempValue < 90) {
+        float angle = Vector3.Angle(Vector3.up, endVec);
+        if (angle < 90) {
             if (endVec.x > 0) {
-                tempValue = -tempValue;
+                angle = -angle;
             }
-            if (tempValue < -MaxCannonAngle) {
-                tempValue = -MaxCannonAngle;
+            if (angle < -MaxCannonAngle) {
+                angle = -MaxCannonAngle;
             }
-            else if (tempValue > MaxCannonAngle) {
-                tempValue = MaxCannonAngle;
+            else if (angle > MaxCannonAngle) {
+                angle = MaxCannonAngle;
             }
 
-            cannonTransform.eulerAngles = new Vector3(0, 0, tempValue);
+            cannonTransform.eulerAngles = new Vector3(0, 0, angle);
         }
     }
 

@@ -68,8 +68,8 @@ public class WinPanel : UIDlgEffectScript
 		int score = PlayUIScript.Instance.GetPlayerScore();
 		//记录本次关卡最高分
 		string goalKey = "barrgoal" + UserInstanse.GetInstance().GetChooseBarrIndex();
-		int goalIndex = PlayerPrefs.GetInt(goalKey, 0);
-		if(score > goalIndex)
+		int bestScore = PlayerPrefs.GetInt(goalKey, 0);
+		if(score > bestScore)
 		{
 			PlayerPrefs.SetInt(goalKey, score);
 		}
@@ -103,8 +103,7 @@ public class WinPanel : UIDlgEffectScript
 			GameObject starObj = Resources.Load(thrStarPaths[index]) as GameObject;
 			GameObject cloneObj = Instantiate(starObj) as GameObject;
 			cloneObj.transform.parent = parentTransform;
-			Vector3 locPos = thrStarPos[index];
-			cloneObj.transform.localPosition = locPos;
+			cloneObj.transform.localPosition = thrStarPos[index];
 			yield return new WaitForSeconds(0.2f);
 			index++;
 		}
