@@ -64,7 +64,7 @@ public class MoveRule : MonoBehaviour {
 		Vector3 targetPos = BubbleGenerate.Instance.targetPosition;
 		
 		float distance = Vector3.Distance(this.transform.position,targetPos);
-		int times = (int)(distance / 0.73f);
+		int times = (int)(distance / BubbleGenerate.bubble_width);
 		
 		yield return new WaitForSeconds(times * CollideParam.Instance.delayedTime);
 		

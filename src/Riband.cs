@@ -20,7 +20,7 @@ public class Riband : MonoBehaviour {
         leftCollider.SetActive(true);
         rightCollider.SetActive(true);
 
-        bubbleDiameter = 0.73f;
+        bubbleDiameter = BubbleGenerate.bubble_width;
 		
 		float margin = 0;
         if(ismargin)
