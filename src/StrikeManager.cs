@@ -213,10 +213,10 @@ public class StrikeManager : MonoBehaviour {
 		//as the aiming line: past the cannon limit the limit angle is used
 		Vector3 originPos = strikeTransform.position;
 		Vector3 dir = new Vector3(touchWorPos.x - originPos.x, touchWorPos.y - originPos.y, 0).normalized;
-		int sign = dir.x < 0 ? -1 : 1;
+		int xSign = dir.x < 0 ? -1 : 1;
 		float angle = Vector3.Angle(Vector3.up, dir);
 		if(angle > touchManager.MaxCannonAngle){
-			dir = new Vector3(sign * Mathf.Sin(Mathf.Deg2Rad * touchManager.MaxCannonAngle), Mathf.Cos(Mathf.Deg2Rad * touchManager.MaxCannonAngle), 0);
+			dir = new Vector3(xSign * Mathf.Sin(Mathf.Deg2Rad * touchManager.MaxCannonAngle), Mathf.Cos(Mathf.Deg2Rad * touchManager.MaxCannonAngle), 0);
 		}
 		shootDir = dir;
 		shootScript = firstScript;
